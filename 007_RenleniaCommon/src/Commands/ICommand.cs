@@ -1,0 +1,10 @@
+namespace Renlenia.Common.Commands
+{
+  /// <summary>
+  /// Every command carries the path it acts on.
+  /// </summary>
+  public interface ICommand
+  {
+    RenleniaPath RenleniaPath { get; }
+  }
+}

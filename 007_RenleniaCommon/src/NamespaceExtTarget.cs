@@ -1,0 +1,11 @@
+namespace Renlenia.Common
+{
+  /// <summary>
+  /// MyComputer is the zero value and the default target.
+  /// </summary>
+  public enum NamespaceExtTarget
+  {
+    MyComputer = 0,
+    Desktop
+  }
+}
