@@ -96,9 +96,8 @@ namespace Renlenia.RegistryModifier
             filePath = filePath.Replace(PlatformPlaceholder, Environment.Is64BitOperatingSystem ? "x64" : "x86");
             while (filePath.Contains(MaxVersionPlaceholder))
             {
-                // Rejoining without empty entries drops a leading separator, so a UNC or rooted
-                // path without a drive letter loses its start.
-                var parts = filePath.Split(new[] { Path.DirectorySeparatorChar }, StringSplitOptions.RemoveEmptyEntries)
+                // Empty entries are kept, so a rooted path keeps its leading separator when rejoined.
+                var parts = filePath.Split(new[] { Path.DirectorySeparatorChar }, StringSplitOptions.None)
                     .ToList();
                 var index = parts.FindIndex(item => item.Contains(MaxVersionPlaceholder));
                 var parents = parts.Take(index);
