@@ -1,0 +1,31 @@
+// Stand-in for Pri.LongPath.FileInfo (long-path aware file information): hands on to System.IO.FileInfo.
+using System;
+
+namespace Pri.LongPath
+{
+    public class FileInfo
+    {
+        private readonly System.IO.FileInfo _info;
+
+        public FileInfo(string fileName)
+        {
+            _info = new System.IO.FileInfo(fileName);
+        }
+
+        public bool Exists => _info.Exists;
+
+        public long Length => _info.Length;
+
+        public DateTime CreationTime => _info.CreationTime;
+
+        public DateTime CreationTimeUtc => _info.CreationTimeUtc;
+
+        public DateTime LastAccessTime => _info.LastAccessTime;
+
+        public DateTime LastWriteTime => _info.LastWriteTime;
+
+        public DateTime LastWriteTimeUtc => _info.LastWriteTimeUtc;
+
+        public override string ToString() => _info.ToString();
+    }
+}
