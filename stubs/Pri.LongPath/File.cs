@@ -41,6 +41,9 @@ namespace Pri.LongPath
 
         public static FileAttributes GetAttributes(string path) => System.IO.File.GetAttributes(path);
 
+        public static void SetAttributes(string path, FileAttributes fileAttributes) =>
+            System.IO.File.SetAttributes(path, fileAttributes);
+
         public static void SetLastWriteTime(string path, DateTime lastWriteTime) =>
             System.IO.File.SetLastWriteTime(path, lastWriteTime);
     }

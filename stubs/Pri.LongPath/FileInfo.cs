@@ -18,13 +18,23 @@ namespace Pri.LongPath
 
         public DateTime CreationTime => _info.CreationTime;
 
-        public DateTime CreationTimeUtc => _info.CreationTimeUtc;
+        public DateTime CreationTimeUtc
+        {
+            get => _info.CreationTimeUtc;
+            set => _info.CreationTimeUtc = value;
+        }
+
+        public string FullName => _info.FullName;
 
         public DateTime LastAccessTime => _info.LastAccessTime;
 
         public DateTime LastWriteTime => _info.LastWriteTime;
 
-        public DateTime LastWriteTimeUtc => _info.LastWriteTimeUtc;
+        public DateTime LastWriteTimeUtc
+        {
+            get => _info.LastWriteTimeUtc;
+            set => _info.LastWriteTimeUtc = value;
+        }
 
         public override string ToString() => _info.ToString();
     }

@@ -1,0 +1,12 @@
+namespace GarleRia
+{
+    /// <summary>
+    /// Notifications the filter driver sends to the service.
+    /// </summary>
+    public enum UsermodeNotificationTypes
+    {
+        FileReadonly,
+        FileCannotBeDeleted,
+        FileAccessAttempt
+    }
+}
