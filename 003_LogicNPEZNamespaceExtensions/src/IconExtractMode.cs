@@ -10,6 +10,8 @@ namespace LogicNP.EZNamespaceExtensions
 		Icons,
 		SystemImageListIndexSpecified,
 		SystemImageListIndexFromPath,
-		FromManagedResource
+		FromManagedResource,
+		DirectlyFromIconFile = SystemImageListIndexFromPath,
+		Shell32LargeIconIndex = SystemImageListIndexFromPath
 	}
 }

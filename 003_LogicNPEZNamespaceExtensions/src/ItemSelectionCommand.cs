@@ -8,7 +8,9 @@ namespace LogicNP.EZNamespaceExtensions
 		Select = 0x00000001,
 		Deselect = 0x00000000,
 		EnsureVisible = 0x00000008,
-		Rename = 0x00000003
+		Rename = 0x00000003,
+		RenameControl = Rename,
+		Edit = Rename
 	}
 
 }

@@ -95,6 +95,22 @@ namespace LogicNP.EZNamespaceExtensions
       return Win32.E_NOTIMPL;
     }
 
+    public unsafe int Seek(long dlibMove, int dwOrigin, ulong* newPos)
+    {
+      // dwOrigin uses the STREAM_SEEK values, which match SeekOrigin. A stream that cannot seek
+      // answers STG_E_INVALIDFUNCTION.
+      if (!dataStream.CanSeek)
+      {
+        return unchecked((int)0x80030001);
+      }
+      long pos = dataStream.Seek(dlibMove, (SeekOrigin)dwOrigin);
+      if (newPos != null)
+      {
+        *newPos = (ulong)pos;
+      }
+      return Win32.S_OK;
+    }
+
     public int SetSize(ulong libNewSize)
     {
       return Win32.E_NOTIMPL;

@@ -7,5 +7,6 @@ namespace LogicNP.EZNamespaceExtensions
 	{
 		LocalMachine,
 		CurrentUser,
+		AllUsers = LocalMachine,
 	}
 }

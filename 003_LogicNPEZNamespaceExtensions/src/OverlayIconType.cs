@@ -7,6 +7,8 @@ namespace LogicNP.EZNamespaceExtensions
 	{
 		None = 0,
 		Custom = 1,
+		Individual = Custom,
+		File = Custom,
 		Shared = 0x0FFFFFFF,
 		Shortcut = 0x0FFFFFFE,
 		SlowFile = -3,

@@ -274,7 +274,7 @@ namespace LogicNP.EZNamespaceExtensions
 			// WS_CHILD is set after SetParent so the window acts as a child of the browser; the
 			// SetWindowPos flags keep position and size and only apply the style.
 			int style = (int)Win32.GetWindowLongInt(nseShellView.Handle, Win32.GWL_STYLE);
-			style |= Win32.WS_CHILD;
+			style |= (int)Win32.WS_CHILD;
 			Win32.SetWindowLong(nseShellView.Handle, Win32.GWL_STYLE, style);
 
 			// apply the new style without moving or sizing

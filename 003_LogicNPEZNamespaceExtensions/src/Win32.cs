@@ -12,7 +12,7 @@ namespace LogicNP.EZNamespaceExtensions
   //   http://www.autohotkey.com/docs/DllList.htm
   //   http://www.developer.com/net/net/article.php/10930_1502561_2
 
-	internal class Win32 {
+	internal partial class Win32 {
     // bool type
     internal const int TRUE   = 1;
     internal const int FALSE  = 0;				
@@ -983,7 +983,7 @@ namespace LogicNP.EZNamespaceExtensions
 
     internal static string GetFileType(string path)
     {
-      Win32.SHFILEINFO sfi = new SHFILEINFO();
+      SHFILEINFO sfi = new SHFILEINFO();
       Win32.SHGetFileInfo(path, 0,
         ref sfi, (uint)Marshal.SizeOf(sfi),
         Win32.SHGFI_TYPENAME);
@@ -992,7 +992,7 @@ namespace LogicNP.EZNamespaceExtensions
 
     internal static string GetFileTypeFromExtension(string path)
     {
-      Win32.SHFILEINFO sfi = new SHFILEINFO();
+      SHFILEINFO sfi = new SHFILEINFO();
       // With SHGFI_USEFILEATTRIBUTES the path need not exist. Only the extension and the given
       // attributes are used, so a bare ".txt" is enough.
       Win32.SHGetFileInfo(path, Win32.FILE_ATTRIBUTE_NORMAL,
@@ -1003,7 +1003,7 @@ namespace LogicNP.EZNamespaceExtensions
 
     internal static int SysIconIndexFromPath(string path, uint flags)
     {
-      Win32.SHFILEINFO shFileInfo = new Win32.SHFILEINFO();
+      SHFILEINFO shFileInfo = new SHFILEINFO();
       // On failure the struct stays zeroed, so 0 is returned. 0 is also a valid system image list
       // index.
       Win32.SHGetFileInfo(path, 0, ref shFileInfo,
@@ -1016,7 +1016,7 @@ namespace LogicNP.EZNamespaceExtensions
 
     internal static int SysIconIndexFromPIDL(IntPtr pidl, int flags)
     {
-      Win32.SHFILEINFO shFileInfo = new Win32.SHFILEINFO();
+      SHFILEINFO shFileInfo = new SHFILEINFO();
       Win32.SHGetFileInfo(pidl, 0, ref shFileInfo,
         Marshal.SizeOf(shFileInfo),
         flags | Win32.SHGFI_SYSICONINDEX |
@@ -1027,7 +1027,7 @@ namespace LogicNP.EZNamespaceExtensions
 
     internal static int SysIconIndexFromExtension(String extension, uint flags)
     {
-      Win32.SHFILEINFO shFileInfo = new Win32.SHFILEINFO();
+      SHFILEINFO shFileInfo = new SHFILEINFO();
 
       Win32.SHGetFileInfo(extension, Win32.FILE_ATTRIBUTE_NORMAL, ref shFileInfo,
         (uint)Marshal.SizeOf(shFileInfo),

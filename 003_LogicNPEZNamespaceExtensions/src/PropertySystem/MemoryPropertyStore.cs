@@ -9,6 +9,9 @@ using System.Runtime.InteropServices.ComTypes;
 
 namespace LogicNP.EZNamespaceExtensions.PropertySystem
 {
+    using IStream = global::System.Runtime.InteropServices.ComTypes.IStream;
+    using STATSTG = global::System.Runtime.InteropServices.ComTypes.STATSTG;
+
     /// <summary>
     /// Wraps an in-memory system property store. Enumeration yields each key with its current
     /// value, in store index order.
@@ -193,7 +196,7 @@ namespace LogicNP.EZNamespaceExtensions.PropertySystem
             }
         }
 
-        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() { return this.GetEnumerator(); }
+        global::System.Collections.IEnumerator global::System.Collections.IEnumerable.GetEnumerator() { return this.GetEnumerator(); }
 
         /// <summary>
         /// IsDirty keeps its raw HRESULT because S_FALSE (not dirty) is a success code that would

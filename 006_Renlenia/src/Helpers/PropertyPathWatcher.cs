@@ -7,6 +7,7 @@ using System.Linq.Expressions;
 
 
 using System.Collections.Generic;
+using A;
 
 
 
