@@ -7,6 +7,14 @@ namespace Renlenia.Common
   {
     None = 0,
     Open,
-    OpenWith
+    OpenWith,
+    /// <summary>
+    /// Opened as the user opens it (double click): the client may ask how to open a placeholder.
+    /// </summary>
+    AskUserToChoose,
+    /// <summary>
+    /// Opened with the program registered for its type.
+    /// </summary>
+    Default
   }
 }

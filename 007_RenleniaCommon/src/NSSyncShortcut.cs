@@ -4,6 +4,7 @@ using Renlenia.Common.Commands;
 using log4net;
 using Newtonsoft.Json;
 using Renlenia.Common.Utils;
+using static Renlenia.Common.Commands.DownstreamObjectCommand;
 using SyvoNor.Utils;
 using Pri.LongPath;
 using File = Pri.LongPath.File;

@@ -6,6 +6,10 @@ namespace Renlenia.Common
   public enum NamespaceExtTarget
   {
     MyComputer = 0,
-    Desktop
+    Desktop,
+    /// <summary>
+    /// Shown as a folder library in the navigation pane.
+    /// </summary>
+    DirectoryLibrary
   }
 }

@@ -6,6 +6,13 @@ namespace Renlenia.Common {
   /// hash.
   /// </summary>
   public class NsObjectLite {
+    /// <summary>
+    /// The columns that RenleniaObjectDAO reads into this class, in its order.
+    /// </summary>
+    public static readonly string FIELDS = string.Join(", ", new[] {
+      DAO.RenleniaObjectDAO.FIELD_DIR_PATH, DAO.RenleniaObjectDAO.FIELD_FILE_NAME, DAO.RenleniaObjectDAO.FIELD_DIR,
+      DAO.RenleniaObjectDAO.FIELD_MTIME, DAO.RenleniaObjectDAO.FIELD_SIZE, DAO.RenleniaObjectDAO.FIELD_LOCALEXATTR });
+
     private readonly string dirPath;
     private readonly string fileName;
     private readonly bool isDir;

@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using SyvoNor.Utils;
-using SyvoNor.Utils.ReadStruct;
 using Renlenia.Common;
 using Pri.LongPath;
 using System;
@@ -12,6 +11,26 @@ namespace Renlenia.Common {
   /// </summary>
   public class RenleniaObject {
     public const long INVALID_CRC32_VALUE = -1L;
+
+    /// <summary>
+    /// The fourteen object columns in the order that RenleniaObjectDAO reads and binds them.
+    /// </summary>
+    public const string FIELDS = "dir_path, file_name, version, dir, hash, mtime, ctime, size, sig, sigcrc32, "
+      + "localexattr, use_cache_space, image, tblId";
+
+    /// <summary>
+    /// FIELDS after the sandboxId column that the query over several object tables adds.
+    /// </summary>
+    public const string FIELDS_WITH_SANDBOX_ID = "sandboxId, " + FIELDS;
+
+    /// <summary>
+    /// The object table's columns. The three columns that came with schema 12 default to 0 or
+    /// NULL, so rows copied in without them read as not cached, not an image, no thumbnail.
+    /// </summary>
+    public const string COLUMN_DEFINITION = "dir_path TEXT NOT NULL, file_name TEXT NOT NULL, "
+      + "version INTEGER NOT NULL, dir INTEGER, hash TEXT, mtime INTEGER, ctime INTEGER, size INTEGER, "
+      + "sig TEXT, sigcrc32 INTEGER, localexattr TEXT, use_cache_space INTEGER DEFAULT 0, "
+      + "image INTEGER DEFAULT 0, tblId TEXT";
 
     private static readonly log4net.ILog log = log4net.LogManager.GetLogger(typeof(RenleniaObject));
 

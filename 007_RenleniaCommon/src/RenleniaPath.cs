@@ -1,6 +1,5 @@
 using log4net;
 using SyvoNor.Utils;
-using SyvoNor.Utils.File;
 using Pri.LongPath;
 using System;
 using System.Runtime.CompilerServices;
@@ -75,7 +74,8 @@ namespace Renlenia.Common
         /// </summary>
         public static readonly Regex SERVER_ACCEPT_PATH_PATTERN =
         // The pattern is to describe a path that server accepts.
-    new Regex("^((\\/)|((([\\x31-\\x7F]|[\\xE0-\\xEF]...|[\\xC0-\\xDF]|[\\xF0-\\xFF]...)|(([\\x00-\\x5F]|[\\xC0-\\xDF]) ...|(.+?)...)+(\\/)))...", RegexOptions.Compiled);
+        // (Its outer group lacked the closing parenthesis, so the class could not load.)
+    new Regex("^((\\/)|((([\\x31-\\x7F]|[\\xE0-\\xEF]...|[\\xC0-\\xDF]|[\\xF0-\\xFF]...)|(([\\x00-\\x5F]|[\\xC0-\\xDF]) ...|(.+?)...)+(\\/)))...)", RegexOptions.Compiled);
 
         public static bool IsAllowedNameChar(char c)
         {

@@ -7,6 +7,14 @@ namespace Renlenia.Common
   {
     NotSynced = 0,
     SyncedToDisk,
-    SyncPlaceholder
+    SyncPlaceholder,
+    /// <summary>
+    /// The sync folder is bound to a local folder: the same state as SyncedToDisk.
+    /// </summary>
+    LocalPathSet = SyncedToDisk,
+    /// <summary>
+    /// The sync folder has a local folder whose sync rule syncs nothing.
+    /// </summary>
+    RuleSyncNone = 3
   }
 }

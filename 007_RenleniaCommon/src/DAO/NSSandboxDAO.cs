@@ -1,15 +1,13 @@
 using log4net;
 using Newtonsoft.Json;
 using Rdiff;
-using SQLOperator;
-using SQLOperator.Utils;
+using static Renlenia.Common.DAO.SQLOperator;
 using System;
 using System.Collections.Generic;
 using System.Data.Common;
 using System.Data.SQLite;
 using System.Security.Cryptography;
 using System.Text;
-using Renlenia.Common.DAO.Antiattrition;
 using SyvoNor.Utils;
 
 namespace Renlenia.Common.DAO
@@ -133,7 +131,7 @@ namespace Renlenia.Common.DAO
                 List<NSSandbox> rslt = new List<NSSandbox>();
                 foreach (var tableName in tableNames)
                 {
-                    var prop = PropertyDAO.GetPropertyOp(tableName, RenleniaProperty.JSON_KEY_NSSANDBOX)(cmd);
+                    var prop = PropertyDAO.SelectOp(tableName, RenleniaProperty.JSON_KEY_NSSANDBOX)(cmd);
                     // A config table without a folder record is treated as corrupt rather than
                     // skipped.
                     if (prop == null)

@@ -140,6 +140,29 @@ namespace Renlenia.Common.DAO
                                       = "wipe_data_when_lost_access";
         public const string PROPERTY_KEY_REMOTE_WIPE_KEY
                                       = "remote_wipe_key";
+
+        /// <summary>
+        /// The names that the schema upgrades of RenleniaObjectDAO use. DB_PROPERTY_KEY is the
+        /// shared table that holds the global keys; the others are keys.
+        /// </summary>
+        public const string DB_PROPERTY_KEY = PropertyDAO.TABLE_PROPERTY;
+        public const string SCHEMA_VERSION_KEY = PROPERTY_KEY_RENLENIADAO_SCHEMA_VERSION;
+        public const string SANDBOX_JSON = RenleniaProperty.JSON_KEY_NSSANDBOX;
+        public const string SANDBOXINFO_JSON = RenleniaProperty.JSON_KEY_CAPS_ON_PATH;
+        public const string DB_SCOPE_KEY = PROPERTY_KEY_ALL_SANDBOX_LIST;
+#pragma warning disable 618
+        public const string SANDBOX_PERMISSION_KEY = PROPERTY_KEY_SANDBOX_MONOPERMS;
+        public const string TOKEN_KEY = PROPERTY_KEY_TOKEN;
+        public const string SANDBOX_TOKEN_KEY = PROPERTY_KEY_TOKEN;
+        public const string PREF_CONNECTION_TIMEOUT = PROPERTY_KEY_TOKEN;
+        public const string OBSOLETE_PROPERTY_KEY = PROPERTY_KEY_SANDBOXID_SNAPHOST;
+#pragma warning restore 618
+        public const string PREF_CONNECTION_TIMEOUT_ENCRYPT = PROPERTY_KEY_ENCRYPTED_TOKEN;
+        public const string MIRROR_PATHS = "mirror_paths";
+        public const string MIRROR_STATE = "mirror_state";
+        public const string LAST_SYNC_TIME = "last_sync_time";
+        public const string LAST_SYNC_VERSION = "last_sync_version";
+        public const string CLEAR_THUMBNAIL = "clear_thumbnail";
         readonly string _key;
         readonly string _value;
         

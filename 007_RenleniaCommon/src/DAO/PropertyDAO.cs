@@ -23,6 +23,10 @@ namespace Renlenia.Common.DAO
         private const string VALUE_ARG = "@value";
 
         internal static readonly string TABLE_PROPERTIES = "properties";
+        /// <summary>
+        /// The shared table of each database, which holds the schema versions.
+        /// </summary>
+        internal const string TABLE_PROPERTY = "Global";
         private static ILog _logger = LogManager.GetLogger(typeof(PropertyDAO));
 
         /// <summary>

@@ -1,16 +1,23 @@
 using log4net;
-using SQLOperator;
 using System;
-using Renlenia.Common.DAO.Antiattrition;
 using SyvoNor.Utils;
 
 namespace Renlenia.Common.DAO
 {
-    public sealed class RenleniaDb : SQLOperator.SQLOperator
+    public sealed class RenleniaDb : SQLOperator
     {
         private static readonly ILog log = LogManager.GetLogger(typeof(RenleniaDb));
         // Loaded by .Net Framework thread safely.
         private static readonly Lazy<RenleniaDb> instance = new Lazy<RenleniaDb>(() => new RenleniaDb());
+
+        /// <summary>
+        /// Like EventDb, one instance over the main database file under the application data folder.
+        /// </summary>
+        private RenleniaDb() : base(
+                () => DirectoryUtils.RENLENIA_DB_FILE, SynchronousMode.Normal,
+                JournalMode.Wal)
+        {
+        }
 
         public static RenleniaDb Instance
         {
@@ -30,7 +37,7 @@ namespace Renlenia.Common.DAO
 
             RenleniaObjectDAO.SaveLatestSchemaVersion();
             LockedFileDAO.CreateTable();
-            LockedFileDAO.SaveLatestSchemaVersion();
+            LockedFileDAO.SaveSchemaVersion();
 
             SyncErrorsDAO.CreateTable();
             SyncErrorsDAO.SaveLatestSchemaVersion();

@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Renlenia.Common.RemoteAccess;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -9,7 +8,6 @@ using System.Data.SQLite;
 using System.Linq;
 using System.Text;
 using Renlenia.Common.Helpers;
-using Renlenia.Common.SyncClient;
 using SyvoNor.Utils;
 using log4net;
 
@@ -67,6 +65,19 @@ namespace Renlenia.Common.DAO
 		/// Stored versions above it are rejected.
 		/// </summary>
 		public const int LATEST_SCHEMA_VERSION = 16;
+
+		/// <summary>
+		/// The schema revision as text.
+		/// </summary>
+		internal static readonly string REVISION = LATEST_SCHEMA_VERSION.ToString();
+
+		/// <summary>
+		/// The separator of Renlenia paths, which is also the LIKE escape character of the search.
+		/// </summary>
+		private static class Path
+		{
+			internal const char DIR_SEP = RenleniaPath.RENLENIA_PATH_SEPCHAR;
+		}
 
 		#region Private Static Constants
 
@@ -1022,7 +1033,7 @@ namespace Renlenia.Common.DAO
 			logger.Info("upgrade schema from version 5 to 6");
 			var t = RenleniaDb.Instance.ExecuteSQLNonQuery<object>(c =>
 			{
-				foreach (var sandbox in NSSandboxDAO.GetSandboxesOp()(c))
+				foreach (var sandbox in NSSandboxDAO.ReadAllSandboxesOp()(c))
 				{
 					var objTableName = NSSandboxDAO.GetObjectTableName(sandbox);
 					c.CommandText = string.Format("DROP INDEX IF EXISTS {0}_dir_path_file_name", objTableName);
@@ -1048,7 +1059,7 @@ namespace Renlenia.Common.DAO
 			logger.Info("upgrade schema from version 4 to 6");
 			RenleniaDb.Instance.ExecuteSQLNonQuery<object>(c =>
 			{
-				foreach (var sandbox in NSSandboxDAO.GetSandboxesOp()(c))
+				foreach (var sandbox in NSSandboxDAO.ReadAllSandboxesOp()(c))
 				{
 					var objTableName = NSSandboxDAO.GetObjectTableName(sandbox);
 					c.CommandText = string.Format(
@@ -1124,10 +1135,10 @@ namespace Renlenia.Common.DAO
 			logger.Info("upgrade schema to version 8");
 			var t = RenleniaDb.Instance.ExecuteSQLNonQuery<object>(c =>
 			{
-				foreach (var sandbox in NSSandboxDAO.GetSandboxesOp()(c))
+				foreach (var sandbox in NSSandboxDAO.ReadAllSandboxesOp()(c))
 				{
 					var configTableName = NSSandboxDAO.GetConfigTableName(sandbox);
-					Property permProp = PropertyDAO.GetPropertyOp(configTableName, Property.SANDBOX_PERMISSION_KEY)(c);
+					Property permProp = PropertyDAO.SelectOp(configTableName, Property.SANDBOX_PERMISSION_KEY)(c);
 					RenleniaPath root = RenleniaPath.GetRoot(sandbox);
 					var capsList = new List<CapsOnPathBean>();
 					int perm;
@@ -1155,8 +1166,8 @@ namespace Renlenia.Common.DAO
 			{
 				// Per-sandbox tokens are removed only after this check finds a non-empty global
 				// token.
-				Preconditions.CheckState(!string.IsNullOrEmpty(PropertyDAO.GetPropertyOp(Property.DB_PROPERTY_KEY, Property.TOKEN_KEY)(c).Value));
-				foreach (var sandbox in NSSandboxDAO.GetSandboxesOp()(c))
+				Preconditions.CheckState(!string.IsNullOrEmpty(PropertyDAO.SelectOp(Property.DB_PROPERTY_KEY, Property.TOKEN_KEY)(c).Value));
+				foreach (var sandbox in NSSandboxDAO.ReadAllSandboxesOp()(c))
 				{
 					var t = PropertyDAO.DeleteOp(NSSandboxDAO.GetConfigTableName(sandbox), Property.SANDBOX_TOKEN_KEY)(c);
 				}
@@ -1172,7 +1183,7 @@ namespace Renlenia.Common.DAO
 			{
 				// Permissions are converted in two places: the global scope JSON and each
 				// sandbox's SANDBOXINFO_JSON.
-				var scope_paths = PropertyDAO.GetPropertyOp(Property.DB_PROPERTY_KEY, Property.DB_SCOPE_KEY)(c);
+				var scope_paths = PropertyDAO.SelectOp(Property.DB_PROPERTY_KEY, Property.DB_SCOPE_KEY)(c);
 				if (scope_paths != null && !string.IsNullOrEmpty(scope_paths.Value))
 				{
 					var sandboxes = JsonUtils.DeserializeObject<List<SandboxInfo>>(scope_paths.Value);
@@ -1190,13 +1201,13 @@ namespace Renlenia.Common.DAO
 					PropertyDAO.SaveOp(Property.DB_PROPERTY_KEY, Property.DB_SCOPE_KEY, JsonUtils.SerializeObject(sandboxes))(c);
 				}
 
-				var names = NSSandboxDAO.GetSandboxesOp()(c).ConvertAll(ns =>
+				var names = NSSandboxDAO.ReadAllSandboxesOp()(c).ConvertAll(ns =>
 				{
 					return NSSandboxDAO.GetConfigTableName(ns);
 				});
 				foreach (var objTableName in names)
 				{
-					scope_paths = PropertyDAO.GetPropertyOp(objTableName, Property.SANDBOXINFO_JSON)(c);
+					scope_paths = PropertyDAO.SelectOp(objTableName, Property.SANDBOXINFO_JSON)(c);
 					if (scope_paths != null)
 					{
 						var sandboxInfo = JsonUtils.DeserializeObject<List<CapsOnPathBean>>(scope_paths.Value);
@@ -1218,7 +1229,7 @@ namespace Renlenia.Common.DAO
             logger.Info("upgrade schema to version 11");
 			var tt = RenleniaDb.Instance.ExecuteSQLNonQuery<object>(c =>
 			{
-				var names = NSSandboxDAO.GetSandboxesOp()(c).ConvertAll(ns =>
+				var names = NSSandboxDAO.ReadAllSandboxesOp()(c).ConvertAll(ns =>
 				{
 					return NSSandboxDAO.GetConfigTableName(ns);
 				});
@@ -1236,7 +1247,7 @@ namespace Renlenia.Common.DAO
             logger.Info("upgrade schema to version 12");
             var tt = RenleniaDb.Instance.ExecuteSQLNonQuery<object>(c =>
             {
-                var names = NSSandboxDAO.GetSandboxesOp()(c).ConvertAll(ns =>
+                var names = NSSandboxDAO.ReadAllSandboxesOp()(c).ConvertAll(ns =>
                 {
                     return NSSandboxDAO.GetObjectTableName(ns);
                 });
@@ -1298,7 +1309,7 @@ namespace Renlenia.Common.DAO
             logger.Info("upgrade schema to version 13");
             RenleniaDb.Instance.ExecuteSQLNonQuery<object>(c =>
             {
-                foreach (var sandbox in NSSandboxDAO.GetSandboxesOp()(c))
+                foreach (var sandbox in NSSandboxDAO.ReadAllSandboxesOp()(c))
                 {
                     var configTableName = NSSandboxDAO.GetConfigTableName(sandbox);
                     var objTableName = NSSandboxDAO.GetObjectTableName(sandbox);
@@ -1343,7 +1354,7 @@ namespace Renlenia.Common.DAO
             logger.Info("upgrade schema to version 14");
             RenleniaDb.Instance.ExecuteSQLNonQuery<object>(c =>
             {
-                Property prop = PropertyDAO.GetPropertyOp(Property.DB_PROPERTY_KEY, Property.PREF_CONNECTION_TIMEOUT)(c);
+                Property prop = PropertyDAO.SelectOp(Property.DB_PROPERTY_KEY, Property.PREF_CONNECTION_TIMEOUT)(c);
                 if (prop != null)
                 {
                     if (prop.Value != null)
@@ -1363,7 +1374,7 @@ namespace Renlenia.Common.DAO
             logger.Info("upgrade schema to version 15");
             var t = RenleniaDb.Instance.ExecuteSQLNonQuery<object>(c =>
             {
-                var names = NSSandboxDAO.GetSandboxesOp()(c).ConvertAll(ns =>
+                var names = NSSandboxDAO.ReadAllSandboxesOp()(c).ConvertAll(ns =>
                 {
                     return NSSandboxDAO.GetConfigTableName(ns);
                 });
@@ -1371,7 +1382,7 @@ namespace Renlenia.Common.DAO
                 {
                     // LAST_SYNC_VERSION is removed only in config tables that also hold
                     // LAST_SYNC_TIME.
-                    var lt = PropertyDAO.GetPropertyOp(objTableName, Property.LAST_SYNC_TIME)(c);
+                    var lt = PropertyDAO.SelectOp(objTableName, Property.LAST_SYNC_TIME)(c);
                     if (lt != null)
                     {
                         var t1 = PropertyDAO.DeleteOp(objTableName, Property.LAST_SYNC_VERSION)(c);
@@ -1388,7 +1399,7 @@ namespace Renlenia.Common.DAO
             logger.Info("upgrade schema to version 16");
             var t = RenleniaDb.Instance.ExecuteSQLNonQuery<object>(c =>
             {
-                if (PropertyDAO.GetPropertyOp(Property.DB_PROPERTY_KEY, Property.CLEAR_THUMBNAIL)(c) != null)
+                if (PropertyDAO.SelectOp(Property.DB_PROPERTY_KEY, Property.CLEAR_THUMBNAIL)(c) != null)
                 {
                     var t1 = PropertyDAO.DeleteOp(Property.DB_PROPERTY_KEY, Property.CLEAR_THUMBNAIL)(c);
                 }

@@ -438,6 +438,30 @@ namespace Renlenia.Common.DAO
             }
         }
 
+        /// <summary>
+        /// Runs the operation inside one transaction.
+        /// </summary>
+        public T ExecuteSQLNonQuery<T>(SqlOperation<T> operation)
+        {
+            return ExecuteSQLNonQuery(operation, false);
+        }
+
+        /// <summary>
+        /// The form for an inline operation that returns nothing but null.
+        /// </summary>
+        public object ExecuteSQLNonQuery(SqlOperation<object> operation, bool autoCommit)
+        {
+            return ExecuteSQLNonQuery<object>(operation, autoCommit);
+        }
+
+        /// <summary>
+        /// Runs a read without a transaction.
+        /// </summary>
+        public T ExecuteSQLReader<T>(SqlOperation<T> operation)
+        {
+            return ExecuteSQLReader(operation, true);
+        }
+
         private void LogDbReCreatedAndBackupBackDbFile()
         {
             string dbFileName = Path.GetFileName(_DatabaseFilePath);
@@ -818,93 +842,30 @@ namespace Renlenia.Common.DAO
                         }
                     }
 
-                    // The native backup API is not public in this System.Data.SQLite build, so the
-                    // connection's private "_sql" field and its non-public Prepare, Step and
-                    // Finalize methods are reached by reflection; renaming or changing those
-                    // members in the library breaks every backup with a null-reference or
-                    // reflection error.
-                    object dbSqlConnectionBase = conn.GetType().GetField("_sql", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(conn);
-                    MethodInfo dbMethodPrepare =
-                        dbSqlConnectionBase.GetType().GetMethod("Prepare", BindingFlags.NonPublic | BindingFlags.Instance);
+                    // The provider's public backup call copies the database into the temp
+                    // connection, BACKUP_SQL_DB_PAGE_COUNT pages a step, until no pages remain.
+                    conn.BackupDatabase(_backupConnection, "main", "main", BACKUP_SQL_DB_PAGE_COUNT, null, 0);
 
-                    // The first step creates the backup handle against the temporary connection;
-                    // later steps reuse the handle carried in through the private constructor.
-                    if (_backupHandle == null)
+                    _backupConnection?.Close();
+                    _backupConnection?.Dispose();
+
+                    // FlushFileBuffers forces the copied pages to disk before the rename,
+                    // because synchronous is OFF on the temp connection.
+                    using (FileStream fs = new FileStream(tmpFilePath, FileMode.Open, FileAccess.Write))
                     {
-                        _backupHandle = dbMethodPrepare.Invoke(
-                            dbSqlConnectionBase,
-                            new object[] { _backupConnection, "PRAGMA main.page_count", "PRAGMA main.page_count" });
-                    }
-                    else if (lastSourceConnection != conn)
-                    {
-                        object dbMethodFinalize = dbSqlConnectionBase.GetType().GetMethod("Finalize", BindingFlags.NonPublic | BindingFlags.Instance)
-                            .Invoke(dbSqlConnectionBase, new object[] { _backupHandle });
-                        if (Pri.LongPath.File.Exists(tmpFilePath))
+                        if (!WinAPIUtils.FlushFileBuffers(fs.SafeFileHandle))
                         {
-                            Pri.LongPath.File.Delete(tmpFilePath);
+                            throw new Win32Exception(Marshal.GetLastWin32Error(), "Can not flush with winapi: " + tmpFilePath);
                         }
-                        SqlSession<Object> session = _operator._ExecuteSQLNonQuery<Object>(
-                            operation: (cmd) =>
-                            {
-                                DatabaseBackup backup = new DatabaseBackup(_operator, _backupFilePath);
-                                backup.Backup(cmd.Connection);
-                                return null;
-                            },
-                            autoCommit: true,
-                            directExecute: true
-                            );
-                        return;
                     }
-
-                    MethodInfo dbMethodStep =
-                                dbSqlConnectionBase.GetType().GetMethod("Step", BindingFlags.NonPublic | BindingFlags.Instance);
-                    // Each step copies at most 256 pages, then requeues itself, so other queued
-                    // writes can run between steps instead of waiting for the whole copy.
-                    object[] parameters = new object[] { _backupHandle, BACKUP_SQL_DB_PAGE_COUNT, false };
-
-                    //if step returns success
-                    if ((bool)dbMethodStep.Invoke(dbSqlConnectionBase, parameters))
+                    // The old backup is deleted first because File.Move does not overwrite an
+                    // existing target.
+                    if (Pri.LongPath.File.Exists(_backupFilePath))
                     {
-                        SqlSession<Object> session = _operator._ExecuteSQLNonQuery<Object>(
-                            operation: (cmd) =>
-                            {
-                                DatabaseBackup backup = new DatabaseBackup(_operator, _backupFilePath, conn, _backupConnection, tmpFilePath, _backupHandle);
-                                backup.Backup(cmd.Connection);
-                                return null;
-                            },
-                            autoCommit: true,
-                            directExecute: true
-                        );
+                        Pri.LongPath.File.Delete(_backupFilePath);
                     }
-                    else
-                    {
-                        // When no pages remain, the handle must be finalized and the temp
-                        // connection closed before the file is flushed and moved, or the move can
-                        // fail on a file still held open.
-                        object dbMethodFinalize = dbSqlConnectionBase.GetType().GetMethod("Finalize", BindingFlags.NonPublic | BindingFlags.Instance)
-                                    .Invoke(dbSqlConnectionBase, new object[] { _backupHandle });
-
-                        _backupConnection?.Close();
-                        _backupConnection?.Dispose();
-
-                        // FlushFileBuffers forces the copied pages to disk before the rename,
-                        // because synchronous is OFF on the temp connection.
-                        using (FileStream fs = new FileStream(tmpFilePath, FileMode.Open, FileAccess.Write))
-                        {
-                            if (!WinAPIUtils.FlushFileBuffers(fs.SafeFileHandle))
-                            {
-                                throw new Win32Exception(Marshal.GetLastWin32Error(), "Can not flush with winapi: " + tmpFilePath);
-                            }
-                        }
-                        // The old backup is deleted first because File.Move does not overwrite an
-                        // existing target.
-                        if (Pri.LongPath.File.Exists(_backupFilePath))
-                        {
-                            Pri.LongPath.File.Delete(_backupFilePath);
-                        }
-                        Pri.LongPath.File.Move(tmpFilePath, _backupFilePath);
-                        _log.Info("数据库 : " + fileNameWithExtension + " 备份完成");
-                    }
+                    Pri.LongPath.File.Move(tmpFilePath, _backupFilePath);
+                    _log.Info("数据库 : " + fileNameWithExtension + " 备份完成");
                 }
                 catch (Exception e)
                 {
