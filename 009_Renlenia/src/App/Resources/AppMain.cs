@@ -2,8 +2,6 @@ using Renlenia.Common.Helpers;
 using LogicNP.EZNamespaceExtensions;
 using Renlenia.Common;
 using Renlenia.NamespaceExt.NamedPipe;
-using SyvoNor.LiteDb;
-using SyvoNor.Settings;
 using SyvoNor.Utils;
 using Pri.LongPath;
 using App.Resources;

@@ -1,5 +1,4 @@
 using log4net;
-using SyvoNor.Settings;
 using SharpRaven.Log4Net;
 using System;
 using log4net.Appender;

@@ -1,8 +1,3 @@
-using SyvoNor.Exceptions;
-using SyvoNor.Exceptions.SandboxError;
-using SyvoNor.Settings;
-using SyvoNor.Tarsos;
-using SyvoNor.Tarsos.Jobs;
 using SyvoNor.Utils;
 using System;
 using System.Collections.Concurrent;
@@ -11,11 +6,8 @@ using System.IO.Pipes;
 using System.Linq;
 using App.Resources;
 using Renlenia.Common;
-using Renlenia.Common.StreamX;
 using Renlenia.NamespaceExt.NamedPipe;
 using Pri.LongPath;
-using static Renlenia.Common.NamespaceUtils;
-using static SyvoNor.Settings.AppSettings;
 using Convert = System.Convert;
 using Timer = System.Threading.Timer;
 

@@ -52,6 +52,7 @@ namespace Renlenia.NamespaceExt
         {
             RegisterExtension(typeof(NsRoot));
             RegisterContextMenuHandler(t, Constants.CLASS_FOLDER, Constants.APP_NAME);
+            using (var key = Registry.ClassesRoot.CreateSubKey(Constants.REGISTRY_KEY_COPY_HOOK)) key.SetValue(string.Empty, t.GUID.ToString("B"));
         }
 
         /// <summary>
@@ -63,6 +64,7 @@ namespace Renlenia.NamespaceExt
         {
             UnregisterExtension(typeof(NsRoot));
             UnregisterContextMenuHandler(t, Constants.CLASS_FOLDER);
+            Registry.ClassesRoot.DeleteSubKey(Constants.REGISTRY_KEY_COPY_HOOK, false);
         }
 
         private static Assembly OnAssemblyResolve(object sender, ResolveEventArgs args)

@@ -1,4 +1,3 @@
-using LogicNP.EZNamespaceExtensions.Utils;
 using log4net;
 using SyvoNor.NamedPipe;
 using SyvoNor.Utils;
@@ -50,6 +49,13 @@ namespace Renlenia.NamespaceExt.NamedPipe
         public const byte RENLENIA_STATE_LOCKED = 21;
         public const byte RENLENIA_STATE_READONLY = 22;
         public const byte RENLENIA_STATE_PLACEHOLDER = 23;
+
+        // Overlay icon files, in DirectoryUtils.OVERLAY_ICON_FODLER.
+        private const string OVERLAY_SYNCING = OverlayIconNameConstants.IconSyncing;
+        private const string OVERLAY_UPTODATE = OverlayIconNameConstants.IconUpToDate;
+        private const string OVERLAY_PENDING = OverlayIconNameConstants.IconLock;
+        private const string OVERLAY_READONLY = OverlayIconNameConstants.IconReadOnly;
+        private const string OVERLAY_PLACEHOLDER = OverlayIconNameConstants.IconOnline;
 
         private IconOverlayPipeClient() : base(Pipe_Path, false)
         {
