@@ -1,3 +1,5 @@
+using System;
+using System.Configuration;
 using System.IO;
 
 namespace Renlenia.Online.Installer
@@ -17,14 +19,25 @@ namespace Renlenia.Online.Installer
         /// Chosen each time the property is read. Setting IsRunInDemo later still switches the
         /// link.
         /// </summary>
-        public static string WinFormsClientDownloadLink =>
+        public static string WinFormsClientDownloadLink => OnPackageServer(
             IsRunInDemo
                 ? WinFormsClientDownloadLink_Demo
-                : "https://pkg-cdn.example/static/exe/installer/RenleniaWindowsWinform_Full.exe";
+                : "https://pkg-cdn.example/static/exe/installer/RenleniaWindowsWinform_Full.exe");
 
-        public static string WpfClientDownloadLink => IsRunInDemo
+        public static string WpfClientDownloadLink => OnPackageServer(IsRunInDemo
             ? WpfClientDownloadLink_Demo
-            : "https://pkg-cdn.example/static/exe/installer/RenleniaWindowsWPF_Full.exe";
+            : "https://pkg-cdn.example/static/exe/installer/RenleniaWindowsWPF_Full.exe");
+
+        /// <summary>
+        /// The package server's address (scheme, host and port), from the "PackageServer" setting in
+        /// the program's .config. It takes the place of the links' own; without it they stay as they are.
+        /// </summary>
+        public static string PackageServer { get; set; } = ConfigurationManager.AppSettings["PackageServer"];
+
+        private static string OnPackageServer(string link) =>
+            string.IsNullOrEmpty(PackageServer)
+                ? link
+                : new Uri(new Uri(PackageServer), new Uri(link).PathAndQuery).ToString();
 
         /// <summary>
         /// Only changes which download links are returned.

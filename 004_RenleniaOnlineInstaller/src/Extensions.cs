@@ -6,7 +6,7 @@ namespace Renlenia.Online.Installer
         /// Divides by 1024 per unit and prints two decimals, for example 1536 → "1.50 KB" and 500 →
         /// "500.00 B".
         /// </summary>
-        public static string ToShortFormatSize(double size)
+        public static string ToShortFormatSize(this double size)
         {
             string[] units = {"B", "KB", "MB", "GB", "TB", "PB"};
             int unit = 0;

@@ -5,6 +5,7 @@ using System.IO;
 using System.Net;
 using System.Reflection;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
 
@@ -202,15 +203,19 @@ namespace Renlenia.Online.Installer
             e.Result = verified && commonNameMatches;
         }
 
-        private bool VerifyCertCommonName(string subject)
+        internal static bool VerifyCertCommonName(string subject)
         {
             Log.Info("Cert.Subject = " + subject);
-            var items = subject.Split(',');
+            // A value that holds a comma is quoted (a quote inside it doubled), so only commas outside quotes part the items.
+            var items = Regex.Split(subject, ",(?=(?:[^\"]*\"[^\"]*\")*[^\"]*$)");
             foreach (var item in items)
             {
                 if (item.Trim().StartsWith("CN="))
                 {
-                    return item.Substring(3).Trim().Equals("Example Software Co., Ltd.");
+                    var value = item.Trim().Substring(3).Trim();
+                    if (value.Length > 1 && value.StartsWith("\"") && value.EndsWith("\""))
+                        value = value.Substring(1, value.Length - 2).Replace("\"\"", "\"");
+                    return value.Equals("Example Software Co., Ltd.");
                 }
             }
 
