@@ -74,7 +74,6 @@ namespace Renlenia.Common
         /// </summary>
         public static readonly Regex SERVER_ACCEPT_PATH_PATTERN =
         // The pattern is to describe a path that server accepts.
-        // (Its outer group lacked the closing parenthesis, so the class could not load.)
     new Regex("^((\\/)|((([\\x31-\\x7F]|[\\xE0-\\xEF]...|[\\xC0-\\xDF]|[\\xF0-\\xFF]...)|(([\\x00-\\x5F]|[\\xC0-\\xDF]) ...|(.+?)...)+(\\/)))...)", RegexOptions.Compiled);
 
         public static bool IsAllowedNameChar(char c)
