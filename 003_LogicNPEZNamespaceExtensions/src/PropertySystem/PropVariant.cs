@@ -5,7 +5,8 @@ namespace LogicNP.EZNamespaceExtensions.PropertySystem
 {
 	/// <summary>
 	/// A PROPVARIANT laid out as the native one: a type tag, three reserved words and the value
-	/// union. Values set from managed code are held in task memory and freed by Dispose.
+	/// union. Values set from managed code are held in task memory and freed by Dispose alone:
+	/// a value handed out through IPropertyStore.GetValue is owned and cleared by the caller.
 	/// </summary>
 	[StructLayout(LayoutKind.Sequential)]
 	public sealed class PropVariant : IDisposable
@@ -155,12 +156,6 @@ namespace LogicNP.EZNamespaceExtensions.PropertySystem
 			vt = VT_EMPTY;
 			p1 = IntPtr.Zero;
 			p2 = IntPtr.Zero;
-			GC.SuppressFinalize(this);
-		}
-
-		~PropVariant()
-		{
-			Dispose();
 		}
 	}
 }

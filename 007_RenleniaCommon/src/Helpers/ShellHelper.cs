@@ -91,8 +91,8 @@ namespace Renlenia.Common.Helpers
         }
 
         /// <summary>
-        /// The shell's own IContextMenu for the named items of one folder, as a COM pointer the
-        /// caller owns.
+        /// The shell's own IContextMenu for the named items of one folder, or with no items (null)
+        /// the folder's own background menu, as a COM pointer the caller owns.
         /// </summary>
         public static IntPtr GetNativeContextMenu(string folderPath, IEnumerable<string> relativePaths)
         {
@@ -110,6 +110,12 @@ namespace Renlenia.Common.Helpers
                 var iidFolder = IID_IShellFolder;
                 var result = desktop.BindToObject(folderPidl, IntPtr.Zero, ref iidFolder, out folder);
                 Marshal.ThrowExceptionForHR((int)result);
+                if (relativePaths == null)
+                {
+                    var iidMenu = IID_IContextMenu;
+                    Marshal.ThrowExceptionForHR(folder.CreateViewObject(IntPtr.Zero, ref iidMenu, out var background));
+                    return background;
+                }
                 foreach (var name in relativePaths)
                 {
                     var pidl = ILCreateFromPath(Path.Combine(folderPath, name));
