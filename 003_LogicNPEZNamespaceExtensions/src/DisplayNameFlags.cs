@@ -14,9 +14,7 @@ namespace LogicNP.EZNamespaceExtensions
 		ForEditing = 0x1000,
 		ForAddressBar = 0x4000,
 		ForParsing = 0x8000,
-		SHGDN_NORMAL = Normal,
 		SHGDN_INFOLDER = InFolder,
-		SHGDN_FOREDITING = ForEditing,
 		SHGDN_FORADDRESSBAR = ForAddressBar,
 		SHGDN_FORPARSING = ForParsing,
 	}

@@ -16,11 +16,6 @@ namespace LogicNP.EZNamespaceExtensions
 		private readonly NSEItem target;
 		private NSEDataObject data;
 
-		internal DropTargetImpl(NSEFolder folder)
-		{
-			target = folder;
-		}
-
 		internal DropTargetImpl(NSEItem item)
 		{
 			target = item;

@@ -19,26 +19,10 @@ namespace LogicNP.EZNamespaceExtensions
 			}
 		}
 
-		private static unsafe int QueryFor(object o, Type type, ref Guid riid, IntPtr* ppv)
-		{
-			IntPtr unk = Marshal.GetComInterfaceForObject(o, type);
-			try
-			{
-				IntPtr result;
-				int hr = Marshal.QueryInterface(unk, ref riid, out result);
-				*ppv = result;
-				return hr;
-			}
-			finally
-			{
-				Marshal.Release(unk);
-			}
-		}
-
 		public unsafe int GetCommands(IntPtr punkSite, ref Guid riid, IntPtr* ppv)
 		{
 			*ppv = IntPtr.Zero;
-			return QueryFor(new CommandEnumerator(commands, 0), typeof(IEnumExplorerCommand), ref riid, ppv);
+			return Win32.QueryAndRelease(Marshal.GetComInterfaceForObject(new CommandEnumerator(commands, 0), typeof(IEnumExplorerCommand)), ref riid, ppv);
 		}
 
 		public unsafe int GetCommand(ref Guid rguidCommandId, ref Guid riid, IntPtr* ppv)
@@ -48,7 +32,7 @@ namespace LogicNP.EZNamespaceExtensions
 			{
 				if(c.CanonicalName == rguidCommandId)
 				{
-					return QueryFor(c, typeof(IExplorerCommand), ref riid, ppv);
+					return Win32.QueryAndRelease(Marshal.GetComInterfaceForObject(c, typeof(IExplorerCommand)), ref riid, ppv);
 				}
 			}
 			return Win32.E_FAIL;

@@ -240,9 +240,9 @@ namespace LogicNP.EZNamespaceExtensions
 
 		/// <summary>
 		/// Writes count TBBUTTONs for the first toolbar buttons at p, with command ids from
-		/// firstCmd on. Returns the size of one TBBUTTON.
+		/// firstCmd on.
 		/// </summary>
-		internal int WriteToolbarButtons(IntPtr p, int firstCmd, int count)
+		internal void WriteToolbarButtons(IntPtr p, int firstCmd, int count)
 		{
 			ShellToolbarButton[] buttons = GetToolbarButtonsInt();
 			// TBBUTTON: iBitmap, idCommand, fsState, fsStyle, padding to pointer size, dwData,
@@ -260,7 +260,6 @@ namespace LogicNP.EZNamespaceExtensions
 				Marshal.WriteByte(q, 9, (byte)(Win32.TBSTYLE_BUTTON | Win32.BTNS_SHOWTEXT | Win32.TBSTYLE_AUTOSIZE));
 				Marshal.WriteIntPtr(q, dataOffset + IntPtr.Size, b.GetNativeText());
 			}
-			return size;
 		}
 
 		/// <summary>
@@ -305,26 +304,7 @@ namespace LogicNP.EZNamespaceExtensions
 		/// </summary>
 		public virtual void OnCut(ExecuteMenuitemsEventArgs e)
 		{
-			GetDataObjectEventArgs ge =
-				new GetDataObjectEventArgs(
-					this,
-					e.Children);
-
-			ge.dataObject.forDragdrop = false;
-
-			GetDataObject(ge);
-			ge.DataObject.EnableAsyncMode(false);
-
-			if(ge.dataObject != null)
-			{
-				SaveChildrenAsShellIDList(ge.dataObject, e.Children);
-
-				byte [] effects = new byte [4];
-				Win32.WriteInt32(effects, 0, (int)DragDropEffects.Move);
-
-				ge.dataObject.SetData(NSEDataObject.CFSTR_PREFERREDDROPEFFECT, effects);
-				Win32.OleSetClipboard(ge.dataObject);
-			}
+			PutOnClipboard(e, DragDropEffects.Move);
 		}
 
 		unsafe int IExplorerPaneVisibility.GetPaneState(

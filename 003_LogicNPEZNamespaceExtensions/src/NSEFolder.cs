@@ -2256,6 +2256,15 @@ namespace LogicNP.EZNamespaceExtensions
 
 		public virtual void OnCopy(ExecuteMenuitemsEventArgs e)
 		{
+			// Only copy and link are offered as the preferred effect, never move.
+			PutOnClipboard(e, DragDropEffects.Copy | DragDropEffects.Link);
+		}
+
+		/// <summary>
+		/// Puts the children on the clipboard with the given preferred drop effect.
+		/// </summary>
+		private void PutOnClipboard(ExecuteMenuitemsEventArgs e, DragDropEffects preferredEffect)
+		{
 			GetDataObjectEventArgs ge =
 				new GetDataObjectEventArgs(
 					this,
@@ -2271,8 +2280,7 @@ namespace LogicNP.EZNamespaceExtensions
 				SaveChildrenAsShellIDList(ge.dataObject, e.Children);
 
 				byte [] effects = new byte [4];
-				// Only copy and link are offered as the preferred effect, never move.
-				Win32.WriteInt32(effects, 0, (int)(DragDropEffects.Copy | DragDropEffects.Link));
+				Win32.WriteInt32(effects, 0, (int)preferredEffect);
 
 				ge.dataObject.SetData("Preferred DropEffect", effects);
 				Win32.OleSetClipboard(ge.dataObject);

@@ -83,18 +83,7 @@ namespace LogicNP.EZNamespaceExtensions
 		unsafe int IFolderView.GetFolder(ref Guid riid, IntPtr* ppv)
 		{
 			*ppv = IntPtr.Zero;
-			IntPtr unk = Marshal.GetIUnknownForObject(nseFolder);
-			try
-			{
-				IntPtr result;
-				int hr = Marshal.QueryInterface(unk, ref riid, out result);
-				*ppv = result;
-				return hr;
-			}
-			finally
-			{
-				Marshal.Release(unk);
-			}
+			return Win32.QueryAndRelease(Marshal.GetIUnknownForObject(nseFolder), ref riid, ppv);
 		}
 	}
 }

@@ -25,6 +25,24 @@ namespace LogicNP.EZNamespaceExtensions
 		private const int WM_GETTEXTLENGTH = 0x000E;
 
 		/// <summary>
+		/// Queries unk for riid into *ppv and releases unk; returns the HRESULT of the query.
+		/// </summary>
+		internal static unsafe int QueryAndRelease(IntPtr unk, ref Guid riid, IntPtr* ppv)
+		{
+			try
+			{
+				IntPtr result;
+				int hr = Marshal.QueryInterface(unk, ref riid, out result);
+				*ppv = result;
+				return hr;
+			}
+			finally
+			{
+				Marshal.Release(unk);
+			}
+		}
+
+		/// <summary>
 		/// The window's text; empty when it has none.
 		/// </summary>
 		internal static string GetWindowText(IntPtr hWnd)

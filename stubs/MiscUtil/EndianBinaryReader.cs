@@ -17,14 +17,6 @@ namespace MiscUtil.IO
 
         public EndianBinaryReader(EndianBitConverter bitConverter, Stream stream)
         {
-            if (bitConverter == null)
-            {
-                throw new ArgumentNullException("bitConverter");
-            }
-            if (stream == null)
-            {
-                throw new ArgumentNullException("stream");
-            }
             this.bitConverter = bitConverter;
             this.stream = stream;
         }

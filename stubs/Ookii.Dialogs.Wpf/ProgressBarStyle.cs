@@ -3,8 +3,6 @@ namespace Ookii.Dialogs.Wpf
 {
     public enum ProgressBarStyle
     {
-        None,
-        ProgressBar,
-        MarqueeProgressBar
+        ProgressBar
     }
 }

@@ -21,7 +21,6 @@ namespace Ookii.Dialogs.Wpf
         private string _text;
         private string _description;
         private bool _showCancelButton = true;
-        private ProgressBarStyle _progressBarStyle = ProgressBarStyle.ProgressBar;
 
         public string WindowTitle { get; set; }
         public bool MinimizeBox { get; set; } = true;
@@ -47,11 +46,7 @@ namespace Ookii.Dialogs.Wpf
             set { _showCancelButton = value; OnForm(() => _cancel.Visible = value); }
         }
 
-        public ProgressBarStyle ProgressBarStyle
-        {
-            get => _progressBarStyle;
-            set { _progressBarStyle = value; OnForm(ApplyStyle); }
-        }
+        public ProgressBarStyle ProgressBarStyle { get; set; } = ProgressBarStyle.ProgressBar;
 
         /// <summary>
         /// Set once the user pressed Cancel or closed the window.
@@ -86,7 +81,8 @@ namespace Ookii.Dialogs.Wpf
         {
             if (disposing)
             {
-                OnForm(() => _form.Close());
+                var form = _form;
+                OnForm(() => form.Close());
                 _form = null;
             }
             base.Dispose(disposing);
@@ -118,20 +114,13 @@ namespace Ookii.Dialogs.Wpf
             };
             _textLabel = new Label { Left = 10, Top = 10, Width = 390, Text = _text ?? string.Empty, AutoEllipsis = UseCompactPathsForText };
             _descriptionLabel = new Label { Left = 10, Top = 35, Width = 390, Text = _description ?? string.Empty, AutoEllipsis = UseCompactPathsForDescription };
-            _bar = new ProgressBar { Left = 10, Top = 60, Width = 390, Minimum = 0, Maximum = 100 };
+            _bar = new ProgressBar { Left = 10, Top = 60, Width = 390, Minimum = 0, Maximum = 100, Style = System.Windows.Forms.ProgressBarStyle.Continuous };
             _cancel = new Button { Left = 320, Top = 95, Text = "Cancel", Visible = _showCancelButton };
             _cancel.Click += (s, e) => _cancellationPending = true;
             _form.FormClosing += (s, e) => _cancellationPending = true;
             _form.Controls.AddRange(new Control[] { _textLabel, _descriptionLabel, _bar, _cancel });
-            ApplyStyle();
             _form.Shown += (s, e) => _shown.Set();
             Application.Run(_form);
-        }
-
-        private void ApplyStyle()
-        {
-            _bar.Visible = _progressBarStyle != ProgressBarStyle.None;
-            _bar.Style = _progressBarStyle == ProgressBarStyle.MarqueeProgressBar ? System.Windows.Forms.ProgressBarStyle.Marquee : System.Windows.Forms.ProgressBarStyle.Continuous;
         }
 
         private void OnForm(Action action)

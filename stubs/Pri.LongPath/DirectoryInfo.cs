@@ -36,7 +36,5 @@ namespace Pri.LongPath
             _info.GetAccessControl(includeSections);
 
         public void SetAccessControl(DirectorySecurity directorySecurity) => _info.SetAccessControl(directorySecurity);
-
-        public override string ToString() => _info.ToString();
     }
 }

@@ -35,7 +35,5 @@ namespace Pri.LongPath
             get => _info.LastWriteTimeUtc;
             set => _info.LastWriteTimeUtc = value;
         }
-
-        public override string ToString() => _info.ToString();
     }
 }

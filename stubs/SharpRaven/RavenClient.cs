@@ -1,5 +1,5 @@
 // Stand-in for SharpRaven.RavenClient (the Sentry error-reporting client): error reporting is a
-// service that is not rebuilt, so this client keeps the DSN and sends nothing.
+// service that is not rebuilt, so this client sends nothing.
 using SharpRaven.Data;
 
 namespace SharpRaven
@@ -8,10 +8,7 @@ namespace SharpRaven
     {
         public RavenClient(string dsn)
         {
-            Dsn = dsn;
         }
-
-        public string Dsn { get; }
 
         /// <summary>
         /// Sends nothing and so has no event id to return.

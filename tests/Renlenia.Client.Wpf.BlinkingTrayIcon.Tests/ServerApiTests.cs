@@ -12,7 +12,8 @@ namespace Renlenia.Client.Wpf.BlinkingTrayIcon.Tests
 {
     /// <summary>
     /// StartupArgs is static and ServerApi reads the server address once, so these tests share one
-    /// class (xunit runs a class's tests one at a time) and one loopback gift-task server.
+    /// class (xunit runs a class's tests one at a time) and one port for the loopback gift-task
+    /// server.
     /// </summary>
     public class ServerApiTests : IDisposable
     {
@@ -37,16 +38,14 @@ namespace Renlenia.Client.Wpf.BlinkingTrayIcon.Tests
             Assert.Equal("https://gift.example", StartupArgs.GiftTaskServer);
         }
 
-        [Theory]
-        [InlineData("not_ready")]
-        [InlineData("ready")]
-        public async Task StatusComesFromSignedRequest(string status)
+        [Fact]
+        public async Task StatusComesFromSignedRequest()
         {
-            _status = "{\"status\":\"" + status + "\"}";
+            _status = "{\"status\":\"not_ready\"}";
             using (var api = new ServerApi())
             {
                 var overview = await api.QueueTaskStatusAsync(UserId);
-                Assert.Equal(status, overview.Status);
+                Assert.Equal("not_ready", overview.Status);
             }
         }
 

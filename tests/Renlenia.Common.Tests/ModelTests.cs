@@ -6,7 +6,6 @@ using Xunit;
 
 namespace Renlenia.Common.Tests
 {
-    [Collection("db")]
     public class ModelTests
     {
         private static readonly NSSandbox Sandbox = new NSSandbox(1, 2, System.IO.Path.Combine(System.IO.Path.GetTempPath(), "box"));

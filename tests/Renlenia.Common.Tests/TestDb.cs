@@ -10,10 +10,6 @@ using Xunit;
 namespace Renlenia.Common.Tests
 {
     /// <summary>
-    /// Points the application data folder (where RenleniaDb keeps its file) at a temporary folder
-    /// before the first use of the database, and creates the shared tables there.
-    /// </summary>
-    /// <summary>
     /// Removes the temporary folder once every test class of the collection has run.
     /// </summary>
     public sealed class TestDbCleanup : IDisposable
@@ -29,6 +25,10 @@ namespace Renlenia.Common.Tests
     {
     }
 
+    /// <summary>
+    /// Points the application data folder (where RenleniaDb keeps its file) at a temporary folder
+    /// before the first use of the database, and creates the shared tables there.
+    /// </summary>
     internal static class TestDb
     {
         internal static readonly string Root = Path.Combine(Path.GetTempPath(), "renlenia-common-tests-" + Guid.NewGuid().ToString("N"));

@@ -62,14 +62,6 @@ namespace LogicNP.EZNamespaceExtensions.PropertySystem
 			else throw new ArgumentException("Unsupported property value type: " + value.GetType());
 		}
 
-		/// <summary>
-		/// Holds the serialized store as a vector of bytes.
-		/// </summary>
-		public PropVariant(MemoryPropertyStore store)
-			: this((object)store)
-		{
-		}
-
 		public object Value
 		{
 			get

@@ -26,9 +26,6 @@ namespace Renlenia.Common.Helpers
         private const uint SHCNF_IDLIST = 0x0000;
         private const uint SHCNF_PATHW = 0x0005;
 
-        private static readonly Guid IID_IShellFolder = new Guid("000214E6-0000-0000-C000-000000000046");
-        private static readonly Guid IID_IContextMenu = new Guid("000214e4-0000-0000-c000-000000000046");
-
         /// <summary>
         /// Where the namespace extension is shown, as last read by RefreshNamespaceExtTarget.
         /// </summary>
@@ -107,12 +104,12 @@ namespace Renlenia.Common.Helpers
             try
             {
                 Marshal.ThrowExceptionForHR(SHGetDesktopFolder(out desktop));
-                var iidFolder = IID_IShellFolder;
+                var iidFolder = typeof(IShellFolder).GUID;
                 var result = desktop.BindToObject(folderPidl, IntPtr.Zero, ref iidFolder, out folder);
                 Marshal.ThrowExceptionForHR((int)result);
                 if (relativePaths == null)
                 {
-                    var iidMenu = IID_IContextMenu;
+                    var iidMenu = typeof(IContextMenu).GUID;
                     Marshal.ThrowExceptionForHR(folder.CreateViewObject(IntPtr.Zero, ref iidMenu, out var background));
                     return background;
                 }
@@ -127,7 +124,7 @@ namespace Renlenia.Common.Helpers
                 }
                 // GetUIObjectOf takes the items' ID lists relative to the folder: their last part.
                 var children = absolute.Select(ILFindLastID).ToArray();
-                folder.GetUIObjectOf(IntPtr.Zero, (uint)children.Length, children, IID_IContextMenu, 0, out var menu);
+                folder.GetUIObjectOf(IntPtr.Zero, (uint)children.Length, children, typeof(IContextMenu).GUID, 0, out var menu);
                 return menu;
             }
             finally

@@ -1,3 +1,5 @@
+using Binary;
+
 namespace Rdiff
 {
 	/// <summary>
@@ -12,7 +14,7 @@ namespace Rdiff
 
 		public void Update(int value)
 		{
-			Update(new[] { (byte)(value >> 24), (byte)(value >> 16), (byte)(value >> 8), (byte)value });
+			Update(BinaryHelpers.ToBigEndianBytes(value));
 		}
 
 		public void Update(byte[] buf)

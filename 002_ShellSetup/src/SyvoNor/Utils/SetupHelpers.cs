@@ -130,14 +130,7 @@ namespace SyvoNor.Utils
                 File.Copy(source, dest, true);
                 return;
             }
-            var files = Directory.GetFiles(source);
-            Directory.CreateDirectory(dest);
-            foreach (var file in files) {
-                File.Copy(file, Path.Combine(dest, Path.GetFileName(file)), true);
-            }
-            foreach (var dir in Directory.GetDirectories(source)) {
-                Copy(dir, Path.Combine(dest, Path.GetFileName(dir)));
-            }
+            IOUtils.RecursiveDirectoryCopy(source, dest);
         }
 
         private static void Move(string source, string dest)

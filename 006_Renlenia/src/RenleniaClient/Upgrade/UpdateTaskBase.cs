@@ -35,7 +35,7 @@ namespace RenleniaClient.Upgrade
                 return false;
             }
 
-            if (CurrentVersion != null && versionInfo.Version <= CurrentVersion)
+            if (versionInfo.Version <= CurrentVersion)
             {
                 Logger.Info(Name + " is up to date: " + CurrentVersion);
                 return false;

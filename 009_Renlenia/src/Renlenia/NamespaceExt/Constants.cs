@@ -36,7 +36,8 @@ namespace Renlenia.NamespaceExt
         public const string VERB_SYNC_TO_LOCAL = MenuItemVerbConstants.MenuItemVerbSyncToLocal;
         public const string VERB_CREATE_DESKTOP_SHORTCUT = MenuItemVerbConstants.MenuItemVerbSendLinkToDesktop;
         /// <summary>
-        /// The background item that creates a new sync folder in the desktop client.
+        /// The background item "create a new sync folder"; it asks the desktop client to open the
+        /// Renlenia web page in the browser.
         /// </summary>
         public const string VERB_OPEN_IN_DESKTOP = MenuItemVerbConstants.MenuItemVerbCreateNewFolder;
     }

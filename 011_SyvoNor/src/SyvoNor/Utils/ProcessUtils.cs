@@ -44,7 +44,6 @@ namespace SyvoNor.Utils
                 return false;
             }
         }
-    
 
         /// <summary>
         /// From a service running as LocalSystem: starts appPath on the desktop of the user logged

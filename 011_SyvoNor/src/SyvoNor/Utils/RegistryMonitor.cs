@@ -48,8 +48,6 @@ namespace SyvoNor.Utils
             _subKey = subKey;
         }
 
-        public bool IsMonitoring => _thread != null;
-
         public void Start()
         {
             lock (_threadLock)

@@ -6,8 +6,8 @@ using Microsoft.Win32.SafeHandles;
 namespace SyvoNor.Utils
 {
     /// <summary>
-    /// Win32 file calls that NTFSUtils makes on alternate data streams ("file:stream" paths),
-    /// which System.IO does not open.
+    /// Win32 calls: file calls that also reach alternate data streams ("file:stream" paths), which
+    /// System.IO does not open, and a few window and shell icon calls.
     /// </summary>
     public static class WinAPIUtils
     {
