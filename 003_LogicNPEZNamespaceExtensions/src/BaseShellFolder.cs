@@ -279,12 +279,11 @@ namespace LogicNP.EZNamespaceExtensions
 	}
 
 	/// <summary>
-	/// This shares its GUID with ICategorizer below; a query for this IID returns whichever
-	/// interface the object puts behind that ID.
+	/// This uses the standard IEnumGUID interface ID, distinct from ICategorizer below.
 	/// </summary>
 	[ComImport]
 	[InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-	[Guid("a3b14589-9174-49a8-89a3-06a1ae2b9ba7")]
+	[Guid("0002E000-0000-0000-C000-000000000046")]
 	internal interface IEnumGUID
 	{
 		[PreserveSig()]
