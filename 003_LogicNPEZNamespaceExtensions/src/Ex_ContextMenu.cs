@@ -40,8 +40,8 @@ namespace LogicNP.EZNamespaceExtensions
         #region COM Implementation for context menu
         /// <summary>
         /// cchMax counts characters. The wide copy is given bytes, so cchMax 260 becomes 520. Help
-        /// text is copied when GCS_HELPTEXT is set; otherwise the verb is copied when the GCS_VERB
-        /// bit is clear. An unknown id leaves the buffer untouched but still returns S_OK.
+        /// text is copied when GCS_HELPTEXT is set; otherwise the verb is copied when no bit other
+        /// than GCS_UNICODE is set. An unknown id leaves the buffer untouched but still returns S_OK.
         /// </summary>
         public virtual int GetCommandStringImpl(IntPtr idCmd, int uTypeP, IntPtr pwReserved, IntPtr pszName, int cchMax)
         {
@@ -63,7 +63,7 @@ namespace LogicNP.EZNamespaceExtensions
                         }
                     }
                 }
-                else if ((flags & GetCommandStringFlags.GCS_VERB) == 0)
+                else if ((flags & ~GetCommandStringFlags.GCS_UNICODE) == 0)
                 {
                     ShellMenuItem mi = menu.menuData.MenuItemFromCmdIDRelative(idCmd.ToInt32());
                     if (mi != null)
