@@ -225,7 +225,7 @@ namespace LogicNP.EZNamespaceExtensions
 				if (nti.Target == NSETarget.ControlPanel
 					&& nti.ControlPanelCategory != ControlPanelCategory.None)
 				{
-					clsid.SetValue("{305CA226-D286-468e-B848-2B2E8E697B74} 2", (uint)nti.ControlPanelCategory);
+					clsid.SetValue("{305CA226-D286-468e-B848-2B2E8E697B74} 2", unchecked((int)(uint)nti.ControlPanelCategory), RegistryValueKind.DWord);
 				}
 			}
 		}
