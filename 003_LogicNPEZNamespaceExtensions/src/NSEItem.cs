@@ -765,7 +765,10 @@ namespace LogicNP.EZNamespaceExtensions
         for (int i = 0; i < cnt; i++)
           temp[i] = (IntPtr)items.Pop();
       }
-      return PIDL.Create(rootPidl, temp);
+      IntPtr result = PIDL.Create(rootPidl, temp);
+      foreach (object o in stuffToBeFreed)
+        if ((IntPtr)o != IntPtr.Zero) PIDL.Free((IntPtr)o);
+      return result;
     }
 
     internal IntPtr LPIFQ
