@@ -43,6 +43,8 @@ namespace Renlenia.Online.Installer
             };
             _bgSigVerifier.DoWork += OnVerifySignature;
             _bgSigVerifier.RunWorkerCompleted += OnVerifySignatureCompleted;
+            _webClient.DownloadProgressChanged += DownloadProgressChanged;
+            _webClient.DownloadFileCompleted += DownloadFileCompleted;
 
             Log.Info($"Current version is {Assembly.GetExecutingAssembly().GetName().Version}");
             Log.Info("Online installer started");
@@ -89,14 +91,9 @@ namespace Renlenia.Online.Installer
 
         private void DownloadDesktopClient(Uri url, string targetFilePath)
         {
-            using (_webClient)
-            {
-                _webClient.DownloadProgressChanged += DownloadProgressChanged;
-                _webClient.DownloadFileCompleted += DownloadFileCompleted;
-                _webClient.DownloadFileAsync(url, targetFilePath);
-                Log.Info("Download started");
-                _isDownloading = true;
-            }
+            _webClient.DownloadFileAsync(url, targetFilePath);
+            Log.Info("Download started");
+            _isDownloading = true;
         }
 
         private void CancelDownload()
@@ -263,10 +260,17 @@ namespace Renlenia.Online.Installer
             catch (Exception e)
             {
                 Log.Fatal("Unable to install", e);
-                this.BeginInvoke(new MethodInvoker(() =>
+                try
                 {
-                    DisplayErrorStatus(string.Format(Localization.InstallFailed, Localization.ContactService));
-                }));
+                    this.BeginInvoke(new MethodInvoker(() =>
+                    {
+                        DisplayErrorStatus(string.Format(Localization.InstallFailed, Localization.ContactService));
+                    }));
+                }
+                catch (InvalidOperationException)
+                {
+                    // the form has already been closed
+                }
                 UploadInstallErrorLog(Config.InstallErrorLogFile);
             }
         }
