@@ -33,7 +33,7 @@ namespace Renlenia.Client.Wpf.BlinkingTrayIcon.Models
         {
             try
             {
-                long timestamp = DateTimeUtils.UtcTimeToUnixEpochSeconds(DateTime.Now);
+                long timestamp = DateTimeUtils.UtcTimeToUnixEpochSeconds(DateTime.UtcNow);
                 string signature = GetSignature(timestamp);
                 // The timestamp in the query must be the same value that was signed.
                 var result = await _httpClient.GetStringAsync(string.Format(QueueTaskStatusUrlFormat, uid)
