@@ -16,7 +16,13 @@ namespace Renlenia.Client.Wpf.Infrastructure {
         protected override List<AutomationPeer> GetChildrenCore()
         {
             var children = base.GetChildrenCore();
-            children?.AddRange(GetChildPeers(Owner));
+            if (children != null) {
+                foreach (var peer in GetChildPeers(Owner)) {
+                    if (!children.Contains(peer)) {
+                        children.Add(peer);
+                    }
+                }
+            }
             return children;
         }
 
