@@ -49,10 +49,15 @@ namespace Renlenia.Client.Wpf.Infrastructure.PropertyObservers
 
         public T GetValue(T fallbackValue = default(T))
         {
-            // Providers run concurrently with no fixed order, and each result is passed to the
-            // setter.
-            Parallel.ForEach(propertyProviders, func => action(func()));
-            return fallbackValue;
+            // Providers run in registration order, and each result is passed to the
+            // setter, so the last registered provider takes priority.
+            T value = fallbackValue;
+            foreach (var func in propertyProviders)
+            {
+                value = func();
+                action(value);
+            }
+            return value;
         }
 
 
