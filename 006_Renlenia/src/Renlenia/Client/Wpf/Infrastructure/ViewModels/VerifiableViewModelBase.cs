@@ -106,6 +106,7 @@ namespace Renlenia.Client.Wpf.Infrastructure.ViewModels
             if (error != null)
             {
                 SetError(error, propertyName);
+                NotifyPropertyChanged(nameof(HasError));
             }
             else
             {
@@ -140,6 +141,10 @@ namespace Renlenia.Client.Wpf.Infrastructure.ViewModels
                 return;
             }
             var succeed = _errors.Remove(propertyName);
+            if (succeed)
+            {
+                NotifyPropertyChanged(nameof(HasError));
+            }
             if (notify)
             {
                 NotifyPropertyChanged(propertyName);
