@@ -94,6 +94,26 @@ namespace Renlenia.Common.Tests
         }
 
         [Fact]
+        public void FolderWithAnUnderscoreListsAndDeletesOnlyItsOwnRows()
+        {
+            var sandbox = TestDb.NewSandbox();
+            var dir = RenleniaPath.FromRenleniaPath(sandbox, "/my_docs");
+            var file = RenleniaPath.FromRenleniaPath(sandbox, "/my_docs/a.txt");
+            var others = new[] { "/myXdocs/sub/b.txt", "/MY_DOCS/sub/c.txt" }
+                .Select(p => RenleniaPath.FromRenleniaPath(sandbox, p)).ToList();
+            foreach (var path in others.Append(file))
+                RenleniaObjectDAO.Insert(RenleniaObject.Builder.FileBuilder(path, 10, 20, 5, 2, "aGFzaA==").Build());
+
+            Assert.Equal(new[] { file }, RenleniaObjectDAO.GetSubRenleniaObjects(dir).Select(o => o.NsPath));
+            Assert.Equal(new[] { file }, RenleniaObjectDAO.GetSubRenleniaObjects(dir, 10, 0).Select(o => o.NsPath));
+
+            RenleniaObjectDAO.DeleteRecursively(dir, (p, isDir) => true);
+
+            Assert.Null(RenleniaObjectDAO.GetObject(file));
+            Assert.All(others, p => Assert.NotNull(RenleniaObjectDAO.GetObject(p)));
+        }
+
+        [Fact]
         public void LockedFileIsAddedKeptAgainstALaterLockAndRemoved()
         {
             var sandbox = TestDb.NewSandbox();

@@ -281,7 +281,7 @@ namespace Renlenia.Common.DAO
                     {tableName}
                 WHERE
                     {FIELD_DIR_PATH} = {PARAM_DIR_PATH} OR
-                    {FIELD_DIR_PATH} LIKE {PARAM_DIR_PATH_LIKE}";
+                    substr({FIELD_DIR_PATH}, 1, length({PARAM_DIR_PATH_LIKE})) = {PARAM_DIR_PATH_LIKE}";
 		}
 
 		/// <summary>
@@ -297,7 +297,7 @@ namespace Renlenia.Common.DAO
                     {1}
                 WHERE
                     {2} = {3} OR
-                    {4} LIKE {5}
+                    substr({4}, 1, length({5})) = {5}
                 ORDER BY
                      {7} ASC, {8} COLLATE NOCASE ASC
                 LIMIT {9} OFFSET {10}",
@@ -314,7 +314,7 @@ namespace Renlenia.Common.DAO
                     {tableName}
                 WHERE
                     {FIELD_DIR_PATH} = {PARAM_DIR_PATH} OR
-                    {FIELD_DIR_PATH} LIKE {PARAM_DIR_PATH_LIKE}";
+                    substr({FIELD_DIR_PATH}, 1, length({PARAM_DIR_PATH_LIKE})) = {PARAM_DIR_PATH_LIKE}";
 		}
 
 		/// <summary>
@@ -715,13 +715,12 @@ namespace Renlenia.Common.DAO
                 var rootPathPattern = rootPath;
                 if (!path.IsRoot)
                 {
-                    // The separator is appended before % so that a sibling whose name only begins
-                    // the same way is excluded. Example: "docs" matches "docs" + separator + "x"
-                    // but not "docs2". For the root the pattern is the root string followed by %,
+                    // The separator is appended to the prefix so that a sibling whose name only
+                    // begins the same way is excluded. Example: "docs" matches "docs" + separator
+                    // + "x" but not "docs2". For the root the prefix is the root string alone,
                     // which matches every row.
                     rootPathPattern += Path.DIR_SEP;
                 }
-                rootPathPattern += "%";
                 c.Parameters.AddWithValue(PARAM_DIR_PATH, rootPath);
                 c.Parameters.AddWithValue(PARAM_DIR_PATH_LIKE, rootPathPattern);
                 c.Parameters.AddWithValue(PARAM_PATH_PATTERN, "%");
@@ -742,7 +741,6 @@ namespace Renlenia.Common.DAO
                 {
                     rootPathPattern += Path.DIR_SEP;
                 }
-                rootPathPattern += "%";
                 c.Parameters.AddWithValue(PARAM_DIR_PATH, rootPath);
                 c.Parameters.AddWithValue(PARAM_DIR_PATH_LIKE, rootPathPattern);
                 c.Parameters.AddWithValue(PARAM_PATH_PATTERN, "%");
@@ -762,7 +760,6 @@ namespace Renlenia.Common.DAO
 				{
 					rootPathPattern += Path.DIR_SEP;
 				}
-				rootPathPattern += "%";
 				c.Parameters.AddWithValue(PARAM_DIR_PATH, rootPath);
 				c.Parameters.AddWithValue(PARAM_DIR_PATH_LIKE, rootPathPattern);
                 c.Parameters.AddWithValue(PARAM_PATH_PATTERN, "%");
