@@ -166,7 +166,14 @@ namespace Renlenia.Common.DAO
                 {
                     break;
                 }
-                task.Invoke();
+                try
+                {
+                    task.Invoke();
+                }
+                catch (Exception e)
+                {
+                    _log.Error("数据库任务执行失败", e);
+                }
             }
             ReleaseConnection();
         }
@@ -301,12 +308,19 @@ namespace Renlenia.Common.DAO
             // connection would hold the file.
             SubmitTaskToQueue(() =>
             {
-                ReleaseConnection();
-                if (Pri.LongPath.File.Exists(_DatabaseFilePath))
+                try
                 {
-                    Pri.LongPath.File.Delete(_DatabaseFilePath);
+                    ReleaseConnection();
+                    if (Pri.LongPath.File.Exists(_DatabaseFilePath))
+                    {
+                        Pri.LongPath.File.Delete(_DatabaseFilePath);
+                    }
+                    session.SetResult(null);
                 }
-                session.SetResult(null);
+                catch (Exception e)
+                {
+                    session.SetException(e);
+                }
             });
             session.AwaitResult();
         }
@@ -319,8 +333,15 @@ namespace Renlenia.Common.DAO
             SqlSession<Object> session = new SqlSession<object>();
             SubmitTaskToQueue(() =>
             {
-                ReleaseConnection();
-                session.SetResult(null);
+                try
+                {
+                    ReleaseConnection();
+                    session.SetResult(null);
+                }
+                catch (Exception e)
+                {
+                    session.SetException(e);
+                }
             });
             session.AwaitResult();
         }
@@ -667,31 +688,37 @@ namespace Renlenia.Common.DAO
             SqlSession<bool> session = new SqlSession<bool>();
             this.SubmitTaskToQueue(() =>
             {
-                ReleaseConnection();
-                DirectoryUtils.PrepareEnvironmentForCreatingFile(_DatabaseFilePath);
-                if (sourceDbFilePath == null)
+                try
                 {
-                    SQLiteConnection.CreateFile(_DatabaseFilePath);
-                    _log.Info("创建数据库文件: " + _DatabaseFilePath);
+                    ReleaseConnection();
+                    DirectoryUtils.PrepareEnvironmentForCreatingFile(_DatabaseFilePath);
+                    if (sourceDbFilePath == null)
+                    {
+                        SQLiteConnection.CreateFile(_DatabaseFilePath);
+                        _log.Info("创建数据库文件: " + _DatabaseFilePath);
+                    }
+                    else
+                    {
+                        _log.Info("从文件复制数据库: " + sourceDbFilePath);
+                        Pri.LongPath.File.Copy(sourceDbFilePath, _DatabaseFilePath, true);
+
+                        string parentPath = System.IO.Path.GetDirectoryName(_DatabaseFilePath);
+                        string origianlFileName = System.IO.Path.GetFileName(_DatabaseFilePath);
+                        // Stale -wal and -shm files beside a copied-in database could otherwise be
+                        // replayed over it.
+                        string tempDbWalPath = System.IO.Path.Combine(parentPath, origianlFileName + "-wal");
+                        string tempDbShmPath = System.IO.Path.Combine(parentPath, origianlFileName + "-shm");
+
+                        IOUtils.DeleteFileQuietly(tempDbWalPath);
+                        IOUtils.DeleteFileQuietly(tempDbShmPath);
+                    }
+
+                    session.SetResult(true);
                 }
-                else
+                catch (Exception e)
                 {
-                    _log.Info("从文件复制数据库: " + sourceDbFilePath);
-                    Pri.LongPath.File.Copy(sourceDbFilePath, _DatabaseFilePath, true);
-
-                    string parentPath = System.IO.Path.GetDirectoryName(_DatabaseFilePath);
-                    string origianlFileName = System.IO.Path.GetFileName(_DatabaseFilePath);
-                    // Stale -wal and -shm files beside a copied-in database could otherwise be
-                    // replayed over it. This only happens if the names formed here match the ones
-                    // SQLite uses for this file.
-                    string tempDbWalPath = System.IO.Path.Combine(parentPath, origianlFileName + ".db-wal");
-                    string tempDbShmPath = System.IO.Path.Combine(parentPath, origianlFileName + ".db-shm");
-
-                    IOUtils.DeleteFileQuietly(tempDbWalPath);
-                    IOUtils.DeleteFileQuietly(tempDbShmPath);
+                    session.SetException(e);
                 }
-
-                session.SetResult(true);
             });
             return session.AwaitResult();
         }
