@@ -53,6 +53,7 @@ namespace Renlenia.Common
             long size, string altPath)
         {
             this.version       = version;
+            this.op            = op;
             this.opType        = GetOpType(op);
             this.editorNick    = editorNick;
             this.editorAccount = editorAccount;
