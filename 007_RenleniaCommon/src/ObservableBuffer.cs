@@ -66,16 +66,18 @@ namespace Renlenia.Common
 
         private async Task AddAndWait(T item)
         {
+            bool start;
             lock (items)
             {
                 items.Add(item);
+                start = !recording;
+                recording = true;
             }
 
             // The first item of a batch starts the delay. Items added during the delay join the
             // same batch and are delivered together.
-            if (!recording)
+            if (start)
             {
-                recording = true;
                 // With a synchronization context, the flush resumes on that context.
                 await Task.Delay(dueTime);
                 lock (items)
@@ -85,9 +87,8 @@ namespace Renlenia.Common
                     // while it runs.
                     handler?.Invoke(items);
                     items.Clear();
+                    recording = false;
                 }
-
-                recording = false;
             }
         }
 
