@@ -32,7 +32,7 @@ namespace App.Resources
         private static readonly global::log4net.ILog Log = global::log4net.LogManager.GetLogger(typeof(NamespaceRefresher));
         /// <summary>
         /// Private so the only instance comes from the lazy singleton below; the event is opened
-        /// before the thread exists, so the loop never starts without it except on access denial.
+        /// before the thread exists, so the loop never starts without it.
         /// </summary>
         NamespaceRefresher()
         {
@@ -52,7 +52,7 @@ namespace App.Resources
         /// </summary>
         public void EnsureStarted()
         {
-            if (!_refreshThread.IsAlive)
+            if (_refreshEvent != null && !_refreshThread.IsAlive)
             {
                 _refreshThread.Start();
             }
