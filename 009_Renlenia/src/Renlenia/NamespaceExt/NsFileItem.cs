@@ -165,7 +165,10 @@ namespace Renlenia.NamespaceExt
                                     return;
                                 }
 
-                                e.Thumbnail = new Bitmap(adsThumbStream);
+                                using (var streamBitmap = new Bitmap(adsThumbStream))
+                                {
+                                    e.Thumbnail = new Bitmap(streamBitmap);
+                                }
                             }
                         }
                     }
