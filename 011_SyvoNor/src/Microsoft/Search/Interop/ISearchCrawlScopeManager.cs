@@ -15,8 +15,24 @@ namespace Microsoft.Search.Interop
         /// On an IUnknown interface, methods bind to slots by declaration order rather than by
         /// name, so the order here matters.
         /// </summary>
+        // Placeholders for the native methods that come before AddUserScopeRule; not to be called.
+        void ReservedSlot1();
+        void ReservedSlot2();
+        void ReservedSlot3();
+        void ReservedSlot4();
+        void ReservedSlot5();
+
         [MethodImpl(MethodImplOptions.InternalCall)]
         void AddUserScopeRule([In, MarshalAs(UnmanagedType.LPWStr)] string pszUrl, [In] int fInclude, [In] int fOverrideChildren, [In] uint fFollowFlags);
+
+        // Placeholders for the native methods between AddUserScopeRule and SaveAll; not to be called.
+        void ReservedSlot6();
+        void ReservedSlot7();
+        void ReservedSlot8();
+        void ReservedSlot9();
+        void ReservedSlot10();
+        void ReservedSlot11();
+        void ReservedSlot12();
 
         [MethodImpl(MethodImplOptions.InternalCall)]
         void SaveAll();
