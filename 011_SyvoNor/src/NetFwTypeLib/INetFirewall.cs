@@ -13,6 +13,7 @@ namespace NetFwTypeLib
     /// </summary>
     [Guid("98325047-C671-4174-8D81-DEFCD3F03186")]
     [ComImport]
+    [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface INetFwPolicy2
     {
         /// <summary>
@@ -21,8 +22,8 @@ namespace NetFwTypeLib
         [DispId(7)]
         INetFwRules Rules
         {
-            // With no InterfaceType, these default to dual interfaces, so both the declaration
-            // order and the DispIds have to line up.
+            // These are dispatch-only interfaces, so calls are bound by DispId and the DispIds
+            // have to line up.
             [DispId(7), MethodImpl(MethodImplOptions.InternalCall)]
             [return: MarshalAs(UnmanagedType.Interface)]
             get;
@@ -34,6 +35,7 @@ namespace NetFwTypeLib
     /// </summary>
     [Guid("AF230D27-BABA-4E42-ACED-F524F22CFCE2")]
     [ComImport]
+    [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface INetFwRule
     {
         /// <summary>
@@ -70,6 +72,7 @@ namespace NetFwTypeLib
     /// </summary>
     [Guid("9C27C8DA-189B-4DDE-89F7-8B39A316782C")]
     [ComImport]
+    [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface INetFwRule2 : INetFwRule
     {
         /// <summary>
@@ -118,6 +121,7 @@ namespace NetFwTypeLib
     /// </summary>
     [Guid("9C4C6277-5027-441E-AFAE-CA1F542DA009")]
     [ComImport]
+    [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface INetFwRules : IEnumerable
     {
         /// <summary>
