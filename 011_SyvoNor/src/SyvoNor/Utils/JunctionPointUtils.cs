@@ -36,7 +36,7 @@ namespace SyvoNor.Utils
                 out int bytesReturned,
                 IntPtr overlapped);
 
-		[DllImport("kernel32.dll", EntryPoint = "CreateFile", SetLastError = true)]
+		[DllImport("kernel32.dll", EntryPoint = "CreateFile", CharSet = CharSet.Unicode, SetLastError = true)]
 		private static extern IntPtr CreateFile(
                 string fileName,
                 DesiredAccess desiredAccess,
