@@ -57,6 +57,7 @@ namespace Internal
             }
 
             Int32 statusCode = (Int32) webResponse.StatusCode;
+            using (webResponse)
             switch (statusCode)
             {
                 // OK
