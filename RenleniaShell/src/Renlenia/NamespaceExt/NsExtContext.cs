@@ -121,8 +121,7 @@ namespace Renlenia.NamespaceExt
                 {
                     return false;
                 }
-                // Refresh is tried only while the cache is empty; as shown it fills nothing, so an
-                // empty cache stays empty and the result is false.
+                // Refresh is tried only while the cache is empty.
                 if (SandboxInfoSet.IsEmpty)
                 {
                     RefreshSandboxInfoSet();
@@ -172,7 +171,8 @@ namespace Renlenia.NamespaceExt
         {
             try
             {
-                var sandboxInfoList = NsExtPipeClient.Instance.GetSandboxList();
+                // GetSandboxList refills SandboxInfoSet itself.
+                NsExtPipeClient.Instance.GetSandboxList();
             }
             catch (Exception e)
             {
