@@ -35,13 +35,13 @@ namespace Helpers
 
         private void SetupPropertyChangedHooksRecursive(Expression expression)
         {
-            Stack<String> pName = new Stack<string>();
+            Stack<String> propertyNames = new Stack<string>();
             // Walks from the leaf to the root. For () => this.Account.Name the stack pops as
             // Account, then Name.
             while (expression is MemberExpression memberExpression)
             {
                 expression = memberExpression.Expression;
-                pName.Push(memberExpression.Member.Name);
+                propertyNames.Push(memberExpression.Member.Name);
             }
 
             // The path must start at a captured instance. A static member or method call ends the
@@ -53,26 +53,26 @@ namespace Helpers
             }
 
             // A body that isn't a member access leaves the stack empty, and Pop throws.
-            PropertyChainObserver headPropertyExpression = new PropertyChainObserver(pName.Pop(), _actionRef);
-            var currentExpression = headPropertyExpression;
+            PropertyChainObserver headObserver = new PropertyChainObserver(propertyNames.Pop(), _actionRef);
+            var currentObserver = headObserver;
             // After the Pop, enumeration runs from root to leaf, so each link observes the next
             // member down the path.
-            foreach (var s in pName)
+            foreach (var s in propertyNames)
             {
                 var e = new PropertyChainObserver(s, _actionRef);
-                currentExpression.Next = e;
-                currentExpression = e;
+                currentObserver.Next = e;
+                currentObserver = e;
             }
             // The owner has to have a PropertyChanged implementation. 
-            INotifyPropertyChanged npco = constantExpression.Value as INotifyPropertyChanged;
-            if (npco == null)
+            INotifyPropertyChanged owner = constantExpression.Value as INotifyPropertyChanged;
+            if (owner == null)
             {
                 throw new InvalidOperationException(
                     "The top-level property owner of the PropertyChanged expression " +
-                    $"must implement the NotifyPropertyChanged interface. {headPropertyExpression.PropertyName} is failed.");
+                    $"must implement the NotifyPropertyChanged interface. {headObserver.PropertyName} is failed.");
             }
 
-            headPropertyExpression.Subscribe(npco);
+            headObserver.Subscribe(owner);
         }
 
 

@@ -30,11 +30,11 @@ namespace Renlenia.Client.Wpf.Infrastructure
         {
             // A more secured way to create a event instance would be to pass ManualResetEvent an
             // instance of EventWaitHandleSecurity.
-            bool notOwned;
+            bool createdNew;
             try
             {
                 _semaphore = new EventWaitHandle(false, EventResetMode.ManualReset, processName,
-                                                 out notOwned);
+                                                 out createdNew);
             }
             catch (UnauthorizedAccessException)
             {
@@ -48,7 +48,7 @@ namespace Renlenia.Client.Wpf.Infrastructure
                 return false;
             }
 
-            if (!notOwned)
+            if (!createdNew)
             {
                 Log.Warn("拒绝第二次启动坚果云");
 

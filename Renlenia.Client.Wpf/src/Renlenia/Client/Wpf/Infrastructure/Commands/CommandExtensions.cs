@@ -38,7 +38,7 @@ namespace Renlenia.Client.Wpf.Infrastructure.Commands
             private volatile bool _isExecuting;
             private volatile object _parameter;
 
-            private DateTime _next = DateTime.MinValue;
+            private DateTime _lastRun = DateTime.MinValue;
 
             public ThrottledCommand(ICommand command, TimeSpan dueTime)
             {
@@ -73,16 +73,15 @@ namespace Renlenia.Client.Wpf.Infrastructure.Commands
                     return;
 
                 _isExecuting = true;
-                // _next is the time of the last run. Starting from MinValue makes the first call
-                // run at once. With dueTime 500 ms and a last run 200 ms ago, the call waits 300
-                // ms.
-                var delta = DateTime.Now - _next;
+                // Starting from MinValue makes the first call run at once. With dueTime 500 ms and
+                // a last run 200 ms ago, the call waits 300 ms.
+                var delta = DateTime.Now - _lastRun;
                 if (_dueTime > delta)
                     await Task.Delay(_dueTime - delta);
 
                 // The timestamp is taken before Execute, so the interval counts from the start of
                 // a run.
-                _next = DateTime.Now;
+                _lastRun = DateTime.Now;
                 _command.Execute(_parameter);
                 _isExecuting = false;
             }

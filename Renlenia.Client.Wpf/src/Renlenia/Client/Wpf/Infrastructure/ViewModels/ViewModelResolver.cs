@@ -79,14 +79,14 @@ namespace Renlenia.Client.Wpf.Infrastructure.ViewModels
 
             // Captured before the field is replaced. Reading the field inside the lambda would
             // make the delegate call itself.
-            var sc = _customConfiguration;
+            var previousConfiguration = _customConfiguration;
 
             _customConfiguration = (view, vm) =>
 
             {
 
                 // Earlier configurations run first, so they apply in registration order.
-                sc?.Invoke(view, vm);
+                previousConfiguration?.Invoke(view, vm);
 
                 // A pair that doesn't match both types is skipped, not rejected.
                 if (view is TView v && vm is TViewModel viewModel)
