@@ -39,7 +39,7 @@ namespace Renlenia.Client.Wpf.BlinkingTrayIcon {
             }
 
             // Monitor 对象是否存在
-            var task = EnsureMainExecuteableLiveness();
+            var task = EnsureMainExecutableLiveness();
 
             // This must run before base.OnStartup, which leads to OnInitialized, where the manager
             // reads StartupArgs.UserId.
@@ -48,7 +48,7 @@ namespace Renlenia.Client.Wpf.BlinkingTrayIcon {
             base.OnStartup(e);
         }
 
-        private async Task EnsureMainExecuteableLiveness() {
+        private async Task EnsureMainExecutableLiveness() {
             while (true) {
                 try {
                     // If more than one "Renlenia" process exists, SingleOrDefault throws. The

@@ -34,12 +34,12 @@ namespace Renlenia.Client.Wpf.BlinkingTrayIcon {
         public async Task Run() {
             // The upper bound is exclusive. For example, a setting of 30 gives a delay of 0 to 29
             // seconds.
-            var random = new Random().Next(0, QueueTaskGetMaxDelay);
+            var delaySeconds = new Random().Next(0, QueueTaskGetMaxDelay);
             if (Logger.IsDebugEnabled) {
-                Logger.Debug($"Delay {random} seconds.");
+                Logger.Debug($"Delay {delaySeconds} seconds.");
             }
 
-            await TimeSpan.FromSeconds(random);
+            await TimeSpan.FromSeconds(delaySeconds);
 
             var overview = await _serverApi.QueueTaskStatusAsync(StartupArgs.UserId);
             // "not_ready" shows a blinking icon and "ready" a steady one. A null overview or any
