@@ -121,7 +121,7 @@ namespace Renlenia.Online.Installer
                 }
                 else
                 {
-                    DisplayErrorStatus(string.Format(Localization.DownloadFailed, Localization.NetWorkDisconnected));
+                    DisplayErrorStatus(string.Format(Localization.DownloadFailed, Localization.NetworkDisconnected));
                     btnAction.Visible = true;
                     btnAction.Text = Localization.RetryButtonText;
                     btnAction.Tag = ActionType.RetryDownload;
@@ -396,8 +396,8 @@ namespace Renlenia.Online.Installer
             {
                 e.Cancel = true;
                 var dr = MessageBoxEx.Show(this,
-                    Localization.UninstallClientTipContent,
-                    Localization.UninstallClientTipTitle,
+                    Localization.CancelInstallTipContent,
+                    Localization.CancelInstallTipTitle,
                     MessageBoxButtons.OKCancel,
                     MessageBoxIcon.Question);
                 if (dr == DialogResult.OK)

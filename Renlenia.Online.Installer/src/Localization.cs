@@ -32,9 +32,9 @@ namespace Renlenia.Online.Installer
         public static string InstallFailed => IsChinese ? "安装失败：{0}" : "Install failed: {0}";
         public static string DownloadFailed => IsChinese ? "下载失败：{0}" : "Download failed: {0}";
         public static string ContactService => IsChinese ? "如有问题，请联系坚果云客服。" : "If you have any questions, please contact Customer Support.";
-        public static string NetWorkDisconnected => IsChinese ? "无法连接至服务器，请检查您的网络设置后重试。" : "Server cannot be connected, please check your network settings and retry.";
-        public static string UninstallClientTipTitle => IsChinese ? "取消安装客户端" : "Cancel installation";
-        public static string UninstallClientTipContent => IsChinese ? "您确定要取消安装坚果云客户端吗？" : "Are you sure you want to cancel installation?";
+        public static string NetworkDisconnected => IsChinese ? "无法连接至服务器，请检查您的网络设置后重试。" : "Server cannot be connected, please check your network settings and retry.";
+        public static string CancelInstallTipTitle => IsChinese ? "取消安装客户端" : "Cancel installation";
+        public static string CancelInstallTipContent => IsChinese ? "您确定要取消安装坚果云客户端吗？" : "Are you sure you want to cancel installation?";
         public static string SignatureNotValid => IsChinese ? "文件签名无效，请尝试重新下载。" : "Signature of the downloaded file is invalid, please try download it again.";
         public static string UnableVerifySignature => IsChinese ? "无法验证已下载文件的签名，请与客服联系寻求帮助。" : "Unable to verify signature, please contact Support for assistance.";
         public static string LaunchButtonText => IsChinese ? "启动" : "Launch";

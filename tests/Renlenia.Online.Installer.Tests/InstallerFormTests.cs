@@ -162,7 +162,7 @@ namespace Renlenia.Online.Installer.Tests
         public void ServerDownGivesRetry()
         {
             var (status, button) = RunInstaller(FreePort());
-            Assert.Equal(string.Format(Localization.DownloadFailed, Localization.NetWorkDisconnected), status);
+            Assert.Equal(string.Format(Localization.DownloadFailed, Localization.NetworkDisconnected), status);
             Assert.Equal(Localization.RetryButtonText, button);
         }
 
