@@ -15,14 +15,13 @@ private static readonly log4net.ILog Log=log4net.LogManager.GetLogger(MethodBase
 		if(!request.IsValid()) {
 			throw new ArgumentException(EmbeddedStrings.GetString(984));
 		}
-		byte code = request.Code;
-		switch(code) {
+		switch(request.Code) {
 		case PathCapsUpdatedCode:
 			FilterDriverClient.Instance.NotifyPathCapsUpdated(SyvoNor.Utils.StringUtils.UTF8BytesToString(request.Body));
-			return NamedPipeFrame.NewEmptyFrame(request.MagicNumber,0xe1);
+			return NamedPipeFrame.NewEmptyFrame(request.MagicNumber,AbstractNamedPipeClient.SuccessCode);
 		case CheckCode:
 		case ProbeCode:
-			return NamedPipeFrame.NewEmptyFrame(request.MagicNumber,0xe1);
+			return NamedPipeFrame.NewEmptyFrame(request.MagicNumber,AbstractNamedPipeClient.SuccessCode);
 		default:
 			throw new ArgumentException(EmbeddedStrings.GetString(1015)+request.Code.ToString());
 		}

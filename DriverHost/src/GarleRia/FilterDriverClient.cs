@@ -110,8 +110,8 @@ namespace GarleRia
                 Log.Debug(EmbeddedStrings.GetString(1778) + notification.FilePath);
             }
 
-            string driverLetterPath = PathHelper.ChangeDeviceNameToDriveLetter(notification.FilePath);
-            DriverEventPipeClient.Instance.NotifyFileReadonly(driverLetterPath);
+            string driveLetterPath = PathHelper.ChangeDeviceNameToDriveLetter(notification.FilePath);
+            DriverEventPipeClient.Instance.NotifyFileReadonly(driveLetterPath);
         }
 
         private void FileCannotBeDeletedNotificationHandler(FileCannotBeDeletedNotification notification)
@@ -121,8 +121,8 @@ namespace GarleRia
                 Log.Debug(EmbeddedStrings.GetString(1867) + notification.FilePath);
             }
 
-            string driverLetterPath = PathHelper.ChangeDeviceNameToDriveLetter(notification.FilePath);
-            DriverEventPipeClient.Instance.NotifyFileCannotBeDeleted(driverLetterPath);
+            string driveLetterPath = PathHelper.ChangeDeviceNameToDriveLetter(notification.FilePath);
+            DriverEventPipeClient.Instance.NotifyFileCannotBeDeleted(driveLetterPath);
         }
 
         public void FileAccessAttemptNotificationHandler(FileAccessAttemptNotification notification)
@@ -132,8 +132,8 @@ namespace GarleRia
                 Log.Debug("Received file access attempt notification, file path: " + notification.FilePath);
             }
 
-            string driverLetterPath = PathHelper.ChangeDeviceNameToDriveLetter(notification.FilePath);
-            DriverEventPipeClient.Instance.LaunchClientExecutable(driverLetterPath);
+            string driveLetterPath = PathHelper.ChangeDeviceNameToDriveLetter(notification.FilePath);
+            DriverEventPipeClient.Instance.LaunchClientExecutable(driveLetterPath);
         }
 
         #region Helper functions

@@ -54,9 +54,9 @@ namespace GarleRia
 
         protected override void SendRequestCheckResponse(byte command, byte[] msg)
         {
-            var request = msg == null ? NamedPipeFrame.NewEmptyFrame(0xed, command) : NamedPipeFrame.NewFrameWithBody(0xed, command, msg);
+            var request = msg == null ? NamedPipeFrame.NewEmptyFrame(NamedPipeFrame.DriverHostMagicNumber, command) : NamedPipeFrame.NewFrameWithBody(NamedPipeFrame.DriverHostMagicNumber, command, msg);
             var resp = SendRequest(request, true);
-            if (resp.Code != 0xe1)
+            if (resp.Code != SuccessCode)
                 throw new IOException("Heartbeat failed, resp code=" + resp.Code);
         }
     }
