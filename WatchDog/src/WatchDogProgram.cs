@@ -66,7 +66,7 @@ Log.Debug(TextResources.GetString(809));
 }
 Environment.Exit(0);
 }
-static bool IsAnotherInstanceRunning(){bool createdNew=false;try{bool initialState=false;EventResetMode mode=EventResetMode.ManualReset;string name=(TextResources.GetString(880));keepAliveEvent=new EventWaitHandle(initialState,mode,name,out createdNew);}catch(UnauthorizedAccessException){return true;}catch(Exception ex){Log.Fatal(TextResources.GetString(941),ex);return false;}if(!createdNew){Log.Warn(TextResources.GetString(1042));keepAliveEvent.Close();return true;}return false;}
+static bool IsAnotherInstanceRunning(){bool createdNew=false;try{keepAliveEvent=new EventWaitHandle(false,EventResetMode.ManualReset,TextResources.GetString(880),out createdNew);}catch(UnauthorizedAccessException){return true;}catch(Exception ex){Log.Fatal(TextResources.GetString(941),ex);return false;}if(!createdNew){Log.Warn(TextResources.GetString(1042));keepAliveEvent.Close();return true;}return false;}
 static void OnUnhandledException(object sender,UnhandledExceptionEventArgs args){Exception exception=(Exception)args.ExceptionObject;Log.Fatal(TextResources.GetString(1192)+exception?.ToString());Environment.Exit(-1);}
 }
 }
