@@ -49,10 +49,10 @@ namespace Renlenia.Common.DAO
 			       + " VALUES (NULL,@" + ROW_SANDBOX_ID + ",@" + ROW_FILE_PATH + ",@" + ROW_DATA + ")";
 		}
 
-		private static string REMOVE_LOCKED_FILE(bool removeAnySandbox)
+		private static string REMOVE_LOCKED_FILE(bool removeWholeSandbox)
 		{
 			var sql = "DELETE FROM " + TABLE_LOCKED_FILES + " WHERE " + ROW_SANDBOX_ID + "=@" + ROW_SANDBOX_ID;
-			if (!removeAnySandbox)
+			if (!removeWholeSandbox)
 			{
 				sql += " AND " + ROW_FILE_PATH + "=@" + ROW_FILE_PATH;
 			}
@@ -181,10 +181,10 @@ namespace Renlenia.Common.DAO
 			{
 				// A null filePath drops the path condition, so every row of the sandbox is
 				// deleted.
-				var removeAnySandbox = filePath == null;
-				op.CommandText = REMOVE_LOCKED_FILE(removeAnySandbox);
+				var removeWholeSandbox = filePath == null;
+				op.CommandText = REMOVE_LOCKED_FILE(removeWholeSandbox);
 				op.Parameters.AddWithValue("@" + ROW_SANDBOX_ID, sandboxId);
-				if (!removeAnySandbox)
+				if (!removeWholeSandbox)
 				{
 					op.Parameters.AddWithValue("@" + ROW_FILE_PATH, filePath);
 				}

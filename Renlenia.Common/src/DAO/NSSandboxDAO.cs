@@ -29,12 +29,12 @@ namespace Renlenia.Common.DAO
         /// </summary>
         private static string GetTableSuffix(NSSandbox sandbox)
         {
-            HashAlgorithm HashA = new MD5Managed();
+            HashAlgorithm md5 = new MD5Managed();
             byte[] id = SyvoNor.Utils.BinaryNumberUtils.ToBigEndianBytes(sandbox.ID);
-            HashA.TransformBlock(id, 0, id.Length, null, 0);
+            md5.TransformBlock(id, 0, id.Length, null, 0);
             byte[] path = SyvoNor.Utils.StringUtils.StringToUTF8Bytes(sandbox.LocalAbsPath);
-            HashA.TransformFinalBlock(path, 0, path.Length);
-            byte[] result = HashA.Hash;
+            md5.TransformFinalBlock(path, 0, path.Length);
+            byte[] result = md5.Hash;
             StringBuilder sb = new StringBuilder(result.Length * 2);
             for (int i = 0; i < result.Length; i++)
                 sb.Append(Convert.ToString(result[i], 16));

@@ -239,21 +239,21 @@ namespace Renlenia.Common.DAO
                         FROM (");
             for (var i = 0; i < sandboxes.Count - 1; i++)
             {
-                var sb2 = sandboxes[i];
-                var tableName = NSSandboxDAO.GetObjectTableName(sb2);
+                var sandbox = sandboxes[i];
+                var tableName = NSSandboxDAO.GetObjectTableName(sandbox);
                 sb.Append(string.Format(@"
                             SELECT {0} as sandboxId , {1} FROM {2}
                             WHERE {3} = 1 AND {4} = 0",
-                    sb2.ID, OBJECT_FIELDS, tableName, FIELD_USE_CACHE_SPACE, FIELD_DIR));
+                    sandbox.ID, OBJECT_FIELDS, tableName, FIELD_USE_CACHE_SPACE, FIELD_DIR));
                 sb.Append(@"
                             UNION ALL");
             }
-            var sbx = sandboxes[sandboxes.Count - 1];
-            var tName = NSSandboxDAO.GetObjectTableName(sbx);
+            var lastSandbox = sandboxes[sandboxes.Count - 1];
+            var tName = NSSandboxDAO.GetObjectTableName(lastSandbox);
             sb.Append(string.Format(@"
                             SELECT {0} as sandboxId , {1} FROM {2}
                             WHERE {3} = 1 AND {4} = 0",
-                sbx.ID, OBJECT_FIELDS, tName, FIELD_USE_CACHE_SPACE, FIELD_DIR));
+                lastSandbox.ID, OBJECT_FIELDS, tName, FIELD_USE_CACHE_SPACE, FIELD_DIR));
             // ORDER BY, LIMIT and OFFSET apply to the combined rows of all sandboxes. Example:
             // maxReadNum 100 with offset 200 returns rows 201 to 300 of the merged size order. In
             // ascending order SQLite puts NULL sizes first.
@@ -407,15 +407,15 @@ namespace Renlenia.Common.DAO
 			var tblId = r.IsDBNull(13) ? null : r.GetString(13);
 			// The directory builder takes no times, size or hash. The attributes set below apply
 			// to files and directories alike.
-			var nsObjBuilber = isDir ? RenleniaObject.Builder.DirectoryBuilder(nsPath, version) :
+			var nsObjBuilder = isDir ? RenleniaObject.Builder.DirectoryBuilder(nsPath, version) :
 										RenleniaObject.Builder.FileBuilder(nsPath, mTime, cTime, size, version, hash);
-			nsObjBuilber.LocalExAttr(localExAttr)
+			nsObjBuilder.LocalExAttr(localExAttr)
                 .SigFileCRC32(sigCrc32)
                 .SigFilePath(sigPath)
                 .UseCacheSpace(useCacheSpace)
                 .IsImage(isImage)
                 .ThumbnailId(tblId);
-			return nsObjBuilber.Build();
+			return nsObjBuilder.Build();
 		}
 
 		/// <summary>
@@ -446,15 +446,15 @@ namespace Renlenia.Common.DAO
 			var useCacheSpace = !r.IsDBNull(12) && r.GetBoolean(12);
 			var isImage = !r.IsDBNull(13) && r.GetBoolean(13);
 			var tblId = r.IsDBNull(14) ? null : r.GetString(14);
-			var nsObjBuilber = isDir ? RenleniaObject.Builder.DirectoryBuilder(nsPath, version) :
+			var nsObjBuilder = isDir ? RenleniaObject.Builder.DirectoryBuilder(nsPath, version) :
 										RenleniaObject.Builder.FileBuilder(nsPath, mTime, cTime, size, version, hash);
-			nsObjBuilber.LocalExAttr(localExAttr)
+			nsObjBuilder.LocalExAttr(localExAttr)
 				.SigFileCRC32(sigCrc32)
 				.SigFilePath(sigPath)
 				.UseCacheSpace(useCacheSpace)
 				.IsImage(isImage)
 				.ThumbnailId(tblId);
-			return nsObjBuilber.Build();
+			return nsObjBuilder.Build();
 		}
 
 		private static List<NsObjectLite> ReadRenleniaObjectLiteList(SQLiteCommand c)
@@ -1202,17 +1202,17 @@ namespace Renlenia.Common.DAO
 				{
 					return NSSandboxDAO.GetConfigTableName(ns);
 				});
-				foreach (var objTableName in names)
+				foreach (var configTableName in names)
 				{
-					scope_paths = PropertyDAO.SelectOp(objTableName, Property.SANDBOXINFO_JSON)(c);
+					scope_paths = PropertyDAO.SelectOp(configTableName, Property.SANDBOXINFO_JSON)(c);
 					if (scope_paths != null)
 					{
 						var sandboxInfo = JsonUtils.DeserializeObject<List<CapsOnPathBean>>(scope_paths.Value);
-						foreach (var sandbox in sandboxInfo)
+						foreach (var pathPerm in sandboxInfo)
 						{
-							sandbox.ConvertPermToCaps();
+							pathPerm.ConvertPermToCaps();
 						}
-						var t = PropertyDAO.SaveOp(objTableName, Property.SANDBOXINFO_JSON, JsonUtils.SerializeObject(sandboxInfo))(c);
+						var t = PropertyDAO.SaveOp(configTableName, Property.SANDBOXINFO_JSON, JsonUtils.SerializeObject(sandboxInfo))(c);
 					}
 				}
 
@@ -1230,9 +1230,9 @@ namespace Renlenia.Common.DAO
 				{
 					return NSSandboxDAO.GetConfigTableName(ns);
 				});
-				foreach (var objTableName in names)
+				foreach (var configTableName in names)
 				{
-					var t = PropertyDAO.DeleteOp(objTableName, Property.SANDBOX_TOKEN_KEY)(c);
+					var t = PropertyDAO.DeleteOp(configTableName, Property.SANDBOX_TOKEN_KEY)(c);
 				}
 				PropertyDAO.SaveOp(Property.DB_PROPERTY_KEY, Property.SCHEMA_VERSION_KEY, 11)(c);
 				return null;
@@ -1375,15 +1375,15 @@ namespace Renlenia.Common.DAO
                 {
                     return NSSandboxDAO.GetConfigTableName(ns);
                 });
-                foreach (var objTableName in names)
+                foreach (var configTableName in names)
                 {
                     // LAST_SYNC_VERSION is removed only in config tables that also hold
                     // LAST_SYNC_TIME.
-                    var lt = PropertyDAO.SelectOp(objTableName, Property.LAST_SYNC_TIME)(c);
+                    var lt = PropertyDAO.SelectOp(configTableName, Property.LAST_SYNC_TIME)(c);
                     if (lt != null)
                     {
-                        var t1 = PropertyDAO.DeleteOp(objTableName, Property.LAST_SYNC_VERSION)(c);
-                        var t2 = PropertyDAO.DeleteOp(objTableName, Property.LAST_SYNC_TIME)(c);
+                        var t1 = PropertyDAO.DeleteOp(configTableName, Property.LAST_SYNC_VERSION)(c);
+                        var t2 = PropertyDAO.DeleteOp(configTableName, Property.LAST_SYNC_TIME)(c);
                     }
                 }
                 var t3 = PropertyDAO.SaveOp(Property.DB_PROPERTY_KEY, Property.SCHEMA_VERSION_KEY, 15)(c);

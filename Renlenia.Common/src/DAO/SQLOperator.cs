@@ -84,7 +84,7 @@ namespace Renlenia.Common.DAO
         private readonly TimeSpan _backupRate = TimeSpan.FromHours(3);
         private readonly TimeSpan _backupStartDelay = TimeSpan.FromHours(2);
 
-        private const int ARBITRARY_NUMBER = 3;
+        private const int CONNECTION_TIME_OUT = 3;
 
         private const string BACKUP_TMP_FILE_PREFIX = "db_backup_tmp_";
 
@@ -98,7 +98,7 @@ namespace Renlenia.Common.DAO
             get
             {
                 // The same number is the busy timeout for both connection strings.
-                return string.Format("Data Source={0};pooling=true;Time Out = {1}", _DatabaseFilePath, ARBITRARY_NUMBER);
+                return string.Format("Data Source={0};pooling=true;Time Out = {1}", _DatabaseFilePath, CONNECTION_TIME_OUT);
             }
         }
 
@@ -106,7 +106,7 @@ namespace Renlenia.Common.DAO
         {
             get
             {
-                return string.Format("Data Source={0};pooling=false;Time Out = {1}", _DatabaseFilePath, ARBITRARY_NUMBER);
+                return string.Format("Data Source={0};pooling=false;Time Out = {1}", _DatabaseFilePath, CONNECTION_TIME_OUT);
             }
         }
 
@@ -181,8 +181,8 @@ namespace Renlenia.Common.DAO
         private void SubmitTaskToQueue(Runnable task, bool directExecute = false)
         {
             // A task submitted from the task thread and then awaited there would deadlock, because
-            // the thread would wait on a task that only it can run. Only the backup's self-requeue
-            // passes directExecute, and it never waits.
+            // the thread would wait on a task that only it can run. directExecute skips this check
+            // for a caller that does not wait; no caller passes it now.
             Preconditions.CheckState(
                 directExecute || Thread.CurrentThread.ManagedThreadId != taskThread.ManagedThreadId,
                 "不能在数据库任务线程中提交任务");
@@ -625,7 +625,7 @@ namespace Renlenia.Common.DAO
             return freelistCount;
         }
 
-        const long DB_PAGE_COUNT_VACUME_THRESHOLD = 10485760L;
+        const long DB_VACUUM_THRESHOLD_BYTES = 10485760L;
 
         /// <summary>
         /// Both the file size and the reclaimable space (page size times free pages) must reach
@@ -635,12 +635,12 @@ namespace Renlenia.Common.DAO
         {
             var fileInfo = new Pri.LongPath.FileInfo(_DatabaseFilePath);
             // If the file is large enough.,
-            if (fileInfo.Length >= DB_PAGE_COUNT_VACUME_THRESHOLD)
+            if (fileInfo.Length >= DB_VACUUM_THRESHOLD_BYTES)
             {
                 var dbPageSize = GetDBPageSize();
                 var freeListCount = GetDBFreelistCount();
                 // and there some many space that could be reclaimed.
-                if (dbPageSize * freeListCount >= DB_PAGE_COUNT_VACUME_THRESHOLD)
+                if (dbPageSize * freeListCount >= DB_VACUUM_THRESHOLD_BYTES)
                 {
                     if (_log.IsDebugEnabled)
                     {
@@ -703,11 +703,11 @@ namespace Renlenia.Common.DAO
                         Pri.LongPath.File.Copy(sourceDbFilePath, _DatabaseFilePath, true);
 
                         string parentPath = System.IO.Path.GetDirectoryName(_DatabaseFilePath);
-                        string origianlFileName = System.IO.Path.GetFileName(_DatabaseFilePath);
+                        string originalFileName = System.IO.Path.GetFileName(_DatabaseFilePath);
                         // Stale -wal and -shm files beside a copied-in database could otherwise be
                         // replayed over it.
-                        string tempDbWalPath = System.IO.Path.Combine(parentPath, origianlFileName + "-wal");
-                        string tempDbShmPath = System.IO.Path.Combine(parentPath, origianlFileName + "-shm");
+                        string tempDbWalPath = System.IO.Path.Combine(parentPath, originalFileName + "-wal");
+                        string tempDbShmPath = System.IO.Path.Combine(parentPath, originalFileName + "-shm");
 
                         IOUtils.DeleteFileQuietly(tempDbWalPath);
                         IOUtils.DeleteFileQuietly(tempDbShmPath);
