@@ -194,8 +194,7 @@ namespace Renlenia.Common {
           return false;
         }
         var command = placeholder.ToCommand(this.NsPath.Sandbox);
-        var pph = command.RenleniaPath;
-        return this.NsPath.Equals(pph);
+        return this.NsPath.Equals(command.RenleniaPath);
       }
 
       // 首先检查简单属性
@@ -283,7 +282,7 @@ namespace Renlenia.Common {
       private long modifiedTime = -1;
       private long createTime = -1;
       private string sigFileAbsolutePath;
-      private long sigFileCrc32 = -1;
+      private long sigFileCrc32 = INVALID_CRC32_VALUE;
       private LocalNSExAttribute ex;
       private bool cache;
       private bool isImage;
@@ -372,7 +371,7 @@ namespace Renlenia.Common {
 
       /// <summary>清理签名信息</summary>
       public Builder ClearSigInfo() {
-        this.sigFileCrc32 = -1;
+        this.sigFileCrc32 = INVALID_CRC32_VALUE;
         this.sigFileAbsolutePath = null;
         return this;
       }

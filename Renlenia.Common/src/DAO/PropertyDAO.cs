@@ -100,8 +100,8 @@ namespace Renlenia.Common.DAO
             return cmd =>
             {
                 cmd.CommandText = SavePropertyFormat(tableName);
-                var property0 = cmd.Parameters.AddWithValue(KEY_ARG, key);
-                var property1 = cmd.Parameters.AddWithValue(VALUE_ARG, value);
+                cmd.Parameters.AddWithValue(KEY_ARG, key);
+                cmd.Parameters.AddWithValue(VALUE_ARG, value);
                 cmd.ExecuteNonQuery();
 
                 return null;
@@ -151,16 +151,14 @@ namespace Renlenia.Common.DAO
             return cmd =>
             {
                 cmd.CommandText = SelectPropertyFormat(tableName);
-                var property = cmd.Parameters.AddWithValue(KEY_ARG, key);
+                cmd.Parameters.AddWithValue(KEY_ARG, key);
                 using (var reader = cmd.ExecuteReader())
                 {
                     if (reader.Read())
                     {
                         // Both columns are read as strings; value is NOT NULL, so GetString(1)
                         // always has text to return.
-                        var kk0 = reader.GetString(0);
-                        var vv0 = reader.GetString(1);
-                        return new Property(kk0, vv0);
+                        return new Property(reader.GetString(0), reader.GetString(1));
                     }
                     else
                     {
@@ -271,7 +269,7 @@ namespace Renlenia.Common.DAO
             return cmd =>
             {
                 cmd.CommandText = DeletePropertyFormat(tableName);
-                var property = cmd.Parameters.AddWithValue(KEY_ARG, propertyKey);
+                cmd.Parameters.AddWithValue(KEY_ARG, propertyKey);
                 var rows = cmd.ExecuteNonQuery();
                 return null;
             };
