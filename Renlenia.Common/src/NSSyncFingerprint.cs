@@ -42,9 +42,6 @@ namespace Renlenia.Common
         /// <summary>
         /// 从NTFS交换数据流中读出指纹文件.
         /// </summary>
-        /// <exception cref="SyvoNor.Exceptions.NTFSDriverLoadingException">
-        /// 如果读取交换数据流的过程中底层系统返回文件未能找到错误
-        /// </exception>
         /// <returns>如果指定路径的文件并不存在返回 null</returns>
         public static NSSyncFingerprint Read(RenleniaPath path)
         {
@@ -64,9 +61,6 @@ namespace Renlenia.Common
             }
         }
 
-        /// <exception cref="SyvoNor.Exceptions.NTFSDriverLoadingException">
-        /// 如果创建NTFS交换数据流过程中底层系统返回文件未能找到的错误
-        /// </exception>
         public bool WriteToNTFSAds(string absPath)
         {
             return NTFSUtils.WriteAdsString(absPath, NtfsStreamNames.Shortcut, ToJson());

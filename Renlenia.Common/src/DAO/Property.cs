@@ -88,7 +88,7 @@ namespace Renlenia.Common.DAO
                                       = "pub_by_email_size";
         public const string PROPERTY_KEY_MAIN_FORM_CLIENT_RECTANGLE
                                       = "main_form_client_rectangle";
-        [Obsolete("[NS-6658] Save remote wipe key instead of LAN sync cipher to keep data safe.")]
+        [Obsolete("Save remote wipe key instead of LAN sync cipher to keep data safe.")]
         public const string PROPERTY_KEY_LAN_SYNC_CIPHER
                                       = "lan_sync_cipher";
         public const string PROPERTY_KEY_SANDBOX_NAME
@@ -135,7 +135,7 @@ namespace Renlenia.Common.DAO
         public const string PROPERTY_KEY_UPSTREAM_CHECKPOINT
                                       = "upstream_queue_checkpoint";
         // We have remote wipe key now instead of this property
-        [Obsolete("[NS-6658]")]
+        [Obsolete("Replaced by PROPERTY_KEY_REMOTE_WIPE_KEY.")]
         public const string PROPERTY_KEY_WIPE_DATA_WHEN_LOST_ACCESS
                                       = "wipe_data_when_lost_access";
         public const string PROPERTY_KEY_REMOTE_WIPE_KEY
