@@ -41,7 +41,7 @@ namespace UninstallCleaner
                 try
                 {
                     string table_name = NSSandboxDAO.GetConfigTableName(sandbox);
-                    string wipe_key_b64 = PropertyDAO.GetString(RenleniaDb.Instance, table_name, "remote_wipe_key", "");
+                    string wipe_key_b64 = PropertyDAO.GetString(RenleniaDb.Instance, table_name, Property.PROPERTY_KEY_REMOTE_WIPE_KEY, "");
                     // An empty or absent key means the folder was never marked for wipe.
                     if (String.IsNullOrEmpty(wipe_key_b64))
                     {
