@@ -42,7 +42,7 @@ namespace Renlenia.Common.DAO
 
 		private const string PARAM_PATH_PATTERN = "@path_pattern";
 		private const string PARAM_DIR_PATH = "@dir_path";
-		private const string PARAM_DIR_PATH_LIKE = "@dir_path_like";
+		private const string PARAM_DIR_PATH_PREFIX = "@dir_path_prefix";
 		private const string PARAM_FILE_NAME = "@file_name";
 		private const string PARAM_VERSION = "@version";
 		private const string PARAM_DIR = "@dir";
@@ -281,7 +281,7 @@ namespace Renlenia.Common.DAO
                     {tableName}
                 WHERE
                     {FIELD_DIR_PATH} = {PARAM_DIR_PATH} OR
-                    substr({FIELD_DIR_PATH}, 1, length({PARAM_DIR_PATH_LIKE})) = {PARAM_DIR_PATH_LIKE}";
+                    substr({FIELD_DIR_PATH}, 1, length({PARAM_DIR_PATH_PREFIX})) = {PARAM_DIR_PATH_PREFIX}";
 		}
 
 		/// <summary>
@@ -301,7 +301,7 @@ namespace Renlenia.Common.DAO
                 ORDER BY
                      {7} ASC, {8} COLLATE NOCASE ASC
                 LIMIT {9} OFFSET {10}",
-				OBJECT_FIELDS, tableName, FIELD_DIR_PATH, PARAM_DIR_PATH, FIELD_DIR_PATH, PARAM_DIR_PATH_LIKE,
+				OBJECT_FIELDS, tableName, FIELD_DIR_PATH, PARAM_DIR_PATH, FIELD_DIR_PATH, PARAM_DIR_PATH_PREFIX,
 				PARAM_PATH_PATTERN, FIELD_DIR_PATH, FIELD_FILE_NAME, limit, offset);
 		}
 
@@ -314,7 +314,7 @@ namespace Renlenia.Common.DAO
                     {tableName}
                 WHERE
                     {FIELD_DIR_PATH} = {PARAM_DIR_PATH} OR
-                    substr({FIELD_DIR_PATH}, 1, length({PARAM_DIR_PATH_LIKE})) = {PARAM_DIR_PATH_LIKE}";
+                    substr({FIELD_DIR_PATH}, 1, length({PARAM_DIR_PATH_PREFIX})) = {PARAM_DIR_PATH_PREFIX}";
 		}
 
 		/// <summary>
@@ -712,17 +712,17 @@ namespace Renlenia.Common.DAO
                 string tableName = NSSandboxDAO.GetObjectTableName(sandbox);
                 c.CommandText = SQL_SELECT_SUB_RENLENIA_OBJECTS(tableName);
                 var rootPath = path.ToRenleniaPath();
-                var rootPathPattern = rootPath;
+                var rootPathPrefix = rootPath;
                 if (!path.IsRoot)
                 {
                     // The separator is appended to the prefix so that a sibling whose name only
                     // begins the same way is excluded. Example: "docs" matches "docs" + separator
                     // + "x" but not "docs2". For the root the prefix is the root string alone,
                     // which matches every row.
-                    rootPathPattern += Path.DIR_SEP;
+                    rootPathPrefix += Path.DIR_SEP;
                 }
                 c.Parameters.AddWithValue(PARAM_DIR_PATH, rootPath);
-                c.Parameters.AddWithValue(PARAM_DIR_PATH_LIKE, rootPathPattern);
+                c.Parameters.AddWithValue(PARAM_DIR_PATH_PREFIX, rootPathPrefix);
                 c.Parameters.AddWithValue(PARAM_PATH_PATTERN, "%");
                 return ReadRenleniaObjectList(sandbox, c);
             };
@@ -736,13 +736,13 @@ namespace Renlenia.Common.DAO
                 string tableName = NSSandboxDAO.GetObjectTableName(sandbox);
                 c.CommandText = SQL_SELECT_SUB_RENLENIA_OBJECTS(tableName, limit, offset);
                 var rootPath = path.ToRenleniaPath();
-                var rootPathPattern = rootPath;
+                var rootPathPrefix = rootPath;
                 if (!path.IsRoot)
                 {
-                    rootPathPattern += Path.DIR_SEP;
+                    rootPathPrefix += Path.DIR_SEP;
                 }
                 c.Parameters.AddWithValue(PARAM_DIR_PATH, rootPath);
-                c.Parameters.AddWithValue(PARAM_DIR_PATH_LIKE, rootPathPattern);
+                c.Parameters.AddWithValue(PARAM_DIR_PATH_PREFIX, rootPathPrefix);
                 c.Parameters.AddWithValue(PARAM_PATH_PATTERN, "%");
                 return ReadRenleniaObjectList(sandbox, c);
             };
@@ -755,13 +755,13 @@ namespace Renlenia.Common.DAO
                 string tableName = NSSandboxDAO.GetObjectTableName(sandbox);
                 c.CommandText = SQL_SELECT_SUB_NS_OBJECT_LITE(tableName);
 				var rootPath = path.ToRenleniaPath();
-				var rootPathPattern = rootPath;
+				var rootPathPrefix = rootPath;
 				if (!path.IsRoot)
 				{
-					rootPathPattern += Path.DIR_SEP;
+					rootPathPrefix += Path.DIR_SEP;
 				}
 				c.Parameters.AddWithValue(PARAM_DIR_PATH, rootPath);
-				c.Parameters.AddWithValue(PARAM_DIR_PATH_LIKE, rootPathPattern);
+				c.Parameters.AddWithValue(PARAM_DIR_PATH_PREFIX, rootPathPrefix);
                 c.Parameters.AddWithValue(PARAM_PATH_PATTERN, "%");
                 return ReadRenleniaObjectLiteList(c);
 			};
