@@ -77,7 +77,7 @@ namespace NetFwTypeLib
     {
         /// <summary>
         /// In .NET, COM interface inheritance is not flattened. The derived interface redeclares
-        /// the inherited members with new, first and in the same order, so its slots stay aligned.
+        /// the inherited members with new, under the same DispIds.
         /// </summary>
         [DispId(1)]
         new string Name
