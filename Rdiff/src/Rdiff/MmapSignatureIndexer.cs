@@ -84,7 +84,7 @@ namespace Rdiff
             // are the header: format tag, block size and strong sum length. E.g. 2012 bytes with
             // strongSumLen 16 give (2012-12)/20 = 100 blocks.
             long perBlockSignatureSize = 4 + _strongSumLen;
-            var numberOfBlocks = (blockSignatureFileSize - 12)/perBlockSignatureSize;
+            var numberOfBlocks = (blockSignatureFileSize - RdiffSignatureBuilder.SIG_FILE_HEADER_LENGTH)/perBlockSignatureSize;
             return numberOfBlocks;
         }
 
@@ -105,21 +105,21 @@ namespace Rdiff
         /// Allocates space for the temp file to contain all the required metainformation
         /// and maps the given size of it into memory
         /// </summary>
-        private void CreateTempMmapAccessor(long blockSignatureFileSize)
+        private void CreateTempMmapAccessor(long mapSize)
         {
             _tempFileName = Path.GetTempFileName();
-            _tempMmap = MemoryMappedFile.Create(_tempFileName, MapProtection.PageReadWrite, blockSignatureFileSize);
+            _tempMmap = MemoryMappedFile.Create(_tempFileName, MapProtection.PageReadWrite, mapSize);
 
             // looks like beyond Int32.MaxValue things are to be done incremental with indexed offsets
             // but for now, ignore this problem
-            var rdiffMaxFileSize = 2147483647;
+            var rdiffMaxFileSize = int.MaxValue;
             // The view length is cast to int below, so larger sizes are refused here.
-            if (blockSignatureFileSize >= rdiffMaxFileSize)
+            if (mapSize >= rdiffMaxFileSize)
             {
-                throw new RdiffException("File size for indexing is too large: " + blockSignatureFileSize);
+                throw new RdiffException("File size for indexing is too large: " + mapSize);
             }
 
-            _tempStream = _tempMmap.MapView(MapAccess.FileMapWrite, 0, (int) blockSignatureFileSize);
+            _tempStream = _tempMmap.MapView(MapAccess.FileMapWrite, 0, (int) mapSize);
         }
 
         /// <summary>
@@ -148,15 +148,15 @@ namespace Rdiff
             // verifies the checksum and turns the counts into a cumulative table
 
             var endianReader = new EndianBinaryReader(MiscUtil.Conversion.EndianBitConverter.Big, f);
-            var cs = new OutputSizeTracker();
+            var cs = new Crc32Checksum();
 
             int signature = endianReader.ReadInt32();
             // Only these two format tags are accepted, and each selects a strong sum algorithm.
-            if (signature == 0x72730136)
+            if (signature == RdiffSignatureBuilder.RDIFF_SIG_MAGIC_MD4)
             {
                 _strongSumAlgorithm = StrongSumAlgorithm.STRONG_SUM_ALGORITHM_MD4;
             }
-            else if (signature == 0x72730536)
+            else if (signature == RdiffSignatureBuilder.RDIFF_SIG_MAGIC_MD5)
             {
                 _strongSumAlgorithm = StrongSumAlgorithm.STRONG_SUM_ALGORITHM_MD5;
             }
@@ -175,7 +175,7 @@ namespace Rdiff
 
             // The sizes of the temp file and of every entry depend on these values, so they are
             // checked before anything is allocated.
-            if (_blockSize < 512 || _strongSumLen < 8 || _strongSumLen > 16)
+            if (_blockSize < RdiffSignatureBuilder.MIN_BLOCK_SIZE || _strongSumLen < RdiffSignatureBuilder.MIN_RDIFF_MD_LENGTH || _strongSumLen > RdiffSignatureBuilder.MAX_RDIFF_MD_LENGTH)
             {
                 throw new RdiffException("bogus signature file: blockSize=" + _blockSize + ", strongSumLen=" + _strongSumLen);
             }
@@ -246,22 +246,23 @@ namespace Rdiff
             {
                 var counterPosition = _tempStream.Seek((i-1)*4, SeekOrigin.Begin);
 
-                // this_cumulative_sum is counter i-1 and prev_cumulative_sum is counter i.
+                // Reads counter i-1 (previousTotal, already cumulative) and counter i (count, not yet
+                // cumulative), and stores their sum (total) in counter i.
                 bytesRead = _tempStream.Read(weakSumAsBytes, 0, 8);
                 if (bytesRead != 8)
                 {
                     throw new EndOfStreamException("Couldn't read " + 8 + " bytes, returned " + bytesRead + StringTable.GetString(272));
                 }
-                var this_cumulative_sum = BinaryHelpers.ReadBigEndianInt32(weakSumAsBytes);
-                var prev_cumulative_sum = BinaryHelpers.ReadBigEndianInt32(weakSumAsBytes, 4);
-                var next_cumulative_sum = this_cumulative_sum + prev_cumulative_sum;
+                var previousTotal = BinaryHelpers.ReadBigEndianInt32(weakSumAsBytes);
+                var count = BinaryHelpers.ReadBigEndianInt32(weakSumAsBytes, 4);
+                var total = previousTotal + count;
 
                 // The sum only differs when counter i-1 is nonzero. Otherwise counter i already
                 // holds the right value.
-                if (next_cumulative_sum != prev_cumulative_sum)
+                if (total != count)
                 {
                     var counterPosition2 = _tempStream.Seek(i * 4, SeekOrigin.Begin);
-                    BinaryHelpers.CopyBigEndianBytes(next_cumulative_sum, weakSumAsBytes, 0);
+                    BinaryHelpers.CopyBigEndianBytes(total, weakSumAsBytes, 0);
                     _tempStream.Write(weakSumAsBytes, 0, 4);
                 }
             }
@@ -271,7 +272,7 @@ namespace Rdiff
         {
             // seek back to the first block signature
             //
-            var counterPosition = f.Seek(12, SeekOrigin.Begin);
+            var counterPosition = f.Seek(RdiffSignatureBuilder.SIG_FILE_HEADER_LENGTH, SeekOrigin.Begin);
             var wsbts = WeakSignatureBucketTableSize;
             var bsts = BlockSignatureTableEntrySize;
             // Block numbers follow file order. Within a tag, slots are filled in that order too,
@@ -303,17 +304,17 @@ namespace Rdiff
                 }
 
                 // convert value to int32
-                var sumToDecrement = BinaryHelpers.ReadBigEndianInt32(strongSumData);
+                var nextSlot = BinaryHelpers.ReadBigEndianInt32(strongSumData);
 
                 // write an incremented value into table
                 tempPosition = _tempStream.Seek(weakSumBucket*4, SeekOrigin.Begin);
                 Debug.Assert(weakSumBucket*4 == tempPosition);
-                BinaryHelpers.CopyBigEndianBytes(sumToDecrement + 1, strongSumData, 0);
+                BinaryHelpers.CopyBigEndianBytes(nextSlot + 1, strongSumData, 0);
                 _tempStream.Write(strongSumData, 0, 4);
 
                 // seek to the slot of the block entry
                 // wsbts is a constant that denotes the table size in bytes
-                tempPosition = _tempStream.Seek(wsbts + sumToDecrement*bsts, SeekOrigin.Begin);
+                tempPosition = _tempStream.Seek(wsbts + nextSlot*bsts, SeekOrigin.Begin);
 
                 // write the original counter here, followed by the weak and strong sums
                 BinaryHelpers.CopyBigEndianBytes(counter++, strongSumData, 0);

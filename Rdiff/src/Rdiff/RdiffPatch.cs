@@ -22,13 +22,13 @@ namespace Rdiff
 		/// anywhere in the basis, in any order. A short basis read throws rather than writing a
 		/// truncated result.
 		/// </summary>
-		private void CopyFileSection(Stream newFileInputStream,
+		private void CopyFileSection(Stream basisStream,
 			Stream outNewFileStream,
 			byte[] buf,
 			long pointer,
 			long length)
 		{
-			newFileInputStream.Seek(pointer, SeekOrigin.Begin);
+			basisStream.Seek(pointer, SeekOrigin.Begin);
 			int cbRetAll = 0;
 
 			// The loop exits only once exactly length bytes are written; each read is capped at
@@ -36,7 +36,7 @@ namespace Rdiff
 			// and 904.
 			while (cbRetAll < length)
 			{
-				int cbRet = newFileInputStream.Read(buf, 0,
+				int cbRet = basisStream.Read(buf, 0,
 					(int)Math.Min(length - cbRetAll, buf.Length));
 				if (cbRet <= 0)
 				{
@@ -76,7 +76,7 @@ namespace Rdiff
 		/// Reads a big-endian delta: the magic, then opcodes until the end opcode. Running out of
 		/// delta before that opcode throws from ReadByte.
 		/// </summary>
-		private void Patch(Stream newFileInputStream,
+		private void Patch(Stream basisStream,
 			EndianBinaryReader dpc,
 			Stream outNewFileStream)
 		{
@@ -106,7 +106,7 @@ namespace Rdiff
 					long len = ReadVarValue(dpc, len_n, u64);
 					if (len <= 0) throw new RdiffException("invalid length for copy: " + len.ToString());
 
-					CopyFileSection(newFileInputStream, outNewFileStream, buf, pos, len);
+					CopyFileSection(basisStream, outNewFileStream, buf, pos, len);
 				}
 				else if (RdiffUtil.RS_OP_LITERAL_N1 <= cmd && cmd <= RdiffUtil.RS_OP_LITERAL_N8) /* literal */
 				{
@@ -204,9 +204,9 @@ namespace Rdiff
 					{
 						using (MemoryMappedFile sharedMmf = MemoryMappedFile.Create(inBasisFileAbsolutePath,
 							MapProtection.PageReadOnly, fileLength))
-						using (Stream remoteStream = sharedMmf.MapView(MapAccess.FileMapRead, 0, (int)fileLength))
+						using (Stream basisView = sharedMmf.MapView(MapAccess.FileMapRead, 0, (int)fileLength))
 						{
-							Patch(remoteStream, dpc, outNewFileStream);
+							Patch(basisView, dpc, outNewFileStream);
 							// Returning here skips the stream fallback below; the usings still
 							// dispose the view, the mapping, the output and the delta reader.
 							return; //NOTE this return is to exit the outer-using scope

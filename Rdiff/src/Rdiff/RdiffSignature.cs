@@ -127,7 +127,7 @@ namespace Rdiff
 			if (basisFileStream.Position != 0)
 				basisFileStream.Seek(0, SeekOrigin.Begin);
 
-			OutputSizeTracker sigFileCrc32 = new OutputSizeTracker();
+			Crc32Checksum sigFileCrc32 = new Crc32Checksum();
 			using (EndianBinaryWriter sigFileStream = new EndianBinaryWriter(
 				EndianBitConverter.Big, File.Open(outSigFileAbsolutePath,
 				FileMode.CreateNew, FileAccess.Write, FileShare.None)))

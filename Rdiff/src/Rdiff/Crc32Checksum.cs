@@ -6,7 +6,7 @@ namespace Rdiff
 	/// CRC-32 (IEEE 802.3) over the data written to a signature file; an int is taken as its four
 	/// big-endian bytes, as the file holds it.
 	/// </summary>
-	internal sealed class OutputSizeTracker
+	internal sealed class Crc32Checksum
 	{
 		private static readonly uint[] Table = CreateTable();
 
