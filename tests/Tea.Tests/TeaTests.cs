@@ -66,7 +66,7 @@ namespace Tea.Tests
         public void DispatcherSendsAtMostTwentyAndTakesBackARequeuedBatch()
         {
             var dispatcher = new RecordingDispatcher();
-            dispatcher.Start2();
+            dispatcher.Start();
             try {
                 dispatcher.Enqueue(0);
                 Assert.True(dispatcher.FirstTaken.Wait(TimeSpan.FromSeconds(10)));

@@ -41,7 +41,7 @@ namespace Internal
         /// <summary>
         /// 多线程标志
         /// </summary>
-        private volatile UploadPriority _state = UploadPriority.Normal;
+        private volatile DispatcherState _state = DispatcherState.Idle;
 
         #endregion
 
@@ -62,7 +62,7 @@ namespace Internal
         /// <summary>
         /// 消息发送状态，线程安全
         /// </summary>
-        public UploadPriority State
+        public DispatcherState State
         {
             get => _state;
             private set => _state = value;
@@ -71,16 +71,15 @@ namespace Internal
         /// <summary>
         /// 运行消息发送线程
         /// </summary>
-        public void Start2()
+        public void Start()
         {
-            if (State != UploadPriority.Normal)
+            if (State != DispatcherState.Idle)
             {
                 throw new InvalidOperationException("The thread is already running! You must call Dispose() to stop it.");
             }
 
-            // Low means "running"; Normal means idle and High means stopping, so only an idle
-            // dispatcher can be started.
-            State = UploadPriority.Low;
+            // Only an idle dispatcher can be started.
+            State = DispatcherState.Running;
 
             // 基础监控数据统计消息发送线程
             new Thread(SendLoop) { IsBackground = true }.Start();
@@ -91,14 +90,14 @@ namespace Internal
         /// </summary>
         public void Stop()
         {
-            if (State != UploadPriority.Low)
+            if (State != DispatcherState.Running)
             {
                 return;
             }
 
-            // The state flips before the pulse so the waiting sender sees High as soon as it wakes
-            // and leaves its wait loop.
-            State = UploadPriority.High;
+            // The state flips before the pulse so the waiting sender sees Stopping as soon as it
+            // wakes and leaves its wait loop.
+            State = DispatcherState.Stopping;
             lock (_lock)
             {
                 // Wakes the sender thread if it is blocked in TakeBatch so shutdown does not wait
@@ -119,7 +118,7 @@ namespace Internal
 
                 // Once stopping has begun, return an empty batch at once rather than draining more
                 // items.
-                if (State != UploadPriority.Low)
+                if (State != DispatcherState.Running)
                 {
                     return batch;
                 }
@@ -128,7 +127,7 @@ namespace Internal
                 // queue is empty.
                 if (_queue.Count < _maxItemOnce)
                 {
-                    while (_queue.Count == 0 && State == UploadPriority.Low)
+                    while (_queue.Count == 0 && State == DispatcherState.Running)
                     {
                         // Times out every send interval to recheck the state, so a partial batch
                         // is sent once at least one item arrives.
@@ -156,8 +155,8 @@ namespace Internal
         /// <param name="item"></param>
         public void Enqueue(TItem item)
         {
-            // Items enqueued before Start2 or after Stop are dropped silently.
-            if (State != UploadPriority.Low)
+            // Items enqueued before Start or after Stop are dropped silently.
+            if (State != DispatcherState.Running)
             {
                 return;
             }
@@ -195,7 +194,7 @@ namespace Internal
         {
             // ClearQueue is meant for after the loop ends; calling it while running would discard
             // items the sender still expects.
-            if (State == UploadPriority.Low)
+            if (State == DispatcherState.Running)
             {
                 throw new InvalidOperationException("The thread is running! You must call Dispose() to stop it.");
             }
@@ -212,7 +211,7 @@ namespace Internal
         /// </summary>
         private void SendLoop()
         {
-            while (State == UploadPriority.Low)
+            while (State == DispatcherState.Running)
             {
                 var batch = TakeBatch();
                 if (batch.Count > 0)
@@ -226,9 +225,9 @@ namespace Internal
             // Items still queued at shutdown are discarded, not sent.
             ClearQueue();
 
-            // Returning to Normal is the last step, which lets Start2 be called again only after
+            // Returning to Idle is the last step, which lets Start be called again only after
             // the sender thread has fully exited.
-            State = UploadPriority.Normal;
+            State = DispatcherState.Idle;
         }
     }
 }

@@ -27,10 +27,10 @@ namespace Tea.Net
             var builder = TeaHeaderBuilder.Create(appVersion, GetIp());
             configure(builder);
 
-            // The dispatcher must be initialized with the user ID and built header before Start2
-            // runs, since Start2 is called on the instance that Initialize sets up.
+            // The dispatcher must be initialized with the user ID and built header before Start
+            // runs, since Start is called on the instance that Initialize sets up.
             EventDispatcher.Initialize(uid, builder.Build());
-            EventDispatcher.Instance.Start2();
+            EventDispatcher.Instance.Start();
         }
 
         /// <summary>
@@ -48,10 +48,9 @@ namespace Tea.Net
             {
                 // Only the first InterNetwork (IPv4) address is used; a host with no IPv4 address
                 // yields an empty string rather than null.
-                var ip = Dns.GetHostEntry(Environment.MachineName)
+                return Dns.GetHostEntry(Environment.MachineName)
                             .AddressList.FirstOrDefault(IpAddress => IpAddress.AddressFamily == AddressFamily.InterNetwork)?.ToString() ??
                          string.Empty;
-                return ip;
             }
             catch (Exception ex)
             {
