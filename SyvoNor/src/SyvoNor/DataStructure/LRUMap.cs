@@ -7,21 +7,21 @@ namespace SyvoNor.DataStructure
     /// maps each key to its node, so lookups, reordering and eviction all take constant time. Every
     /// member holds syncObj.
     /// </summary>
-    public class LRUMap<TKkey, TValue>
+    public class LRUMap<TKey, TValue>
     {
         private readonly int maxEntries;
         private class CacheEntry
         {
-            private readonly TKkey key;
+            private readonly TKey key;
             private TValue value;
 
-            public CacheEntry(TKkey key, TValue value)
+            public CacheEntry(TKey key, TValue value)
             {
                 this.key = key;
                 this.value = value;
             }
 
-            public TKkey Segment
+            public TKey Key
             {
                 get { return this.key; }
             }
@@ -34,11 +34,11 @@ namespace SyvoNor.DataStructure
         }
 
         private readonly LinkedList<CacheEntry> lru;
-        private readonly Dictionary<TKkey, LinkedListNode<CacheEntry>> map;
+        private readonly Dictionary<TKey, LinkedListNode<CacheEntry>> map;
         private readonly object syncObj = new object();
 
         /// <summary>
-        /// 初始化一个空的 <see cref="LRUMap{TKkey, TValue}"/> 类的新实例
+        /// 初始化一个空的 <see cref="LRUMap{TKey, TValue}"/> 类的新实例
         /// </summary>
         public LRUMap(int maxEntries)
         {
@@ -46,13 +46,13 @@ namespace SyvoNor.DataStructure
             this.lru = new LinkedList<CacheEntry>();
             // The dictionary is presized to the cap. A negative maxEntries makes this constructor
             // throw ArgumentOutOfRangeException.
-            this.map = new Dictionary<TKkey, LinkedListNode<CacheEntry>>(maxEntries);
+            this.map = new Dictionary<TKey, LinkedListNode<CacheEntry>>(maxEntries);
         }
 
         /// <summary>
         /// 存储值
         /// </summary>
-        public void Put(TKkey key, TValue value)
+        public void Put(TKey key, TValue value)
         {
             lock (this.syncObj)
             {
@@ -74,7 +74,7 @@ namespace SyvoNor.DataStructure
                 {
                     // The tail key is read before RemoveLast, because after that call Last refers
                     // to the next entry.
-                    bool removed = this.map.Remove(this.lru.Last.Value.Segment);
+                    bool removed = this.map.Remove(this.lru.Last.Value.Key);
                     this.lru.RemoveLast();
                 }
 
@@ -86,7 +86,7 @@ namespace SyvoNor.DataStructure
         /// <summary>
         /// 获取值
         /// </summary>
-        public TValue Get(TKkey key)
+        public TValue Get(TKey key)
         {
             lock (this.syncObj)
             {
@@ -106,7 +106,7 @@ namespace SyvoNor.DataStructure
         /// <summary>
         /// 移除缓存值
         /// </summary>
-        public void Remove(TKkey key)
+        public void Remove(TKey key)
         {
             lock (this.syncObj)
             {
@@ -132,9 +132,9 @@ namespace SyvoNor.DataStructure
         }
 
         /// <summary>
-        /// <see cref="LRUMap{TKkey, TValue}"/> 中是否包含指定键
+        /// <see cref="LRUMap{TKey, TValue}"/> 中是否包含指定键
         /// </summary>
-        public bool ContainsKey(TKkey key)
+        public bool ContainsKey(TKey key)
         {
             lock (this.syncObj)
             {
@@ -143,7 +143,7 @@ namespace SyvoNor.DataStructure
         }
 
         /// <summary>
-        /// <see cref="LRUMap{TKkey, TValue}"/> 中元素个数
+        /// <see cref="LRUMap{TKey, TValue}"/> 中元素个数
         /// </summary>
         public int Count
         {

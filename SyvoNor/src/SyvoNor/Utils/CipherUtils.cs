@@ -12,7 +12,7 @@ namespace SyvoNor.Utils {
 		/// </summary>
 		public static ICryptoTransform CreateAES128Transform(byte[] key, byte[] iv, bool encrypt) {
 			using (var aes = new AesCryptoServiceProvider()) {
-				aes.KeySize = 16 * 8;
+				aes.KeySize = AES128_KEY_LEN * 8;
 				aes.BlockSize = 16 * 8;
 				aes.Mode = CipherMode.CBC;
 				aes.Padding = PaddingMode.ISO10126;

@@ -116,7 +116,7 @@ namespace SyvoNor.Utils {
                     @"path must not end with a directory separator.");
                 DirectoryInfo dx = new DirectoryInfo(path);
                 Preconditions.CheckArgument(dx.Exists, @"dest dir must exists.");
-                ResetReadonlyPropForSubDir(dx);
+                RemoveExplicitSystemRules(dx);
 
                 DirectorySecurity dsx = dx.GetAccessControl(AccessControlSections.Access);
                 FileSystemAccessRule rulex = new FileSystemAccessRule(
@@ -127,7 +127,7 @@ namespace SyvoNor.Utils {
                     AccessControlType.Allow);
                 dsx.AddAccessRule(rulex);
                 dx.SetAccessControl(dsx);
-                AddSystemAclSubDirInfo(dx);
+                RemoveExplicitSystemRulesFromSubDirs(dx);
                 return true;
             }
             catch (Exception e) {
@@ -209,7 +209,7 @@ namespace SyvoNor.Utils {
         /// Removes only explicit (non-inherited) SYSTEM rules from this one folder. Inherited
         /// entries are left alone.
         /// </summary>
-        private static void ResetReadonlyPropForSubDir(DirectoryInfo dx) {
+        private static void RemoveExplicitSystemRules(DirectoryInfo dx) {
             var dsx = dx.GetAccessControl(AccessControlSections.Access);
             var sysRule = dsx.GetAccessRules(true, false, typeof(SecurityIdentifier))
                 .Cast<FileSystemAccessRule>().Where(rule => rule.IdentityReference == LocalSystem);
@@ -221,13 +221,13 @@ namespace SyvoNor.Utils {
 
         //递归 删除NT AUTHORITY\SYSTEM 权限, 跳过 reparse point
         //https://docs.microsoft.com/zh-cn/windows/desktop/FileIO/reparse-points
-        private static void AddSystemAclSubDirInfo(DirectoryInfo dx) {
+        private static void RemoveExplicitSystemRulesFromSubDirs(DirectoryInfo dx) {
             // Recurses into every subfolder but skips reparse points, so junctions and symlinks
             // are neither followed nor changed. Very deep trees could overflow the stack.
             foreach (DirectoryInfo sub in dx.GetDirectories()) {
                 if (!IsReparsePoint(sub.Attributes)) {
-                    ResetReadonlyPropForSubDir(sub);
-                    AddSystemAclSubDirInfo(sub);
+                    RemoveExplicitSystemRules(sub);
+                    RemoveExplicitSystemRulesFromSubDirs(sub);
                 }
             }
         }
@@ -309,7 +309,7 @@ namespace SyvoNor.Utils {
                     }
                     using (var fs = new FileStream(handle, FileAccess.Read)) {
                         var rawData = new byte[fs.Length];
-                        int readed = fs.Read(rawData, 0, rawData.Length);
+                        int bytesRead = fs.Read(rawData, 0, rawData.Length);
                         // A checksum stream shorter than 8 bytes makes BitConverter throw, and
                         // that is reported as not verified.
                         return bytes.Length == BitConverter.ToInt32(rawData, 0) &&

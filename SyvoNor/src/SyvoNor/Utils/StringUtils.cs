@@ -518,13 +518,13 @@ namespace SyvoNor.Utils
                 return 0;
 
             var result = 0;
-            var positon = source.IndexOf(subString, StringComparison.InvariantCulture);
-            while (positon != -1)
+            var position = source.IndexOf(subString, StringComparison.InvariantCulture);
+            while (position != -1)
             {
                 result++;
                 // The search resumes past the whole match, so overlapping occurrences are not
                 // counted: "aaaa" contains "aa" twice, not three times.
-                positon = source.IndexOf(subString, positon + subString.Length,
+                position = source.IndexOf(subString, position + subString.Length,
                     StringComparison.InvariantCulture);
             }
             return result;
