@@ -36,9 +36,8 @@ namespace ExternalInterface
     {
       try
       {
-        // The literal 37 matches AddExplorerExtRequest. Any exception, not only a missing agent,
-        // yields false.
-        SendRequestCheckResponse(37, StringUtils.StringToUTF8Bytes(NSShellRegHelper.SHELL_EXT));
+        // Any exception, not only a missing agent, yields false.
+        SendRequestCheckResponse(AddExplorerExtRequest, StringUtils.StringToUTF8Bytes(NSShellRegHelper.SHELL_EXT));
         return true;
       }
       catch (System.Exception ex)
