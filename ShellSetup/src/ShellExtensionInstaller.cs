@@ -203,7 +203,7 @@ namespace ShellSetup
 
         private static void LaunchInstallation(string packageDir, string appDir)
         {
-            CopyTmpWatcherRresources(packageDir);
+            CopyTmpWatcherResources(packageDir);
 
             var entries = new List<CopyEntry>();
             var versionDirName = StringTable.Get(1534) + SvnVersion;
@@ -227,12 +227,12 @@ namespace ShellSetup
             // Entries run in list order. A source missing from the package is skipped. A failed
             // copier throws, which stops the remaining entries and the installer launch.
             foreach (var entry in entries) {
-                var source = Path.Combine(packageDir, entry.TargetName);
-                // TargetName names the item inside the package and SourceName names it at the
-                // destination. An empty SourceName puts the item directly into TargetDir.
-                var dest = Path.Combine(entry.TargetDir, entry.SourceName);
+                var source = Path.Combine(packageDir, entry.PackageName);
+                // PackageName names the item inside the package and DestName names it at the
+                // destination. An empty DestName puts the item directly into TargetDir.
+                var dest = Path.Combine(entry.TargetDir, entry.DestName);
                 if (!Directory.Exists(source) && !File.Exists(source)) {
-                    Logger.Debug(entry.TargetName + StringTable.Get(1683));
+                    Logger.Debug(entry.PackageName + StringTable.Get(1683));
                     continue;
                 }
                 if (!entry.Copier(source, dest)) {
@@ -275,17 +275,17 @@ namespace ShellSetup
             RenameCurrentExplorerConfig();
         }
 
-        private static void CopyTmpWatcherRresources(
+        private static void CopyTmpWatcherResources(
             string renleniaPackageDir)
         {
             // The extracted package keeps each platform in a lower-cased subfolder. That folder's
             // contents are moved up into the package root, where the copy entries look for them.
-            var renleniaAppDirName =
+            var platformDirName =
                 SetupHelpers.GetPlatform().ToString().ToLower();
 
-            Logger.Info($"Comming new version: {renleniaAppDirName}");
+            Logger.Info($"Comming new version: {platformDirName}");
 
-            SetupHelpers.MoveEntry(Path.Combine(renleniaPackageDir, renleniaAppDirName), renleniaPackageDir);
+            SetupHelpers.MoveEntry(Path.Combine(renleniaPackageDir, platformDirName), renleniaPackageDir);
         }
 
         /// <summary>
@@ -298,7 +298,7 @@ namespace ShellSetup
             if (!Directory.Exists(sourceDir)) {
                 return;
             }
-            var d = Directory.CreateDirectory(destDir);
+            Directory.CreateDirectory(destDir);
 
             foreach (
                 var path in Directory.GetFileSystemEntries(sourceDir, "*")) {
@@ -318,14 +318,14 @@ namespace ShellSetup
         /// </summary>
         private static bool ExecuteVerification(string scriptPath)
         {
-            var script = Path.Combine(RenleniaRoot, SignVerify);
-            if (!File.Exists(script)) {
+            var verifierPath = Path.Combine(RenleniaRoot, SignVerify);
+            if (!File.Exists(verifierPath)) {
                 return false;
             }
 
             var p =
                 Process.Start(new ProcessStartInfo(
-                                                   script,
+                                                   verifierPath,
                                                    $"\"{scriptPath}\"") {
                                                                             WindowStyle =
                                                                                 ProcessWindowStyle
@@ -400,16 +400,16 @@ namespace ShellSetup
         /// </summary>
         private struct CopyEntry
         {
-            public readonly string TargetName;
+            public readonly string PackageName;
             public readonly string TargetDir;
-            public readonly string SourceName;
+            public readonly string DestName;
             public readonly FileCopier Copier;
 
-            public CopyEntry(string targetName, string targetDir, string sourceName, FileCopier copier)
+            public CopyEntry(string packageName, string targetDir, string destName, FileCopier copier)
             {
-                TargetName = targetName;
+                PackageName = packageName;
                 TargetDir = targetDir;
-                SourceName = sourceName;
+                DestName = destName;
                 Copier = copier;
             }
         }
