@@ -26,12 +26,12 @@ namespace App.Resources
                 ConversionPattern = StringPool.ReadString(955)
             };
             patternLayout.ActivateOptions();
-            var localAppDataPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
+            var appDataPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
             // Size-based rolling keeps the current file plus five backups; MinimalLock opens the
             // file only per write so other processes can share the log.
             var file = new RollingFileAppender
             {
-                File = Path.Combine(localAppDataPath, StringPool.ReadString(1085)),
+                File = Path.Combine(appDataPath, StringPool.ReadString(1085)),
                 PreserveLogFileNameExtension = true,
                 Layout = patternLayout,
                 MaxSizeRollBackups = 5,

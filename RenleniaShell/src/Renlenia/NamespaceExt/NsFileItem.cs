@@ -394,7 +394,7 @@ namespace Renlenia.NamespaceExt
                             return SyncStatus.SS_AVAILABLE_OFFLINE;
                     }
                 case IconItemState.STATE_UPLOADING:
-                case IconItemState.STATE_DONWLOADING:
+                case IconItemState.STATE_DOWNLOADING:
                     return SyncStatus.SS_SYNCING;
                 case IconItemState.STATE_NO_CACHE:
                     // In the no-cache state, a non-placeholder reports online-only and a

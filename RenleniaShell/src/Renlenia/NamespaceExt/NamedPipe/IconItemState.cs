@@ -8,7 +8,7 @@ namespace Renlenia.NamespaceExt.NamedPipe
         public const int STATE_NONE = IconOverlayPipeClient.RENLENIA_STATE_WRONG_PATH;
         public const int STATE_UPLOADING = IconOverlayPipeClient.RENLENIA_STATE_SYNCING;
         public const int STATE_READY = IconOverlayPipeClient.RENLENIA_STATE_UPTODATE;
-        public const int STATE_DONWLOADING = IconOverlayPipeClient.RENLENIA_STATE_PENDING;
+        public const int STATE_DOWNLOADING = IconOverlayPipeClient.RENLENIA_STATE_PENDING;
         public const int STATE_PAUSED = IconOverlayPipeClient.RENLENIA_STATE_IGNORED;
         public const int STATE_FAILURE = IconOverlayPipeClient.RENLENIA_STATE_LOCKED;
         public const int STATE_READY_WITHOUT_OFFLINE = IconOverlayPipeClient.RENLENIA_STATE_READONLY;

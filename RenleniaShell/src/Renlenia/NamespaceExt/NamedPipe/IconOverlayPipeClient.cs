@@ -22,8 +22,7 @@ namespace Renlenia.NamespaceExt.NamedPipe
         private readonly object _cacheLock = new object();
         private readonly Dictionary<string, object> _overlayIconCache = new Dictionary<string, object>();
         /// <summary>
-        /// Initialized after the instance fields above, so the constructor's icon preload finds the
-        /// cache and its lock already created.
+        /// The constructor preloads the icons; the cache and its lock, being instance field initializers, exist by then.
         /// </summary>
         private static readonly IconOverlayPipeClient _theInstance = new IconOverlayPipeClient();
 
@@ -73,11 +72,11 @@ namespace Renlenia.NamespaceExt.NamedPipe
 
             if (body == null)
             {
-                request = NamedPipeFrame.NewEmptyFrame(0xEE, type);
+                request = NamedPipeFrame.NewEmptyFrame(NamedPipeFrame.ClientMagicNumber, type);
             }
             else
             {
-                request = NamedPipeFrame.NewFrameWithBody(0xEE, type, body);
+                request = NamedPipeFrame.NewFrameWithBody(NamedPipeFrame.ClientMagicNumber, type, body);
             }
 
             return this.SendRequest(request, true);

@@ -62,9 +62,6 @@ namespace Renlenia.NamespaceExt.NamedPipe
         private const byte NOTIFY_FILE_BEING_OPENED = 73;
         private DateTime _cachedSandboxListObtainTime = DateTime.MinValue;
 
-        /// <summary>
-        /// Declared after the instance fields, so they are initialized before the constructor runs.
-        /// </summary>
         private static readonly NsExtPipeClient _theInstance = new NsExtPipeClient();
 
         private NsExtPipeClient() : base(Pipe_Path, true)
@@ -80,9 +77,9 @@ namespace Renlenia.NamespaceExt.NamedPipe
         {
             return RetryHelper.RetryWithDelay(() =>
             {
-                var request = NamedPipeFrame.NewEmptyFrame(0xEE, TRIGGER_SHELL_EXT_OPEN);
+                var request = NamedPipeFrame.NewEmptyFrame(NamedPipeFrame.ClientMagicNumber, TRIGGER_SHELL_EXT_OPEN);
                 var response = this.SendRequest(request, true);
-                return response != null && response.Code == 225;
+                return response != null && response.Code == SuccessCode;
             }, 5, System.TimeSpan.FromSeconds(3));
         }
 
@@ -189,7 +186,7 @@ namespace Renlenia.NamespaceExt.NamedPipe
             var data = new DataTransferModel() { FullPath = fullPath };
             var json = JsonUtils.SerializeObject(data);
             var body = StringUtils.StringToUTF8Bytes(json);
-            var request = NamedPipeFrame.NewFrameWithBody(0xEE, DOWNLOAD_FILE_RETURN_STREAM, body);
+            var request = NamedPipeFrame.NewFrameWithBody(NamedPipeFrame.ClientMagicNumber, DOWNLOAD_FILE_RETURN_STREAM, body);
             return SendRequestAndGetResponseStream(request);
         }
 
@@ -280,7 +277,7 @@ namespace Renlenia.NamespaceExt.NamedPipe
             Preconditions.CheckArgument(!string.IsNullOrEmpty(fullPath));
             var data = new DataTransferModel() { FullPath = fullPath, ThumbnailId = tblId, ThumbnailType = tblType, Size = size, Version = version };
             var json = JsonUtils.SerializeObject(data);
-            var request = NamedPipeFrame.NewFrameWithBody(0xEE, GET_THUMBNAIL_STREAM, StringUtils.StringToUTF8Bytes(json));
+            var request = NamedPipeFrame.NewFrameWithBody(NamedPipeFrame.ClientMagicNumber, GET_THUMBNAIL_STREAM, StringUtils.StringToUTF8Bytes(json));
             return this.SendRequestAndGetResponseStream(request);
         }
 

@@ -35,8 +35,7 @@ namespace Renlenia.NamespaceExt.NamedPipe
             // If the client never appears, the request is not sent and AppException is thrown.
             if (_shouldWakeUpDesktopClient)
             {
-                var isClientLoggedIn = EnsureDesktopClientRunning();
-                if (!isClientLoggedIn)
+                if (!EnsureDesktopClientRunning())
                 {
                     logger.Warn("EnsureDesktopClientRunning return false, client not logged in or not running");
                     throw new AppException();
@@ -82,7 +81,7 @@ namespace Renlenia.NamespaceExt.NamedPipe
                     return true;
                 }
 
-                // The executable is looked up two directory levels above this assembly's folder.
+                // The executable is looked up in the parent of this assembly's folder.
                 Process.Start(Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location)), DESKTOP_CLIENT_PATH), "-hidden");
                 throw new AppException();
             }, 5, System.TimeSpan.FromSeconds(3));
@@ -106,7 +105,7 @@ namespace Renlenia.NamespaceExt.NamedPipe
 
         public static bool IsDesktopClientRunning()
         {
-            return Process.GetProcessesByName("RenleniaClient").Any();
+            return Process.GetProcessesByName(DESKTOP_CLIENT_PROCESS_NAME).Any();
         }
     }
 }
