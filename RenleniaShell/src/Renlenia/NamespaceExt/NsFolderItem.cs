@@ -150,7 +150,7 @@ namespace Renlenia.NamespaceExt
             {
                 return;
             }
-            var allAreFolder = true;
+            var noneAreFolders = true;
             var allAreFileNotPlaceholder = true;
             var items = new string[e.Children.Length];
             for (var i = 0; i < e.Children.Length; i++)
@@ -161,7 +161,7 @@ namespace Renlenia.NamespaceExt
                 {
                     var folderItem = (NsFolderItem)e.Children[i];
                     items[i] = folderItem.FullPath;
-                    allAreFolder = false;
+                    noneAreFolders = false;
                 }
                 else if (e.Children[i] is NsFileItem)
                 {
@@ -178,7 +178,7 @@ namespace Renlenia.NamespaceExt
                 }
             }
             e.DataObject.SetData(UiStrings.NsDataFormatItemPath, items);
-            if (allAreFolder && allAreFileNotPlaceholder)
+            if (noneAreFolders && allAreFileNotPlaceholder)
             {
                 e.DataObject.SetData(DataFormats.FileDrop, items);
             }
@@ -309,7 +309,7 @@ namespace Renlenia.NamespaceExt
                 if ((e.ChildrenType & NSEChildrenType.Folders) != 0)
                 {
                     var folder = new NsFolderItem(_sandboxName, subdir);
-                    int folderIndex = items.Add(folder);
+                    items.Add(folder);
                 }
             }
 
@@ -332,8 +332,7 @@ namespace Renlenia.NamespaceExt
 
         public override FileDescriptor GetFileDescriptor()
         {
-            var fd =
-                new FileDescriptor
+            return new FileDescriptor
                 {
                     FileName = Name,
                     CreationTime = _directory.CreationTime,
@@ -341,7 +340,6 @@ namespace Renlenia.NamespaceExt
                     LastWriteTime = _directory.LastWriteTime,
                     Attributes = System.IO.FileAttributes.Directory | System.IO.FileAttributes.Normal
                 };
-            return fd;
         }
 
         /// <summary>
@@ -559,10 +557,9 @@ namespace Renlenia.NamespaceExt
                 return false;
             }
 
-            // The high bit in the mask chooses a permanent delete over the recycle bin. Example: a
-            // mask of 0x10000000 or higher in that bit deletes outright, otherwise the item goes
-            // to the recycle bin.
-            var hideDialog = ((int)e.Mask & PermanentDeleteMask) > 0;
+            // The CMIC_MASK_SHIFT_DOWN bit (0x10000000, Shift held) chooses a permanent delete over
+            // the recycle bin; without it the item goes to the recycle bin.
+            var permanentDelete = ((int)e.Mask & PermanentDeleteMask) > 0;
 
             DialogResult res;
 
@@ -606,42 +603,42 @@ namespace Renlenia.NamespaceExt
                 // already removed stay removed and later ones are left alone.
                 foreach (var child in e.Children)
                 {
-                    var w = child as NsFileItem;
-                    if (w != null)
+                    var fileItem = child as NsFileItem;
+                    if (fileItem != null)
                     {
-                        if (hideDialog)
+                        if (permanentDelete)
                         {
-                            log.Info("要求删除文件: " + w.FullPath);
-                            File.Delete(w.FullPath);
+                            log.Info("要求删除文件: " + fileItem.FullPath);
+                            File.Delete(fileItem.FullPath);
                         }
                         else
                         {
-                            log.Info("要求回收文件: " + w.FullPath + " 到 回收站");
-                            bool recycled = Shell32Utils.SendToRecycleBinSilently(w.FullPath);
+                            log.Info("要求回收文件: " + fileItem.FullPath + " 到 回收站");
+                            Shell32Utils.SendToRecycleBinSilently(fileItem.FullPath);
                         }
                         // The namespace item is removed from the view whichever branch ran above.
-                        w.Delete();
+                        fileItem.Delete();
                     }
                     else
                     {
-                        var child1 = child as NsFolderItem;
-                        if (child1 != null)
+                        var folderItem = child as NsFolderItem;
+                        if (folderItem != null)
                         {
                             // Subfolders without write access are skipped without a message. The
                             // overall result can still be true when some were skipped.
-                            if (child1.HasWriteCap(true))
+                            if (folderItem.HasWriteCap(true))
                             {
-                                if (hideDialog)
+                                if (permanentDelete)
                                 {
-                                    log.Info("要求删除文件夹: " + child1.FullPath);
-                                    Directory.Delete(child1.FullPath, true);
+                                    log.Info("要求删除文件夹: " + folderItem.FullPath);
+                                    Directory.Delete(folderItem.FullPath, true);
                                 }
                                 else
                                 {
-                                    log.Info("要求回收文件夹: " + child1.FullPath + " 到 回收站");
-                                    Shell32Utils.SendToRecycleBinSilently(child1.FullPath);
+                                    log.Info("要求回收文件夹: " + folderItem.FullPath + " 到 回收站");
+                                    Shell32Utils.SendToRecycleBinSilently(folderItem.FullPath);
                                 }
-                                child1.Delete();
+                                folderItem.Delete();
                             }
                         }
                     }
@@ -707,10 +704,10 @@ namespace Renlenia.NamespaceExt
                             }
                         }
                     }
-                    var s = child as NsFolderItem;
-                    if (s != null)
+                    var folderItem = child as NsFolderItem;
+                    if (folderItem != null)
                     {
-                        NsExtPipeClient.Instance.DownloadPlaceholderFolder(s.FullPath, false);
+                        NsExtPipeClient.Instance.DownloadPlaceholderFolder(folderItem.FullPath, false);
                     }
                 }
             }
@@ -767,12 +764,12 @@ namespace Renlenia.NamespaceExt
                         }
                         else
                         {
-                            var father = child as NsFolderItem;
-                            if (father != null)
+                            var folderItem = child as NsFolderItem;
+                            if (folderItem != null)
                             {
-                                if (father.HasWriteCap())
+                                if (folderItem.HasWriteCap())
                                 {
-                                    var path = father.FullPath;
+                                    var path = folderItem.FullPath;
                                     try
                                     {
                                         if (Directory.Exists(path))
@@ -787,7 +784,7 @@ namespace Renlenia.NamespaceExt
                                                 log.Info("删除文件夹: " + path + " ");
                                                 Directory.Delete(path, true);
                                             }
-                                            father.Delete();
+                                            folderItem.Delete();
                                         }
                                     }
                                     catch (Exception ex)
@@ -820,7 +817,7 @@ namespace Renlenia.NamespaceExt
         {
             e.Data.EnableAsyncMode(true);
 
-            var isSameParentDrag = IsPathsInSameMirror(e);
+            var isFromOtherMirrorFolder = IsDragFromOtherMirrorFolder(e);
 
             // Ctrl together with Shift always gives link, before any move/copy decision.
             if ((e.KeyState & KeyStateControl) > 0 && (e.KeyState & KeyStateShift) > 0)
@@ -834,24 +831,23 @@ namespace Renlenia.NamespaceExt
             // from this folder normally moves; holding Shift makes it copy.
             if ((e.KeyState & KeyStateShift) > 0)
             {
-                var ef = (isSameParentDrag ? DragDropEffects.Copy : DragDropEffects.Move);
+                var ef = (isFromOtherMirrorFolder ? DragDropEffects.Copy : DragDropEffects.Move);
                 e.Data.PreferredDropEffect = ef;
                 e.Effect = ef;
             }
             else
             {
-                var ef = (isSameParentDrag ? DragDropEffects.Move : DragDropEffects.Copy);
+                var ef = (isFromOtherMirrorFolder ? DragDropEffects.Move : DragDropEffects.Copy);
                 e.Data.PreferredDropEffect = ef;
                 e.Effect = ef;
             }
         }
 
         /// <summary>
-        /// Despite the name, this is true only when the first dragged path is inside the mirror and
-        /// its parent is not this folder. Only the first path is looked at; the others are assumed
-        /// to match it.
+        /// True only when the first dragged path is inside the mirror and its parent is not this
+        /// folder. Only the first path is looked at; the others are assumed to match it.
         /// </summary>
-        private bool IsPathsInSameMirror(NSEDragEventArgs e)
+        private bool IsDragFromOtherMirrorFolder(NSEDragEventArgs e)
         {
             var paths = GetPathsFromNSEDragEventArgs(e);
             if (paths != null && paths.Length > 0)
@@ -903,24 +899,23 @@ namespace Renlenia.NamespaceExt
                 // The effect chosen during drag-over decides move or copy for every path in this
                 // drop.
                 var performMove = e.Effect == DragDropEffects.Move;
-                foreach (var word in paths)
+                foreach (var sourcePath in paths)
                 {
-                    if (!string.IsNullOrEmpty(word))
+                    if (!string.IsNullOrEmpty(sourcePath))
                     {
-                        var newName = Path.GetFileName(word);
+                        var newName = Path.GetFileName(sourcePath);
                         var newDest = Path.Combine(FullPath, newName);
 
                         // Reading the attributes throws when the source is gone. That exception is
                         // outside the try blocks, so it ends the whole drop.
-                        if ((File.GetAttributes(word) & System.IO.FileAttributes.Directory) != 0)
+                        if ((File.GetAttributes(sourcePath) & System.IO.FileAttributes.Directory) != 0)
                         {
                             // A sandbox root can never be copied or moved here. The error box ends
                             // the whole drop, not just this item.
-                            if (NsExtContext.Instance.IsPathASandboxRoot(word))
+                            if (NsExtContext.Instance.IsPathASandboxRoot(sourcePath))
                             {
-                                var error = UiStrings.MESSAGE_BOX_ERROR;
-                                var res = MessageBox.Show(
-                                    UiStrings.CANNOT_COPY_SANDBOX_ROOT_TO_THIS_LOCATION, error, MessageBoxButtons.OK,
+                                MessageBox.Show(
+                                    UiStrings.CANNOT_COPY_SANDBOX_ROOT_TO_THIS_LOCATION, UiStrings.MESSAGE_BOX_ERROR, MessageBoxButtons.OK,
                                     MessageBoxIcon.Hand);
                                 return;
                             }
@@ -930,7 +925,7 @@ namespace Renlenia.NamespaceExt
                                 // Dropping a folder onto its own parent: a move does nothing, and
                                 // a copy gets the copy-name suffix plus a unique name so it never
                                 // overwrites the source.
-                                if (Directory.Exists(newDest) && word.Equals(newDest))
+                                if (Directory.Exists(newDest) && sourcePath.Equals(newDest))
                                 {
                                     if (performMove)
                                     {
@@ -939,21 +934,21 @@ namespace Renlenia.NamespaceExt
                                     var copyFileName = Path.GetFileName(newDest) +
                                                        UiStrings.COPY_NAME_COUNTER_PART;
                                     var newDestTarget = Path.Combine(FullPath, copyFileName);
-                                    log.Info("复制文件夹: " + word + " ");
-                                    FileSystem.CopyDirectory(word,
+                                    log.Info("复制文件夹: " + sourcePath + " ");
+                                    FileSystem.CopyDirectory(sourcePath,
                                         DirectoryUtils.GetUniqueNewFolderPath(newDestTarget),
                                         UIOption.AllDialogs, UICancelOption.ThrowException);
                                 }
                                 else if (performMove)
                                 {
-                                    log.Info("移动文件夹: " + word + " 到 " + newDest + " ");
-                                    FileSystem.MoveDirectory(word, newDest, UIOption.AllDialogs,
+                                    log.Info("移动文件夹: " + sourcePath + " 到 " + newDest + " ");
+                                    FileSystem.MoveDirectory(sourcePath, newDest, UIOption.AllDialogs,
                                         UICancelOption.ThrowException);
                                 }
                                 else
                                 {
-                                    log.Info("复制文件夹: " + word + " 到 " + newDest + " ");
-                                    FileSystem.CopyDirectory(word, newDest, UIOption.AllDialogs,
+                                    log.Info("复制文件夹: " + sourcePath + " 到 " + newDest + " ");
+                                    FileSystem.CopyDirectory(sourcePath, newDest, UIOption.AllDialogs,
                                         UICancelOption.ThrowException);
                                 }
                             }
@@ -966,18 +961,18 @@ namespace Renlenia.NamespaceExt
                             {
                                 if (performMove)
                                 {
-                                    log.Info("移动文件夹: " + word + " 到 " + newDest + " ");
-                                    IOUtils.MoveDirectory(word, newDest);
+                                    log.Info("移动文件夹: " + sourcePath + " 到 " + newDest + " ");
+                                    IOUtils.MoveDirectory(sourcePath, newDest);
                                 }
                                 else
                                 {
-                                    log.Info("复制文件夹: " + word + " 到 " + newDest + " ");
-                                    IOUtils.RecursiveDirectoryCopy(word, newDest);
+                                    log.Info("复制文件夹: " + sourcePath + " 到 " + newDest + " ");
+                                    IOUtils.RecursiveDirectoryCopy(sourcePath, newDest);
                                 }
                             }
                             catch (Exception ex)
                             {
-                                log.Warn("无法复制或者移动文件夹: " + word + " 到 " + newDest, ex);
+                                log.Warn("无法复制或者移动文件夹: " + sourcePath + " 到 " + newDest, ex);
                                 return;
                             }
                         }
@@ -987,7 +982,7 @@ namespace Renlenia.NamespaceExt
                             {
                                 // Same rule for files, except the suffix goes before the
                                 // extension, so a copy of name.ext keeps the .ext ending.
-                                if (File.Exists(newDest) && word.Equals(newDest))
+                                if (File.Exists(newDest) && sourcePath.Equals(newDest))
                                 {
                                     if (performMove)
                                     {
@@ -999,21 +994,21 @@ namespace Renlenia.NamespaceExt
                                             Path.GetFileNameWithoutExtension(newDest) + UiStrings.COPY_NAME_COUNTER_PART +
                                             Path.GetExtension(newDest);
                                         var newCopyDest = Path.Combine(FullPath, newCopyFileName);
-                                        log.Info("复制文件: " + word + " ");
-                                        FileSystem.CopyFile(word,
+                                        log.Info("复制文件: " + sourcePath + " ");
+                                        FileSystem.CopyFile(sourcePath,
                                             DirectoryUtils.GetUniqueNewFilePath(newCopyDest),
                                             UIOption.AllDialogs, UICancelOption.ThrowException);
                                     }
                                 }
                                 else if (performMove)
                                 {
-                                    log.Info("移动文件: " + word + " 到 " + newDest + " ");
-                                    FileSystem.MoveFile(word, newDest, UIOption.AllDialogs, UICancelOption.ThrowException);
+                                    log.Info("移动文件: " + sourcePath + " 到 " + newDest + " ");
+                                    FileSystem.MoveFile(sourcePath, newDest, UIOption.AllDialogs, UICancelOption.ThrowException);
                                 }
                                 else
                                 {
-                                    log.Info("复制文件: " + word + " 到 " + newDest + " ");
-                                    FileSystem.CopyFile(word, newDest, UIOption.AllDialogs, UICancelOption.ThrowException);
+                                    log.Info("复制文件: " + sourcePath + " 到 " + newDest + " ");
+                                    FileSystem.CopyFile(sourcePath, newDest, UIOption.AllDialogs, UICancelOption.ThrowException);
                                 }
                             }
                             catch (OperationCanceledException ex)
@@ -1025,20 +1020,20 @@ namespace Renlenia.NamespaceExt
                             {
                                 if (performMove)
                                 {
-                                    log.Info("移动文件: " + word + " 到 " + newDest + " ");
-                                    File.Move(word, newDest);
+                                    log.Info("移动文件: " + sourcePath + " 到 " + newDest + " ");
+                                    File.Move(sourcePath, newDest);
                                 }
                                 else
                                 {
-                                    log.Info("复制文件: " + word + " 到 " + newDest + " ");
+                                    log.Info("复制文件: " + sourcePath + " 到 " + newDest + " ");
                                     // The long-path copy overwrites an existing target, unlike the
                                     // dialog path, which prompts.
-                                    File.Copy(word, newDest, true);
+                                    File.Copy(sourcePath, newDest, true);
                                 }
                             }
                             catch (Exception ex)
                             {
-                                log.Warn("复制或者移动文件失败: " + word + " 到 " + newDest, ex);
+                                log.Warn("复制或者移动文件失败: " + sourcePath + " 到 " + newDest, ex);
                                 return;
                             }
                         }
@@ -1171,13 +1166,13 @@ namespace Renlenia.NamespaceExt
             folderPath = null; relativePaths = null;
             // Null children means the menu is for this folder itself, which qualifies only if its
             // own local path does.
-            if (children == null) return GetLocalPathAndIs(this, out folderPath);
+            if (children == null) return TryGetLocalPath(this, out folderPath);
             if (!children.Any()) return false;
             var childrenNames = new List<string>();
             foreach (var child in children)
             {
                 string path;
-                if (GetLocalPathAndIs(child, out path))
+                if (TryGetLocalPath(child, out path))
                 {
                     var fatherPath = Path.GetDirectoryName(path);
                     // Every child must share the first child's parent, compared without regard to
@@ -1198,14 +1193,14 @@ namespace Renlenia.NamespaceExt
         /// Folders qualify only when the enclosing sandbox is synced to disk. Files qualify unless
         /// they are shortcuts or placeholders, whose content is not local.
         /// </summary>
-        private static bool GetLocalPathAndIs(NSEItem item, out string path)
+        private static bool TryGetLocalPath(NSEItem item, out string path)
         {
             path = GetLocalPath(item);
             if (item is NsFolderItem)
             {
-                var sandboxPidl = GetSandbox(item) as NsSandboxItem;
-                if (sandboxPidl != null)
-                    return sandboxPidl.IsSyncedToDisk;
+                var sandbox = GetSandbox(item);
+                if (sandbox != null)
+                    return sandbox.IsSyncedToDisk;
                 return false;
             }
             if (item is NsFileItem)
@@ -1246,7 +1241,7 @@ namespace Renlenia.NamespaceExt
 
         protected void AddBackgroundMenuItem(GetMenuitemsEventArgs e)
         {
-            var folderRecentUpdates = e.Menu.AddItem(UiStrings.MENU_ITEM_VIEW_FOLDER_RECENT_UPDATES,
+            e.Menu.AddItem(UiStrings.MENU_ITEM_VIEW_FOLDER_RECENT_UPDATES,
                 UiStrings.VERB_VIEW_FOLDER_RECENT_UPDATES, UiStrings.VERB_VIEW_FOLDER_RECENT_UPDATES);
             var newSubmenu = e.Menu.AddItem(UiStrings.MENU_ITEM_NEW);
             newSubmenu.HasSubMenu = true;
@@ -1304,25 +1299,25 @@ namespace Renlenia.NamespaceExt
             // common edit entries and the zip entry are shown.
             if (e.Children.Length == 1)
             {
-                var file = e.Children[0] as NsFolderItem;
-                if (file != null)
+                var folder = e.Children[0] as NsFolderItem;
+                if (folder != null)
                 {
                     e.Menu.AddItem(UiStrings.MENU_ITEM_EXPLORER, UiStrings.VERB_OPEN_WITH_EXP, UiStrings.VERB_OPEN_WITH_EXP).DefaultItem = true;
 
-                    var permissionSet = e.Menu.AddItem(UiStrings.MENU_ITEM_SET_PERMISSION, UiStrings.VERB_SET_PERMISSION, UiStrings.VERB_SET_PERMISSION);
+                    e.Menu.AddItem(UiStrings.MENU_ITEM_SET_PERMISSION, UiStrings.VERB_SET_PERMISSION, UiStrings.VERB_SET_PERMISSION);
                     // Download-and-sync is offered only for unpinned folders inside the mirror.
                     // Free-up-space is offered for every mirror folder.
-                    if (MirrorHelper.IsPathInMirror(file.FullPath)) //文件夹 添加菜单
+                    if (MirrorHelper.IsPathInMirror(folder.FullPath)) //文件夹 添加菜单
                     {
-                        if (!ItemPinHelper.IsCurrentPathPinned(file.FullPath))
+                        if (!ItemPinHelper.IsCurrentPathPinned(folder.FullPath))
                         {
-                            var folderDownloadAndSync = e.Menu.AddItem(UiStrings.DOWNLOAD_AND_SYNC, UiStrings.VERB_PLACEHOLDER_FOLDER_DOWNLOAD, UiStrings.VERB_PLACEHOLDER_FOLDER_DOWNLOAD);
+                            e.Menu.AddItem(UiStrings.DOWNLOAD_AND_SYNC, UiStrings.VERB_PLACEHOLDER_FOLDER_DOWNLOAD, UiStrings.VERB_PLACEHOLDER_FOLDER_DOWNLOAD);
                         }
 
-                        var freeUpSpaceFile = e.Menu.AddItem(UiStrings.MENU_ITEM_FREE_UP_SPACE, UiStrings.VERB_FOLDER_FREE_SPACE, UiStrings.VERB_FOLDER_FREE_SPACE);
+                        e.Menu.AddItem(UiStrings.MENU_ITEM_FREE_UP_SPACE, UiStrings.VERB_FOLDER_FREE_SPACE, UiStrings.VERB_FOLDER_FREE_SPACE);
                     }
 
-                    var shareLink = e.Menu.AddItem(UiStrings.MENU_ITEM_CREATE_DESKTOP_SHORTCUT, UiStrings.VERB_BUILD_DESKTOP_SHORTCUT, UiStrings.VERB_BUILD_DESKTOP_SHORTCUT);
+                    e.Menu.AddItem(UiStrings.MENU_ITEM_CREATE_DESKTOP_SHORTCUT, UiStrings.VERB_BUILD_DESKTOP_SHORTCUT, UiStrings.VERB_BUILD_DESKTOP_SHORTCUT);
                 }
                 var sourceFile = e.Children[0] as NsFileItem;
                 if (sourceFile != null)//若是实体文件
@@ -1347,7 +1342,7 @@ namespace Renlenia.NamespaceExt
                     }
                     else if(objState.ObjectState == ObjectState.OS_NewUnprepared || objState.ObjectState == ObjectState.OS_NewConflict) //若是待上传文件
                     {
-                        var immediateUploadItem = e.Menu.AddItem(UiStrings.UPLOAD_AND_SYNC, UiStrings.VERB_IMMEDIATE_UPLOAD_FILE, UiStrings.VERB_IMMEDIATE_UPLOAD_FILE);
+                        e.Menu.AddItem(UiStrings.UPLOAD_AND_SYNC, UiStrings.VERB_IMMEDIATE_UPLOAD_FILE, UiStrings.VERB_IMMEDIATE_UPLOAD_FILE);
                     }
 
                     if (objState.ObjectState == ObjectState.OS_NewConflict)
@@ -1365,7 +1360,7 @@ namespace Renlenia.NamespaceExt
                     }
                 }
 
-                AddMenuItemOfGettingSharedLink(e);
+                AddZipMenuItem(e);
 
                 e.Menu.AddItem("").Separator = true;
                 e.Menu.AddItem(UiStrings.MENU_ITEM_GET_SAHRE_LINK, UiStrings.VERB_GET_SHARE_LINK, UiStrings.VERB_GET_SHARE_LINK).SetBitmap(
@@ -1396,15 +1391,15 @@ namespace Renlenia.NamespaceExt
             e.Menu.AddItem(UiStrings.MENU_ITEM_DELETE, UiStrings.VERB_DELETE, UiStrings.VERB_DELETE).DefaultItem = true;
             if (e.Children.Length > 1)
             {
-                AddMenuItemOfGettingSharedLink(e);
+                AddZipMenuItem(e);
             }
         }
 
         /// <summary>
-        /// Despite its name, this adds the zip entry. It is called once for a single item and again
-        /// at the end when several items are selected.
+        /// Adds the zip entry. It is called once for a single item and again at the end when
+        /// several items are selected.
         /// </summary>
-        private static void AddMenuItemOfGettingSharedLink(GetMenuitemsEventArgs e)
+        private static void AddZipMenuItem(GetMenuitemsEventArgs e)
         {
             e.Menu.AddItem(UiStrings.MENU_ITEM_ZIP, UiStrings.VERB_ZIP_MULTI, UiStrings.VERB_ZIP_MULTI).DefaultItem = false;
         }
@@ -1434,13 +1429,13 @@ namespace Renlenia.NamespaceExt
             NsFolderItem folderItem;
             try
             {
-                var directoryInfo = Directory.CreateDirectory(dest);
+                Directory.CreateDirectory(dest);
             }
             catch (Exception ex)
             {
                 log.Warn("创建文件夹失败: " + dest, ex);
 
-                var res = MessageBox.Show(ex.Message, UiStrings.FAILED_TO_CREATE_FOLDER, MessageBoxButtons.OK,
+                MessageBox.Show(ex.Message, UiStrings.FAILED_TO_CREATE_FOLDER, MessageBoxButtons.OK,
                     MessageBoxIcon.Hand);
                 return;
             }
@@ -1527,7 +1522,7 @@ namespace Renlenia.NamespaceExt
             catch (Exception ex)
             {
                 log.Warn(string.Format("创建文件失败:{0} ", type), ex);
-                var res = MessageBox.Show(ex.Message, UiStrings.FAILED_TO_CREATE_FILE, MessageBoxButtons.OK,
+                MessageBox.Show(ex.Message, UiStrings.FAILED_TO_CREATE_FILE, MessageBoxButtons.OK,
                     MessageBoxIcon.Hand);
             }
         }
@@ -1666,7 +1661,7 @@ namespace Renlenia.NamespaceExt
                                 : ShellHelper.PIDLFromPath(path);
                             var desktopFolder = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
                             var fileName = Path.GetFileNameWithoutExtension(path);
-                            var linkFile = Path.Combine(desktopFolder, fileName + ".lnk");
+                            var linkFile = Path.Combine(desktopFolder, fileName + Constants.EXTENSION_NAME_LNK);
 
                             ShellLinkHelper.CreateShellLink(path, pidl, linkFile);
                             return;
@@ -1746,8 +1741,7 @@ namespace Renlenia.NamespaceExt
                 var res = SandboxACL.HasWriteCap(caps);
                 if (!res && notifyUser)
                 {
-                    var res2 =
-                        MessageBox.Show(
+                    MessageBox.Show(
                             string.Format(UiStrings.DO_NOT_HAVE_WRITE_ACCESS, Path.GetFileName(FullPath)),
                             UiStrings.MESSAGE_BOX_ERROR,
                             MessageBoxButtons.OK,
@@ -1767,7 +1761,7 @@ namespace Renlenia.NamespaceExt
         /// directly, and only the ask-user open is reported back. A null item does nothing.
         /// </summary>
         private void OpenOrDownloadFilesOrFolders(
-            NsFileItem selectedFileItem, FileOpenType openType, bool runAsAdmin)
+            NsFileItem selectedFileItem, FileOpenType openType, bool pinToDisk)
         {
             if (selectedFileItem == null) return;
 
@@ -1777,7 +1771,7 @@ namespace Renlenia.NamespaceExt
 
             if (NsSyncPlaceholder.IsPlaceholder(selectedFileItem.FullPath))
             {
-                NsExtPipeClient.Instance.DownloadFileAndOpen(selectedFileItem.FullPath, openType, runAsAdmin);
+                NsExtPipeClient.Instance.DownloadFileAndOpen(selectedFileItem.FullPath, openType, pinToDisk);
             }
             else
             {

@@ -184,7 +184,7 @@ namespace Renlenia.NamespaceExt
             {
                 // An AppException is taken to mean the user is not logged in to the desktop
                 // client, so the user is told to log in and no children are returned.
-                var result = MessageBox.Show(UiStrings.NEED_LOGIN_TO_DEAKTOP_CLIENT, UiStrings.MESSAGE_BOX_ERROR,
+                MessageBox.Show(UiStrings.NEED_LOGIN_TO_DEAKTOP_CLIENT, UiStrings.MESSAGE_BOX_ERROR,
                                         MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             catch (Exception ex)
@@ -221,14 +221,14 @@ namespace Renlenia.NamespaceExt
             // Only the first selected path decides whether the whole selection may be dropped as
             // files; if it lies in the mirror, no FileDrop format is offered and the desktop
             // client is asked to show its drag-and-drop prompt instead.
-            var dropable = !MirrorHelper.IsPathInMirror(filenames[0]);
-            if (filenames.Length > 0 && dropable)
+            var droppable = !MirrorHelper.IsPathInMirror(filenames[0]);
+            if (filenames.Length > 0 && droppable)
             {
                 eventArg.DataObject.SetData(DataFormats.FileDrop, filenames);
             }
 
             //Sandbox in mirror, drag and dropping is not allowed
-            if (!dropable)
+            if (!droppable)
             {
                 NsExtPipeClient.Instance.ShowDragDropPrompt();
             }
@@ -285,7 +285,7 @@ namespace Renlenia.NamespaceExt
             // 3, then id, name, four flags and the local path in this exact order; any other tag
             // yields null.
             var objType = reader.ReadByte();
-            if (objType != 3) return null;
+            if (objType != NsSandboxItem.SerializationTag) return null;
 
             var sandboxId = reader.ReadInt64();
             var name = reader.ReadString();
@@ -605,7 +605,7 @@ namespace Renlenia.NamespaceExt
                         // is shown, and the move is then cancelled, so a folder can never leave
                         // the shared sync roots while the desktop client runs.
                         WinAPIUtils.ShowWindow(parentWindow.Handle, 0);
-                        var result = MessageBox.Show(parentWindow, 
+                        MessageBox.Show(parentWindow, 
                                                      UiStrings.MESSAGE_BOX_TEXT_DETECT_MOVING_OUT_OF_SYNC_FOLDER,
                                                      UiStrings.MESSAGE_BOX_CAPTION_MOVING_FOLDER,
                                                      MessageBoxButtons.OK,

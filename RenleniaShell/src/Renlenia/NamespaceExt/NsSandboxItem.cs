@@ -11,7 +11,7 @@ namespace Renlenia.NamespaceExt
         /// <summary>
         /// The tag NsRoot.DeserializeChild expects before a sync folder's fields.
         /// </summary>
-        private const byte SerializationTag = 3;
+        internal const byte SerializationTag = 3;
 
         public NsSandboxItem(long sandboxId, string name, bool isDefault, bool isPrivate, bool isOwner,
                              bool isSyncedToDisk, string localAbsPath) : base(name, localAbsPath)
