@@ -122,9 +122,7 @@ namespace LogicNP.EZNamespaceExtensions
 
 			bytes[0] = (byte)scol.Index;
 
-			Guid g = new Guid(bytes);
-
-			pguid = g;
+			pguid = new Guid(bytes);
 
 
 

@@ -89,7 +89,7 @@ namespace LogicNP.EZNamespaceExtensions
 		/// </summary>
 		internal uint performedDropEffect = 0xffffffff;
 		internal uint logicalPerformedDropEffect = 0xffffffff;
-		internal uint pasteSucceded = 0xffffffff;
+		internal uint pasteSucceeded = 0xffffffff;
 		internal uint preferredDropEffect = 0xffffffff;
 		internal uint dropEffect = 0xffffffff;
 		
@@ -320,14 +320,14 @@ namespace LogicNP.EZNamespaceExtensions
 		/// </summary>
 		public bool ShouldDeleteSource() {
 			if (Win32.LoadProc("shell32.dll", "SHCreateItemFromIDList") == Win32.NULL) {
-				if ((pasteSucceded != 0xffffffff) && !forDragdrop) {
-					return (performedDropEffect == (uint) DragDropEffects.Move) && (pasteSucceded == (uint) DragDropEffects.Move);
+				if ((pasteSucceeded != 0xffffffff) && !forDragdrop) {
+					return (performedDropEffect == (uint) DragDropEffects.Move) && (pasteSucceeded == (uint) DragDropEffects.Move);
 				} else {
 					return (dropEffect == (uint) DragDropEffects.Move) && (performedDropEffect == (uint) DragDropEffects.Move);
 				}
 			} else {
 				if (!forDragdrop) {
-					return (pasteSucceded != 0xffffffff) && (performedDropEffect == (uint) DragDropEffects.Move);
+					return (pasteSucceeded != 0xffffffff) && (performedDropEffect == (uint) DragDropEffects.Move);
 				} else {
 					return (performedDropEffect == (uint) DragDropEffects.Move);
 				}
@@ -371,10 +371,10 @@ namespace LogicNP.EZNamespaceExtensions
 
 		public DragDropEffects PasteSucceded {
 			get {
-				return (DragDropEffects) pasteSucceded;
+				return (DragDropEffects) pasteSucceeded;
 			}
 			set {
-				pasteSucceded = (uint) value;
+				pasteSucceeded = (uint) value;
 				if (oleDataObject != null) {
 					SetDWordData(CFSTR_PASTESUCCEEDED, (int) value);
 				} else {
@@ -672,9 +672,9 @@ namespace LogicNP.EZNamespaceExtensions
 			} else {
 				// Uses the system ANSI code page (0). The first call measures, the second
 				// converts, and one extra byte holds the terminator.
-				int bytes = Win32.WideCharToMultiByte(0, 0, str, str.Length, null, 0, IntPtr.Zero, IntPtr.Zero);
+				int bytes = Win32.WideCharToMultiByte(Win32.CP_ACP, 0, str, str.Length, null, 0, IntPtr.Zero, IntPtr.Zero);
 				byte[] encodedBytes = new byte[bytes];
-				Win32.WideCharToMultiByte(0, 0, str, str.Length, encodedBytes, encodedBytes.Length, IntPtr.Zero, IntPtr.Zero);
+				Win32.WideCharToMultiByte(Win32.CP_ACP, 0, str, str.Length, encodedBytes, encodedBytes.Length, IntPtr.Zero, IntPtr.Zero);
 				ptr = Win32.GlobalReAlloc(new HandleRef(this, handle), bytes + 1, Win32.GMEM_MOVEABLE | Win32.GMEM_ZEROINIT | Win32.GMEM_DDESHARE);
 				if(ptr == IntPtr.Zero) {
 					return E_OUTOFMEMORY;
@@ -709,18 +709,18 @@ namespace LogicNP.EZNamespaceExtensions
 				return 0;
 			}
 			if (s.IndexOf((char) 0) > -1) {
-				return GetEmbededNullStringLengthAnsi(s);
+				return GetEmbeddedNullStringLengthAnsi(s);
 			}
 			return Win32.lstrlen(s);
 		}
 
-		private static int GetEmbededNullStringLengthAnsi(string s) {
+		private static int GetEmbeddedNullStringLengthAnsi(string s) {
 			int index = s.IndexOf((char) 0);
 			if (index > -1) {
 				string temp = s.Substring(0, index);
 				string rest = s.Substring(index + 1);
 				// Each embedded null adds one byte on top of the lengths of the pieces around it.
-				return GetPInvokeStringLength(temp) + GetEmbededNullStringLengthAnsi(rest) + 1;
+				return GetPInvokeStringLength(temp) + GetEmbeddedNullStringLengthAnsi(rest) + 1;
 			}
 			return GetPInvokeStringLength(s);			
 		}
@@ -882,7 +882,7 @@ namespace LogicNP.EZNamespaceExtensions
 					}
 				} else if (strFormat == CFSTR_PASTESUCCEEDED) {
 					source = Win32.GlobalLock(new HandleRef(this, pmedium.unionmember));
-					pasteSucceded = (uint) Marshal.ReadInt32(source);
+					pasteSucceeded = (uint) Marshal.ReadInt32(source);
 					if (inOperation == 0) {
 						ResetTimer();
 					}

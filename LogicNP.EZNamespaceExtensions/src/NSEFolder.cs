@@ -840,7 +840,6 @@ namespace LogicNP.EZNamespaceExtensions
 
 				if((*rgfInOut & 0x1000000/*SFGAO_VALIDATE*/) == 0x1000000)
 				{
-					// The loop stops early once the mask has dropped to zero.
 					for(int i=0; i<cidl && *rgfInOut != 0; i++)
 					{
 						NSEItem item = this.ChildFromPIDL(pidls[i]);
@@ -1363,7 +1362,7 @@ namespace LogicNP.EZNamespaceExtensions
 			{
 				Log.Warn(e);
 				// 1 is S_FALSE: the call reports no default rather than failing outright.
-				hr = 1;
+				hr = Win32.S_FALSE;
 			}
 
 			return hr;
@@ -1398,7 +1397,7 @@ namespace LogicNP.EZNamespaceExtensions
 			catch(Exception e)
 			{
 				Log.Warn(e);
-				hr = 1;
+				hr = Win32.S_FALSE;
 			}
 			finally
 			{
@@ -1730,7 +1729,7 @@ namespace LogicNP.EZNamespaceExtensions
 
 			return unchecked((int)Win32.SHShellFolderView_Message(
 				hwndCabinet,
-				20,
+				Win32.SFVM_GETSELECTEDCOUNT,
 				(IntPtr **)(void*)IntPtr.Zero));
 		}
 
@@ -1756,24 +1755,24 @@ namespace LogicNP.EZNamespaceExtensions
 			//typedef PIDLIST_RELATIVE rgpidls[2];
 			//where rgpidls[0] is the old pidl
 			//and rgpidls[1] is the new pidl
-			IntPtr muelPidls = 
+			IntPtr rgpidls = 
 				Marshal.AllocCoTaskMem(IntPtr.Size * 2);
 
 			//Write the two PIDLs in without any sort of
 			//outer count.
 			Marshal.WriteIntPtr(
-				muelPidls,
+				rgpidls,
 				oldPidl);
 			Marshal.WriteIntPtr(
-				Win32.AdvancePtr(muelPidls, IntPtr.Size),
+				Win32.AdvancePtr(rgpidls, IntPtr.Size),
 				newPidl);
 
 			IntPtr r = Win32.SHShellFolderView_Message(
 				hwndCabinet,
-				7, // SFVM_UPDATEOBJECT,
-				(IntPtr ** )(void*)muelPidls);
+				Win32.SFVM_UPDATEOBJECT,
+				(IntPtr ** )(void*)rgpidls);
 
-			PIDL.Free(Marshal.ReadIntPtr(muelPidls));
+			PIDL.Free(Marshal.ReadIntPtr(rgpidls));
 
 			//We free the new one if it failed
 			//(meaning if we own the new item)
@@ -1782,7 +1781,7 @@ namespace LogicNP.EZNamespaceExtensions
 				PIDL.Free(newPidl);
 			}
 
-			Marshal.FreeCoTaskMem(muelPidls);
+			Marshal.FreeCoTaskMem(rgpidls);
 		}
 
 		public virtual bool OnUpdateStatusBar()
@@ -1814,8 +1813,8 @@ namespace LogicNP.EZNamespaceExtensions
 
 				int dummy = 0;
 				shellBrowser.SendControlMsg(
-					2, // FCW_TOOLBAR
-					1025, // TB_ENABLEBUTTON
+					Win32.FCW_TOOLBAR,
+					Win32.TB_ENABLEBUTTON,
 					new IntPtr(viewData.firstCmdID + buttonIndex),
 					new IntPtr(enabled? 1: 0),
 					ref dummy);
@@ -1833,8 +1832,8 @@ namespace LogicNP.EZNamespaceExtensions
 
 				int dummy = 0;
 				shellBrowser.SendControlMsg(
-					2, // FCW_TOOLBAR
-					1026, // TB_CHECKBUTTON
+					Win32.FCW_TOOLBAR,
+					Win32.TB_CHECKBUTTON,
 					new IntPtr(viewData.firstCmdID + buttonIndex),
 					new IntPtr(check? 1: 0),
 					ref dummy);
@@ -2616,7 +2615,7 @@ namespace LogicNP.EZNamespaceExtensions
 			}
 		}
 
-		private NSEItemAttributes GetChildrentAttributes(
+		private NSEItemAttributes GetChildrenAttributes(
 			NSEItem [] children,
 			NSEItemAttributes requested)
 		{
@@ -2651,7 +2650,7 @@ namespace LogicNP.EZNamespaceExtensions
 				// matching attribute. Otherwise the verb is neither handled nor passed to
 				// OnExecuteMenuItem.
 				if(0!=(
-					this.GetChildrentAttributes(
+					this.GetChildrenAttributes(
 					e.Children,
 					NSEItemAttributes.HasPropSheet)&
 					NSEItemAttributes.HasPropSheet))
@@ -2663,7 +2662,7 @@ namespace LogicNP.EZNamespaceExtensions
 			else if(e.MenuItem.Verb == "rename")
 			{
 				if(0!=(
-					this.GetChildrentAttributes(
+					this.GetChildrenAttributes(
 					e.Children,
 					NSEItemAttributes.CanRename)&
 					NSEItemAttributes.CanRename))
@@ -2675,7 +2674,7 @@ namespace LogicNP.EZNamespaceExtensions
 			else if(e.MenuItem.Verb == "delete")
 			{
 				if(0!=(
-					this.GetChildrentAttributes(
+					this.GetChildrenAttributes(
 					e.Children,
 					NSEItemAttributes.CanDelete)&
 					NSEItemAttributes.CanDelete))

@@ -32,7 +32,7 @@ namespace LogicNP.EZNamespaceExtensions
 
     internal NSEFolder parentFolder;
     private GetIconFileAndIndexEventArgs iconE;
-    private GetThumbnailEventArgs e;
+    private GetThumbnailEventArgs thumbnailE;
 
     static NSEItem()
     {
@@ -54,8 +54,8 @@ namespace LogicNP.EZNamespaceExtensions
     /// Both keys share one format id and differ only by pid, 100 and 101. GetValue depends on these
     /// exact pairs.
     /// </summary>
-    protected PropertyKey NsSyncStatePropKey = new PropertyKey(NsPropertyConstants.NsSycnStateFormatId, 100);
-    protected PropertyKey NsSyncUiStatePropKey = new PropertyKey(NsPropertyConstants.NsSycnStateFormatId, 101);
+    protected PropertyKey NsSyncStatePropKey = new PropertyKey(NsPropertyConstants.NsSycnStateFormatId, NsPropertyConstants.NsSyncStatePropId);
+    protected PropertyKey NsSyncUiStatePropKey = new PropertyKey(NsPropertyConstants.NsSycnStateFormatId, NsPropertyConstants.NsSyncUiStatePropId);
 
     protected internal NSEItem()
     {
@@ -162,13 +162,13 @@ namespace LogicNP.EZNamespaceExtensions
         this.GetIconFileAndIndex(this.iconE);
 
         // A mode of 0 means no override set a mode, so the shell uses its default icon.
-        if ((int)this.iconE.IconExtractMode == 0)
-          return 1;
+        if (this.iconE.IconExtractMode == IconExtractMode.None)
+          return Win32.S_FALSE;
         else if (this.iconE.IconExtractMode == IconExtractMode.IconFileAndIndex)
         {
           // A blank file with this mode returns S_FALSE instead of an empty location.
           if (this.iconE.IconFile == string.Empty)
-            return 1;
+            return Win32.S_FALSE;
           piIndex = this.iconE.IconIndex;
           Win32.StringCopyToUnmanagedMemW(this.iconE.IconFile, szIconFile, (uint)cchMax);
         }
@@ -204,7 +204,7 @@ namespace LogicNP.EZNamespaceExtensions
       catch (Exception ex)
       {
         Log.Warn(ex);
-        return 1 /*S_FALSE*/;
+        return Win32.S_FALSE;
       }
       return 0;
     }
@@ -239,9 +239,9 @@ namespace LogicNP.EZNamespaceExtensions
           }
           else
           {
-            string ressourceName = this.iconE.IconFile.Substring(0, iCommaIndex).Replace(".resources", "");
+            string resourceName = this.iconE.IconFile.Substring(0, iCommaIndex).Replace(".resources", "");
             string resourceKeyString = this.iconE.IconFile.Substring(iCommaIndex + 1);
-            ResourceManager resourceManager = new ResourceManager(ressourceName, GetType().Assembly);
+            ResourceManager resourceManager = new ResourceManager(resourceName, GetType().Assembly);
             icon = resourceManager.GetObject(resourceKeyString) as Icon;
             resourceManager.ReleaseAllResources();
           }
@@ -291,12 +291,12 @@ namespace LogicNP.EZNamespaceExtensions
         this.iconE = new GetIconFileAndIndexEventArgs((IconExtractFlags)uFlags);
         this.GetIconFileAndIndex(this.iconE);
 
-        if ((int)this.iconE.IconExtractMode == 0)
-          return 1;
+        if (this.iconE.IconExtractMode == IconExtractMode.None)
+          return Win32.S_FALSE;
         else if (this.iconE.IconExtractMode == IconExtractMode.IconFileAndIndex)
         {
           if (this.iconE.IconFile == string.Empty)
-            return 1;
+            return Win32.S_FALSE;
           piIndex = this.iconE.IconIndex;
           Win32.StringCopyToUnmanagedMemA(this.iconE.IconFile, szIconFile, (uint)cchMax);
         }
@@ -329,7 +329,7 @@ namespace LogicNP.EZNamespaceExtensions
       catch (Exception ex)
       {
         Log.Warn(ex);
-        return 1 /*S_FALSE*/;
+        return Win32.S_FALSE;
       }
       return 0;
     }
@@ -358,9 +358,9 @@ namespace LogicNP.EZNamespaceExtensions
           }
           else
           {
-            string ressourceName = this.iconE.IconFile.Substring(0, iCommaIndex).Replace(".resources", "");
+            string resourceName = this.iconE.IconFile.Substring(0, iCommaIndex).Replace(".resources", "");
             string resourceKeyString = this.iconE.IconFile.Substring(iCommaIndex + 1);
-            ResourceManager resourceManager = new ResourceManager(ressourceName, GetType().Assembly);
+            ResourceManager resourceManager = new ResourceManager(resourceName, GetType().Assembly);
             icon = resourceManager.GetObject(resourceKeyString) as Icon;
             resourceManager.ReleaseAllResources();
           }
@@ -419,7 +419,7 @@ namespace LogicNP.EZNamespaceExtensions
       catch (Exception ex)
       {
         Log.Warn(ex);
-        return 1 /*S_FALSE*/;
+        return Win32.S_FALSE;
       }
       return 0;
     }
@@ -442,22 +442,22 @@ namespace LogicNP.EZNamespaceExtensions
         if (!pdwPriority.Equals(IntPtr.Zero))
           Marshal.WriteInt32(pdwPriority, int.MaxValue);
 
-        this.e = new GetThumbnailEventArgs(prgSize.cx, prgSize.cy, dwRecClrDepth, (ThumbnailSettings)pdwFlags);
+        this.thumbnailE = new GetThumbnailEventArgs(prgSize.cx, prgSize.cy, dwRecClrDepth, (ThumbnailSettings)pdwFlags);
         // A thumbnail needs a location key. Without one the result is E_FAIL and Extract is not
         // expected.
-        if (this.e.LocationKey == null) return Win32.E_FAIL;
-        Win32.StringCopyToUnmanagedMemW(this.e.LocationKey, pszPathBuff, cchMax);
+        if (this.thumbnailE.LocationKey == null) return Win32.E_FAIL;
+        Win32.StringCopyToUnmanagedMemW(this.thumbnailE.LocationKey, pszPathBuff, cchMax);
         // Bit 2 of the flags asks the shell to cache the thumbnail. It is cleared when the caching
         // policy is None.
         if (this.GetThumbnailCachingPolicy() == CachingPolicy.None)
-          pdwFlags = pdwFlags & ~2;
+          pdwFlags = pdwFlags & ~Win32.IEIFLAG_CACHE;
         else
-          pdwFlags = pdwFlags | 2;
+          pdwFlags = pdwFlags | Win32.IEIFLAG_CACHE;
       }
       catch (Exception ex)
       {
         Log.Warn(ex);
-        return 1 /*S_FALSE*/;
+        return Win32.S_FALSE;
       }
       return 0;
     }
@@ -480,14 +480,14 @@ namespace LogicNP.EZNamespaceExtensions
     {
       try
       {
-        this.GetThumbnail(e);
+        this.GetThumbnail(thumbnailE);
         IntPtr hBmpThumbnail = IntPtr.Zero;
-        if (e.hBmpthumbnail != IntPtr.Zero)
-          hBmpThumbnail = e.hBmpthumbnail;
-        else if (e.Thumbnail != null)
+        if (thumbnailE.hBmpthumbnail != IntPtr.Zero)
+          hBmpThumbnail = thumbnailE.hBmpthumbnail;
+        else if (thumbnailE.Thumbnail != null)
         {
-          hBmpThumbnail = e.thumbnail.GetHbitmap();
-          e.thumbnail.Dispose();
+          hBmpThumbnail = thumbnailE.thumbnail.GetHbitmap();
+          thumbnailE.thumbnail.Dispose();
         }
         else return Win32.E_FAIL;
         Marshal.WriteIntPtr(hbmpThumbnail, hBmpThumbnail);
@@ -530,7 +530,7 @@ namespace LogicNP.EZNamespaceExtensions
       catch (Exception ex)
       {
         Log.Warn(ex);
-        return 1 /*S_FALSE*/;
+        return Win32.S_FALSE;
       }
       return 0;
     }

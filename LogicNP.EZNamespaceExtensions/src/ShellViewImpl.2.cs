@@ -287,9 +287,8 @@ namespace LogicNP.EZNamespaceExtensions
 			this.nseShellView.Show();
 
 			// show toolbar
-			this.MergeToolbar(1);
+			this.MergeToolbar(Win32.FCT_MERGE);
 
-			// hook up to see when file system change happens
 			this.pps = this.shellBrowser as IProfferService;
 			if (this.pps != null)
 			{

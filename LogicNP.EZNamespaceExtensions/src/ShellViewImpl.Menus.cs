@@ -41,7 +41,7 @@ namespace LogicNP.EZNamespaceExtensions
 			qcm.hmenu = hMenu;
 			qcm.indexMenu = 0;
 			qcm.idCmdFirst = (uint)FIRST_CMD_ID;
-			qcm.idCmdLast = 32767;
+			qcm.idCmdLast = Win32.FCIDM_SHVIEWLAST;
 			nseFolder.OnSFVMMergeMenu(&qcm);
 
 			shellBrowser.SetMenuSB(hMenu, IntPtr.Zero, nseShellView.IsDisposed ? IntPtr.Zero : nseShellView.Handle);

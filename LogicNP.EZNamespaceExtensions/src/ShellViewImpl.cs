@@ -157,7 +157,7 @@ namespace LogicNP.EZNamespaceExtensions
                 int item = Win32.LOWORD(m.WParam);
                 // Only ids from FIRST_CMD_ID to 32767 belong to the folder. They are made
                 // zero-based, so FIRST_CMD_ID + 3 reaches the folder as 3.
-                if (item >= ShellViewImpl.FIRST_CMD_ID && item <= 32767)
+                if (item >= ShellViewImpl.FIRST_CMD_ID && item <= Win32.FCIDM_SHVIEWLAST)
                 {
                     shellView.nseFolder.OnSFVMInvokeCommand(item - ShellViewImpl.FIRST_CMD_ID);
                 }
@@ -192,22 +192,22 @@ namespace LogicNP.EZNamespaceExtensions
                     {
                         return;
                     }
-                    MENUITEMINFO info1 = new MENUITEMINFO();
-                    info1.cbSize = (uint)Marshal.SizeOf(info1);
-                    info1.fMask = Win32.MIIM_ID;
-                    Win32.GetMenuItemInfo(m.LParam, (uint)wParam, 1, ref info1);
-                    wParam = (int)info1.wID;
+                    MENUITEMINFO mii = new MENUITEMINFO();
+                    mii.cbSize = (uint)Marshal.SizeOf(mii);
+                    mii.fMask = Win32.MIIM_ID;
+                    Win32.GetMenuItemInfo(m.LParam, (uint)wParam, 1, ref mii);
+                    wParam = (int)mii.wID;
                 }
-                if (wParam >= ShellViewImpl.FIRST_CMD_ID && wParam <= 32767)
+                if (wParam >= ShellViewImpl.FIRST_CMD_ID && wParam <= Win32.FCIDM_SHVIEWLAST)
                 {
                     // 2000 bytes hold 1000 UTF-16 characters, which is the count passed as the
                     // buffer size. The buffer is freed once the text has been copied to the status
                     // bar.
-                    IntPtr ptr1 = Marshal.AllocCoTaskMem(2000);
-                    shellView.nseFolder.OnSFVMGetHelpText(wParam - ShellViewImpl.FIRST_CMD_ID, ptr1, 0x3e8 /* 2000 / 2*/);
-                    string text1 = Marshal.PtrToStringUni(ptr1);
-                    shellView.shellBrowser.SetStatusTextSB(text1);
-                    Marshal.FreeCoTaskMem(ptr1);
+                    IntPtr buffer = Marshal.AllocCoTaskMem(2000);
+                    shellView.nseFolder.OnSFVMGetHelpText(wParam - ShellViewImpl.FIRST_CMD_ID, buffer, 0x3e8 /* 2000 / 2*/);
+                    string helpText = Marshal.PtrToStringUni(buffer);
+                    shellView.shellBrowser.SetStatusTextSB(helpText);
+                    Marshal.FreeCoTaskMem(buffer);
                 }
             }
             base.WndProc(ref m);
@@ -289,15 +289,15 @@ namespace LogicNP.EZNamespaceExtensions
             Stream stream = null;
             if (shellView.shellBrowser != null)
             {
-                IntPtr stream2 = IntPtr.Zero;
-                IShellBrowser obj1 = Marshal.GetObjectForIUnknown(shellView.shellBrowserCOM) as IShellBrowser;
-                if (obj1 != null)
+                IntPtr pStream = IntPtr.Zero;
+                IShellBrowser browser = Marshal.GetObjectForIUnknown(shellView.shellBrowserCOM) as IShellBrowser;
+                if (browser != null)
                 {
-                    if ((obj1.GetViewStateStream((uint)mode, ref stream2) == Win32.S_OK) && (stream2 != IntPtr.Zero))
+                    if ((browser.GetViewStateStream((uint)mode, ref pStream) == Win32.S_OK) && (pStream != IntPtr.Zero))
                     {
-                        stream = new ManagedStreamForIStream(stream2);
+                        stream = new ManagedStreamForIStream(pStream);
                     }
-                    Marshal.ReleaseComObject(obj1);
+                    Marshal.ReleaseComObject(browser);
                 }
             }
             return stream;
@@ -591,15 +591,15 @@ namespace LogicNP.EZNamespaceExtensions
         /// </summary>
         private unsafe string GetFileNameFileOpenDialogNormal(IntPtr hDlg)
         {
-            IntPtr hCnt1152 = Win32.GetDlgItem(hDlg, EDT1);
-            if (hCnt1152 != IntPtr.Zero && Win32.GetWindowClassName(hCnt1152).ToLower() == "edit")
+            IntPtr hEdit = Win32.GetDlgItem(hDlg, EDT1);
+            if (hEdit != IntPtr.Zero && Win32.GetWindowClassName(hEdit).ToLower() == "edit")
             {
-                return Win32.GetWindowText(hCnt1152);
+                return Win32.GetWindowText(hEdit);
             }
-            IntPtr hCnt1148 = Win32.GetDlgItem(hDlg, Win32.CMB13);
-            if (hCnt1148 != IntPtr.Zero && Win32.GetWindowClassName(hCnt1148).ToLower() == "comboboxex32")
+            IntPtr hComboEx = Win32.GetDlgItem(hDlg, Win32.CMB13);
+            if (hComboEx != IntPtr.Zero && Win32.GetWindowClassName(hComboEx).ToLower() == "comboboxex32")
             {
-                return Win32.GetWindowText(hCnt1148);
+                return Win32.GetWindowText(hComboEx);
             }
             IntPtr result = IntPtr.Zero;
             // The pointer to the local variable stays valid because EnumChildWindows returns only

@@ -969,7 +969,7 @@ namespace LogicNP.EZNamespaceExtensions
     {
       // A flags value of 0 keeps the icon's look. A cx or cy of 0 keeps that dimension from the
       // source.
-      return CopyImage(hIcon, 1 /* IMAGE_ICON */, cx, cy, 0);
+      return CopyImage(hIcon, IMAGE_ICON, cx, cy, 0);
     }
 
 
@@ -1020,7 +1020,7 @@ namespace LogicNP.EZNamespaceExtensions
       Win32.SHGetFileInfo(pidl, 0, ref shFileInfo,
         Marshal.SizeOf(shFileInfo),
         flags | Win32.SHGFI_SYSICONINDEX |
-        Win32.SHGFI_SHELLICONSIZE | 8 /* SHGFI_PIDL */
+        Win32.SHGFI_SHELLICONSIZE | Win32.SHGFI_PIDL
         );
       return shFileInfo.iIcon;
     }
@@ -1088,7 +1088,7 @@ namespace LogicNP.EZNamespaceExtensions
       rk.Close();
     }
 
-    // for marshalling properties in the property set to IPropertySetReader
+    // Writes value little-endian into b at offset.
     internal static void WriteInt32(byte [] b, int offset, Int32 value)
     {
       // Writes little-endian, low byte first: 0x01020304 is stored as 04 03 02 01.
@@ -1112,11 +1112,11 @@ namespace LogicNP.EZNamespaceExtensions
     internal static void StringCopyToUnmanagedMemA(string str, IntPtr unmanagedMem, UInt32 unmanagedMemBytes)
     {
       // allocate a buffer that holds the string and the NULL
-      byte [] utf8 = Encoding.ASCII.GetBytes(str);
+      byte [] ascii = Encoding.ASCII.GetBytes(str);
       // Encoding.ASCII turns every non-ASCII character into '?', one byte each. So the byte count
       // equals str.Length.
-      int len = utf8.Length;
-      // The unsigned buffer size makes the comparison unsigned. A buffer of 0 bytes makes the
+      int len = ascii.Length;
+      // The int and uint operands are compared as long. A buffer of 0 bytes makes the
       // length -1 here, and Marshal.Copy then throws.
       if (len + 1 > unmanagedMemBytes)
       {
@@ -1124,7 +1124,7 @@ namespace LogicNP.EZNamespaceExtensions
         len = (int)unmanagedMemBytes - 1;
       }
       // blast the string into the IntPtr, byte for byte
-      Marshal.Copy(utf8, 0, unmanagedMem, len);
+      Marshal.Copy(ascii, 0, unmanagedMem, len);
       // NULL terminate
       Marshal.WriteByte(unmanagedMem, len, 0);
     }

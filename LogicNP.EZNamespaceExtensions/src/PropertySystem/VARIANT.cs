@@ -38,13 +38,13 @@ namespace LogicNP.EZNamespaceExtensions.PropertySystem {
 
         unsafe void SetDouble(double value) {
             fixed (void* ptr = &this.data1) {
-                *((Double*)ptr) = (Double)value;
+                *((Double*)ptr) = value;
             }
         }
 
         unsafe void SetFloat(float value) {
             fixed (void* ptr = &this.data1) {
-                *((float*)ptr) = (float)value;
+                *((float*)ptr) = value;
             }
         }
 
