@@ -22,7 +22,8 @@ namespace Renlenia.NamespaceExt.NamedPipe
         private readonly object _cacheLock = new object();
         private readonly Dictionary<string, object> _overlayIconCache = new Dictionary<string, object>();
         /// <summary>
-        /// The constructor preloads the icons; the cache and its lock, being instance field initializers, exist by then.
+        /// The constructor preloads the icons; the cache and its lock, being instance field
+        /// initializers, exist by then.
         /// </summary>
         private static readonly IconOverlayPipeClient _theInstance = new IconOverlayPipeClient();
 
