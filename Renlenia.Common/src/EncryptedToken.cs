@@ -25,6 +25,12 @@ namespace Renlenia.Common
         public byte[] CipherText { get; private set; }
 
         /// <summary>
+        /// A fresh IV for each token; a token written without one was encrypted with the key as its IV.
+        /// </summary>
+        [JsonProperty("iv")]
+        public byte[] IV { get; private set; }
+
+        /// <summary>
         /// 对数据进行解密
         /// </summary>
         /// <param name="cipherText">使用 <seealso cref="Encrypt(string)"/> 方法加密后的数据</param>
@@ -39,7 +45,7 @@ namespace Renlenia.Common
                 var embedKey       = CalculateCipherKey();
                 var decryptedToken =
                     StringUtils.UTF8BytesToString(
-                        CipherUtils.AES128Decrypt(encryptedToken.CipherText, embedKey, embedKey));
+                        CipherUtils.AES128Decrypt(encryptedToken.CipherText, embedKey, encryptedToken.IV ?? embedKey));
                 if (!BCrypt.CheckPassword(decryptedToken, encryptedToken.CheckSum))
                 {
                     throw new FatalException("Token damaged");
@@ -65,12 +71,14 @@ namespace Renlenia.Common
             try
             {
                 var embedKey       = CalculateCipherKey();
-                var encryptedToken = CipherUtils.AES128Encrypt(StringUtils.StringToUTF8Bytes(plainText), embedKey, embedKey);
+                var iv             = CipherUtils.GenerateAES128IV();
+                var encryptedToken = CipherUtils.AES128Encrypt(StringUtils.StringToUTF8Bytes(plainText), embedKey, iv);
                 var checksum       = BCrypt.HashPassword(plainText, BCrypt.GenerateSalt());
                 var json           = JsonConvert.SerializeObject(new EncryptedToken
                 {
                     CheckSum   = checksum,
-                    CipherText = encryptedToken
+                    CipherText = encryptedToken,
+                    IV         = iv
                 });
                 return json;
             }
@@ -93,7 +101,7 @@ namespace Renlenia.Common
                 var embedKey       = CalculateCipherKey();
                 var origToken =
                     StringUtils.UTF8BytesToString(CipherUtils.AES128Decrypt(encryptedToken.CipherText, embedKey,
-                        embedKey));
+                        encryptedToken.IV ?? embedKey));
                 return BCrypt.CheckPassword(origToken, encryptedToken.CheckSum);
             }
             catch (Exception ex)

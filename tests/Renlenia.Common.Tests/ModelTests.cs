@@ -1,5 +1,9 @@
 using System;
+using System.Linq;
+using System.Reflection;
+using System.Text;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using Renlenia.Common;
 using Renlenia.Common.Commands;
 using Xunit;
@@ -75,6 +79,17 @@ namespace Renlenia.Common.Tests
             var tampered = cipher.Replace("\"checkSum\":\"", "\"checkSum\":\"x");
             Assert.False(EncryptedToken.IsValid(tampered));
             Assert.Throws<FatalException>(() => EncryptedToken.Decrypt(tampered));
+
+            // Each token gets its own IV, so equal tokens share no first block, and a token stored
+            // with the key as its IV still reads.
+            const string longToken = "a token longer than one block";
+            var first = JObject.Parse(EncryptedToken.Encrypt(longToken));
+            var second = JObject.Parse(EncryptedToken.Encrypt(longToken));
+            Assert.NotEqual(first["cipherText"].ToObject<byte[]>().Take(16), second["cipherText"].ToObject<byte[]>().Take(16));
+            var key = (byte[])typeof(EncryptedToken).GetMethod("CalculateCipherKey", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+            first.Remove("iv");
+            first["cipherText"] = SyvoNor.Utils.CipherUtils.AES128Encrypt(Encoding.UTF8.GetBytes(longToken), key, key);
+            Assert.Equal(longToken, EncryptedToken.Decrypt(first.ToString()));
         }
     }
 }
