@@ -190,13 +190,17 @@ namespace SyvoNor.Utils {
             }
             else {
                 var removed = dsx.RemoveAccessRule(ourRule);
-                // Write is taken out of the old rights, but the other rights stay under the new
-                // type. For example, Modify becomes Deny of ReadAndExecute plus Delete when
-                // locking, not just Deny of Write.
+                // Write is taken out of the old rights, and the other rights stay under the old
+                // type. For example, Allow of Modify becomes Allow of ReadAndExecute plus Delete,
+                // and Deny of Write, when locking.
                 var rights = ourRule.FileSystemRights & (~FileSystemRights.Write);
+                if (rights != 0) {
+                    dsx.AddAccessRule(new FileSystemAccessRule(currentUserSid, rights, ourRule.InheritanceFlags,
+                        ourRule.PropagationFlags, ourRule.AccessControlType));
+                }
                 FileSystemAccessRule newRule = new FileSystemAccessRule(
                     currentUserSid,
-                    rights,
+                    FileSystemRights.Write,
                     InheritanceFlags.ContainerInherit | InheritanceFlags.ObjectInherit,
                     PropagationFlags.None,
                     accessControlType);
