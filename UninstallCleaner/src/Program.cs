@@ -52,10 +52,10 @@ namespace UninstallCleaner
                     // registered and untouched.
                     byte[] wipe_key = Convert.FromBase64String(wipe_key_b64);
                     Log.Info(String.Format("Wiping Sandbox: {0}", sandbox));
-                    // Deregistration comes before encryption; if encryption then throws, the
-                    // folder is already removed.
-                    NSSandboxDAO.RemoveSandbox(sandbox);
+                    // Encryption comes before deregistration; if encryption throws, the folder
+                    // stays registered and is wiped again on the next run.
                     RemoteWipeHelper.WipeSandboxByEncryption(sandbox, wipe_key);
+                    NSSandboxDAO.RemoveSandbox(sandbox);
                 }
                 catch (Exception e)
                 {

@@ -99,11 +99,13 @@ namespace UninstallCleaner.Tests
         public void MalformedKeyLeavesItsFolderAndTheNextFolderIsStillWiped()
         {
             var malformed = AddFolder("not*base64");
+            var shortKey = AddFolder(Convert.ToBase64String(new byte[5]));
             var keyed = AddFolder(Convert.ToBase64String(CipherUtils.GenerateAES128IV()));
 
             RunMain();
 
             AssertUntouched(malformed);
+            AssertUntouched(shortKey);
             AssertWiped(keyed);
         }
 
