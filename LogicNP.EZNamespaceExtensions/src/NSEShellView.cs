@@ -686,7 +686,7 @@ namespace LogicNP.EZNamespaceExtensions
                     string text = Win32.GetWindowText(hwndOwner);
                     commonDialogType = GetActionType(text);
 
-                    Marshal.ReleaseComObject(dlgbr);
+                    // dlgbr is the same runtime wrapper as br, which is released once below.
                     dlgbr = null;                    
                 }
                 else
