@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.Remoting.Metadata.W3cXsd2001;
 using System.Xml.Linq;
 using Microsoft.Win32;
 
@@ -200,9 +201,12 @@ namespace Renlenia.RegistryModifier
                 {
                     if (item.Override || key.GetValue(item.Name) is null)
                     {
-                        // SetValue receives the data as a string, so the kind must accept a
-                        // string.
-                        key.SetValue(item.Name, item.Data, item.Type);
+                        // Binary data is written as hex digits and a multi-string as one line per
+                        // string; every other kind receives the data as a string.
+                        object data = item.Type == RegistryValueKind.Binary
+                            ? SoapHexBinary.Parse(item.Data).Value
+                            : item.Type == RegistryValueKind.MultiString ? item.Data.Split('\n') : (object)item.Data;
+                        key.SetValue(item.Name, data, item.Type);
                     }
                 }
             }

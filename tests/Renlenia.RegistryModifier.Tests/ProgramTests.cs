@@ -35,12 +35,16 @@ namespace Renlenia.RegistryModifier.Tests
         public void AppliesSpecWithPlaceholders()
         {
             var spec = Spec("<Key Name=\"Child\"><Value Name=\"Who\" Type=\"REG_SZ\" Data=\"{{User}}-x\" /></Key>" +
-                            "<Value Name=\"Count\" Type=\"REG_DWORD\" Data=\"7\" />");
+                            "<Value Name=\"Count\" Type=\"REG_DWORD\" Data=\"7\" />" +
+                            "<Value Name=\"Bin\" Type=\"REG_BINARY\" Data=\"0102ff\" />" +
+                            "<Value Name=\"Lines\" Type=\"REG_MULTI_SZ\" Data=\"a&#10;{{User}}\" />");
             Program.Main(new[] { "--file-path=\"" + spec + "\"", "--placeholder=\"{{User}}:alice\"" });
 
             using (var key = Open())
             {
                 Assert.Equal(7, key.GetValue("Count"));
+                Assert.Equal(new byte[] { 1, 2, 0xff }, key.GetValue("Bin"));
+                Assert.Equal(new[] { "a", "alice" }, key.GetValue("Lines"));
             }
             using (var child = Open("Child"))
             {
